@@ -1,0 +1,364 @@
+using System.Drawing;
+using System;
+using System.Data;
+using Microsoft.WindowsCE.Forms;
+using System.Windows.Forms;
+using Telnorel.EnhancedControls;
+
+namespace Telnorel
+{
+	public partial class b4p
+	{
+		private string _mnzader_click()
+		// as formmenu handles "click"
+		{
+			try
+			{
+				 // Every coordinate in this form is a 240x320 layout value multiplied by var_whi,
+				 // the screen scale factor; an empty var_whi turns every size into 0.
+				 _zader.line(_zader.foreGraphics, 0, 0, (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
+				 _zader.drawString(_zader.foreGraphics, "Последняя дата зачатия:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "~Дата наступления родов:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "Прогнозируемый пол:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "Знак зодиака:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "нет данных", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 // var_gort starts out as the current time and is overwritten with the due date
+				 // only when a due date is computed, so "no data" paths leave it at now.
+				 var_gort = DateTime.Now.Ticks.ToString(cul); 
+				 string a = ""; 
+				 string s = ""; 
+				 string d = ""; 
+				 string c = ""; 
+				 string b = ""; 
+				 string m = ""; 
+				 string i = ""; 
+				 // g ends up 5 characters before "]user[" in the data string, which is the start
+				 // position handed to _parsedata; if the user is not found, g is -6.
+				 string g = var_sdat.IndexOf("]" + var_suser + "[", 0).ToString(cul); 
+				 g = ((double)(((g == "") ? 0 : double.Parse(g, cul)) - 5)).ToString(cul); 
+				 a = _parsedata(var_sdat, "[Data]", g ); 
+				 _zachats.Clear(); 
+				 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+				 g = "1"; 
+				 // The per-user data is a run of 9-character records: a one-letter kind followed
+				 // by an eight-digit yyyyMMdd date. For example, "z20240105" is a conception mark
+				 // on 5 Jan 2024.
+				 for (double r = double.Parse(g, cul); r <= (a.Length / 9); r += 1) {
+					d = Other.SubString(a, (int)((double)((((g == "") ? 0 : double.Parse(g, cul)) - 1) * 9)), 9); 
+					// Only records of kind "z" are collected here; kind "c" marks cycle starts,
+					// which are read from _cycles instead.
+					if (Other.SubString(d, 0, 1) == "z") {
+						_zachats.Add((object)(Other.SubString(d, 1, 8))); 
+					}
+					g = (r + 1).ToString(cul); 
+				}
+				 // After sorting, the last element of _zachats is taken as the latest conception
+				 // date.
+				 _zachats.Sort(Other.GetComparar(1)); 
+				 // No "c" record at all means there is no cycle to measure from, so the right
+				 // column is redrawn to show "нет циклов".
+				 if (a.IndexOf("c", 0).ToString(cul) == (-1d).ToString(cul)) {
+					_zader.line(_zader.foreGraphics, (int)((double)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
+					_zader.drawString(_zader.foreGraphics, "нет циклов", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				} else if (_zachats.Count.ToString(cul) != "0" && a.IndexOf("c", 0).ToString(cul) != (-1d).ToString(cul)) {
+					// A missing or non-positive average cycle length falls back to 28 days.
+					if ((var_avec == "" ? 0 : double.Parse(var_avec, cul)) <= 0) {
+						b = "28"; 
+					}
+					else {
+						 b = var_avec; 
+					}
+					_zader.line(_zader.foreGraphics, (int)((double)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
+					 // s and m hold DateTime tick counts as strings: s is the latest conception
+					 // and m is the last cycle start. Both depend on the yyyyMMdd format set just
+					 // before them.
+					 s = Other.DateTimeParse(_zachats[(int)((double)((_zachats.Count - 1)))].ToString(), dateFormat).ToString(cul); 
+					 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+					 m = Other.DateTimeParse(_cycles[(int)((double)((_cycles.Count - 1)))].ToString(), dateFormat).ToString(cul); 
+					 dateFormat = "dd.mm.yy".ToLower(cul).Replace("m", "M"); 
+					 _zader.drawString(_zader.foreGraphics, (new DateTime((long)((s == "") ? 0 : double.Parse(s, cul)))).ToString(dateFormat, cul), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					 // A conception on or before the last cycle start cannot be placed in any
+					 // cycle, so the due date is shown as "невозможно".
+					 if ((s == "" ? 0 : double.Parse(s, cul)) <= (m == "" ? 0 : double.Parse(m, cul))) {
+						_zader.drawString(_zader.foreGraphics, "невозможно", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					}
+					else {
+						double f = (s == "" ? 0 : double.Parse(s, cul)); 
+						// If the conception falls within one average cycle after the last start,
+						// that start is used as the cycle start i.
+						if (f < (new DateTime((long)((m == "" ? 0 : double.Parse(m, cul))))).AddYears(0).AddMonths(0).AddDays((b == "" ? 0 : double.Parse(b, cul))).Ticks) {
+							i = m; 
+						}
+						else {
+							g = b; 
+							double e = (b == "" ? 0 : double.Parse(b, cul)); 
+							// Otherwise cycle starts are projected forward in steps of b days, up
+							// to 600 cycles, until one reaches or passes the conception date. For
+							// example, with m = 1 Jan, b = 28 and s = 10 Feb, the loop stops at 26
+							// Feb.
+							for (double h = double.Parse(g, cul); (e > 0) ? (h <= (600 * (b == "" ? 0 : double.Parse(b, cul)))) : (h >= (600 * (b == "" ? 0 : double.Parse(b, cul)))); h += e) {
+								i = (new DateTime((long)((m == "" ? 0 : double.Parse(m, cul))))).AddYears(0).AddMonths(0).AddDays((g == "" ? 0 : double.Parse(g, cul))).Ticks.ToString(cul); 
+								if ((i == "" ? 0 : double.Parse(i, cul)) >= (s == "" ? 0 : double.Parse(s, cul))) {
+									break; 
+								}
+								g = (h + e).ToString(cul); 
+							}
+							// A projected start that overshot the conception is moved back one
+							// cycle, so i is the start of the cycle that contains s; in the
+							// example that is 29 Jan. An exact match is kept as is.
+							if (CompareEqual(i, s) == false) {
+								i = (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays(-((b == "" ? 0 : double.Parse(b, cul)))).Ticks.ToString(cul); 
+							}
+						}
+						// The ovulation day is taken as 14 days before the next cycle start (i + b
+						// - 14). A conception before that day shows "девочка", and the due date is
+						// then counted from the ovulation day.
+						if (f < (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays((b == "" ? 0 : double.Parse(b, cul)) - 14).Ticks) {
+							// The due date is ovulation + 266 days. For example, with i = 29 Jan
+							// and b = 28, ovulation falls on 12 Feb and the due date is 5 Nov.
+							c = (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays(((b == "" ? 0 : double.Parse(b, cul)) - 14) + 266).Ticks.ToString(cul); 
+							_zader.drawString(_zader.foreGraphics, "девочка", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						}
+						else {
+							 // A conception on or after the ovulation day shows "мальчик", and the
+							 // due date is counted as the conception + 266 days.
+							 c = new DateTime((long)((s == "" ? 0 : double.Parse(s, cul)))).AddYears(0).AddMonths(0).AddDays(266).Ticks.ToString(cul); 
+							 _zader.drawString(_zader.foreGraphics, "мальчик", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						}
+						_zader.drawString(_zader.foreGraphics, (new DateTime((long)((c == "" ? 0 : double.Parse(c, cul))))).ToString(dateFormat, cul), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, _zodiac(c), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						var_gort = c; 
+					}
+				}
+				// The shared dateFormat is set back to yyyyMMdd, because the other handlers parse
+				// stored dates with it and this method switched it to dd.MM.yy for display.
+				dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+				_zader.show(); 
+				return "";
+			} catch(Exception e) {
+				ShowError(e, "_mnzader_click");
+				return "";
+			}
+		}// End of _mnzader_click
+
+		private string _edpass_keypress(string var_key)
+		// as forms handles "keypress"
+		{
+			string sTmp = "";
+			try
+			{
+				 // Typed characters are kept in var_password, and the box only shows masking. This
+				 // only works while the caret is at the end, so edits anywhere else are swallowed.
+				 sTmp = ((Control)(_edpass)).Text.Length.ToString(cul);
+				 if (CompareEqual(((TextBoxBase)(_edpass)).SelectionStart.ToString(cul), sTmp) == false) {
+					 _edpass.handled = true; 
+					 return "";
+				}
+				 // Key code 8 is Backspace and removes the last stored character; it does nothing
+				 // on an empty box.
+				 if (((int)var_key[0]).ToString(cul) == "8") {
+					 if ((sTmp == "" ? 0 : double.Parse(sTmp, cul)) > 0) {
+						var_password = var_password.Remove((int)((double)(((sTmp == "") ? 0 : double.Parse(sTmp, cul)) - 1)), 1); 
+					}
+				}
+				 else if (((int)var_key[0]).ToString(cul) == "13") {
+					 if (((ListControl)(_cbname)).SelectedIndex.ToString(cul) != (-1d).ToString(cul)) {
+						 _edpass.handled = true; 
+						 _btnok_click(); 
+					}
+					 return "";
+				}
+				 else {
+					 var_password += var_key; 
+				}
+				 _edpass.handled = true; 
+				 ((Control)(_edpass)).Text = Other.SubString("", 0, (int)((double)(var_password.Length))).Replace(" ", "*"); 
+				 ((TextBoxBase)(_edpass)).SelectionStart = (int)((double)(((Control)(_edpass)).Text.Length)); 
+				 return "";
+			} catch(Exception e) {
+				ShowError(e, "_edpass_keypress");
+				return "";
+			}
+		}// End of _edpass_keypress
+
+		private string _mnlist_click()
+		// as formmenu handles "click"
+		{
+			string s = "";
+			string a = "";
+			string c = "";
+			string b = "";
+			string f = "";
+			string g = "";
+			string e = "";
+			try
+			{
+				 // The columns are added only on the first open. Later opens just clear the rows,
+				 // so the columns are never duplicated.
+				 if (((System.Data.InternalDataCollectionBase)(_tbllist.dataTable.Columns)).Count.ToString(cul) == "0") {
+					_tbllist.AddCol(typeof(string), "Начало", (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
+					_tbllist.AddCol(typeof(string), "Длина", (int)((double)((50) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
+					 _tbllist.AddCol(typeof(string), "Овуляция", (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
+				}
+				 _tbllist.dataTable.Clear(); 
+				 _tbllist.dataTable.AcceptChanges(); 
+				 f = "1"; 
+				 // One row is added per cycle start. Every row except the last also gets a length
+				 // and an ovulation date, both worked out from the next start.
+				 for (double d = double.Parse(f, cul); d <= _cycles.Count; d += 1) {
+					dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+					c = Other.DateTimeParse(_cycles[(int)((double)((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+					dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M"); 
+					e = (new DateTime((long)((c == "") ? 0 : double.Parse(c, cul))).ToString(dateFormat, cul)); 
+					 if (!CompareEqual(_cycles.Count.ToString(cul), f)) {dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+						c = Other.DateTimeParse(_cycles[(int)((double)((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+						a = Other.DateTimeParse(_cycles[(int)((double)(((f == "") ? 0 : double.Parse(f, cul))))].ToString(), dateFormat).ToString(cul); 
+						// The difference in ticks is divided by 10^7 * 3600 * 24 to give days. For
+						// example, starts on 1 Jan and 29 Jan give a length of 28.
+						b = ((((a == "") ? 0 : double.Parse(a, cul)) - ((c == "") ? 0 : double.Parse(c, cul))) / 10000000 / 60 / 60 / 24).ToString(cul); 
+						s = b; 
+						 // Ovulation is shown as 14 days before the next cycle's start, not as 14
+						 // days after this one's.
+						 a = new DateTime((long)((a == "") ? 0 : double.Parse(a, cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul); 
+						 dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M"); 
+						 g = (new DateTime((long)((a == "") ? 0 : double.Parse(a, cul))).ToString(dateFormat, cul)); 
+					}
+					else {
+						// The last cycle has no following start, so its length and ovulation cells
+						// are left blank.
+						s = ""; 
+						g = ""; 
+					}
+					_tbllist.AddRow(e, s, g); 
+					f = (d + 1).ToString(cul); 
+				}
+				 _list.show(); 
+				 return "";
+			} catch(Exception ex) {
+				ShowError(ex, "_mnlist_click");
+				return "";
+			}
+		}// End of _mnlist_click
+
+		private string _loadnote()
+		{
+			string s = "";
+			string a = "";
+			string b = "";
+			try
+			{
+				 // Notes are stored in one string as records of the form
+				 // "[User]name[Date]date[Note]text[End]". The date is formatted with whatever
+				 // dateFormat is current at call time, so the key depends on it.
+				 a = var_snotes.IndexOf("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul), 0).ToString(cul); 
+				 if (CompareEqual(a, (-1d).ToString(cul))) {
+					// If there is no record for this user and date, an empty one is appended, so
+					// var_olds always holds the current record afterwards.
+					var_olds = "[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul) + "[Note][End]"; 
+					var_snotes += var_olds; 
+				}
+				else {
+					 // The record length is the prefix length plus 11 (6 characters for "[Note]"
+					 // and 5 for "[End]") plus the note text, so var_olds spans exactly the whole
+					 // record.
+					 b = (("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul)).Length + 11).ToString(cul); 
+					 s = _parsedata(var_snotes, "[Note]" , a ); 
+					 b = ((double)(((b == "") ? 0 : double.Parse(b, cul)) + s.Length)).ToString(cul); 
+					 var_olds = Other.SubString(var_snotes, (int)((double)(((a == "") ? 0 : double.Parse(a, cul)))), (int)((double)(((b == "") ? 0 : double.Parse(b, cul))))); 
+				}
+				 return "";
+			} catch(Exception e) {
+				ShowError(e, "_loadnote");
+				return "";
+			}
+		}// End of _loadnote
+
+		private string _delallexpfiles()
+		{
+			string s = "";
+			string a = "";
+			string b = "";
+			try
+			{
+				 _finds.Clear(); 
+				 // FileSearch fills _finds and returns the count. Each match is then deleted by
+				 // its file name under b4pdir, whatever folder it was found in.
+				 b = Other.FileSearch("_finds", "", "*.exp").ToString(cul); 
+				 a = "0"; 
+				 for (double c = double.Parse(a, cul); c <= (((b == "") ? 0 : double.Parse(b, cul)) - 1); c += 1) {
+					s = System.IO.Path.GetFileName(_finds[(int)((double)(((a == "") ? 0 : double.Parse(a, cul))))].ToString()); 
+					 System.IO.File.Delete(System.IO.Path.Combine(b4pdir, s)); 
+					 a = (c + 1).ToString(cul); 
+				}
+				 return "";
+			} catch(Exception e) {
+				ShowError(e, "_delallexpfiles");
+				return "";
+			}
+		}// End of _delallexpfiles
+
+		private string _btncancreg_click()
+		// as button handles "click"
+		{
+			try
+			{
+				 _register.close(); 
+				 // When the main form's foreground layer is on, the soft keyboard is hidden and
+				 // focus goes back to the main form. Otherwise focus goes to the password box if a
+				 // user is selected, or to the name list if not.
+				 if (_main.ForeLayer.ToString(cul).ToLower(cul) != "false") {
+					 inputPanel.Enabled = bool.Parse("false".ToLower(cul)); 
+					 ((Control)(_main)).Focus(); 
+				}
+				else if (((ListControl)(_cbname)).SelectedIndex >= 0) {
+					((Control)(_edpass)).Focus(); 
+				}
+				else {
+					((Control)(_cbname)).Focus(); 
+				}
+				 return "";
+			} catch(Exception e) {
+				ShowError(e, "_btncancreg_click");
+				return "";
+			}
+		}// End of _btncancreg_click
+		/// <summary>
+		/// Рисует квадратик в календаре (ячейка 30х30)
+		/// </summary>
+		
+		private string _fillday(string var_d, string var_c)
+		{
+			string sDay = "";
+			string sWeek = "";
+			string sTmp = "";
+			try
+			{
+				 // A colour of "0" means the cell is not drawn at all.
+				 if (!CompareEqual(var_c, "0")) {
+					 sTmp = _checkfirstday("1", (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).Month.ToString(cul), (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).Year.ToString(cul)); 
+					 sDay = _checkfirstday(var_d, (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).Month.ToString(cul), (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).Year.ToString(cul)); 
+					 // sTmp is the column of the 1st of the month and sDay the column of day
+					 // var_d. The row is floor((d + sTmp - 2) / 7) + 1, so if the 1st is in column
+					 // 3, day 6 is in row 2.
+					 sWeek = ((double)(System.Math.Floor((double)(((((var_d == "") ? 0 : double.Parse(var_d, cul)) + ((sTmp == "") ? 0 : double.Parse(sTmp, cul))) - 2) / 7))) + 1).ToString(cul); 
+					 // The cell's inner square starts one pixel inside the grid line and ends on
+					 // the next line, so neighbouring cells keep their borders at any var_whi
+					 // scale.
+					 _main.line(_main.foreGraphics, (int)(((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + (((sDay == "") ? 0 : double.Parse(sDay, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + (((sWeek == "") ? 0 : double.Parse(sWeek, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + ((sDay == "") ? 0 : double.Parse(sDay, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + ((sWeek == "") ? 0 : double.Parse(sWeek, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb((int)((double)(((var_c == "") ? 0 : double.Parse(var_c, cul))))), true, true); 
+				}
+				 return "";
+			} catch(Exception e) {
+				ShowError(e, "_fillday");
+				return "";
+			}
+		}// End of _fillday
+	}
+}// End of Class

@@ -1,0 +1,339 @@
+namespace Telnorel {
+    using System;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Telnorel.EnhancedControls;
+    using Microsoft.WindowsCE.Forms;
+
+    public partial class b4p
+    {
+        // Общие функции
+        string _getdruid(string oeh_var_dz)
+        {
+            string oeh_var_draw = "";
+            string oeh_var_ret= "";
+            string oeh_var_peredruid= "";
+            string oeh_var_vedruid= "";
+            string oeh_var_m= "";
+            try
+            {
+                oeh_var_peredruid = (-1d).ToString(cul);
+                oeh_var_draw=new DateTime((long)(oeh_var_dz==""?0:Double.Parse(oeh_var_dz, cul))).Day.ToString(cul);
+                oeh_var_m=new DateTime((long)(oeh_var_dz==""?0:Double.Parse(oeh_var_dz, cul))).Month.ToString(cul);
+                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 23 && CompareEqual(oeh_var_m,"12")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 1 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 4 && CompareEqual(oeh_var_m,"7")))
+                    {
+                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                    }else{
+                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 2 && CompareEqual(oeh_var_m,"1") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 5 && CompareEqual(oeh_var_m,"7") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 14 && CompareEqual(oeh_var_m,"7")))
+                        {
+                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                        }else{
+                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"1") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 24 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 15 && CompareEqual(oeh_var_m,"7") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 25 && CompareEqual(oeh_var_m,"7")))
+                            {
+                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                            }else{
+                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 26 && CompareEqual(oeh_var_m,"7")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 4 && CompareEqual(oeh_var_m,"8")))
+                                {
+                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                }else{
+                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 8 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 5 && CompareEqual(oeh_var_m,"8") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"8")))
+                                    {
+                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                    }else{
+                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 9 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 18 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"8") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"8")))
+                                        {
+                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                        }else{
+                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 19 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 29 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"8")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 2 && CompareEqual(oeh_var_m,"9")))
+                                            {
+                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                            }else{
+                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 10 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 3 && CompareEqual(oeh_var_m,"9") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 12 && CompareEqual(oeh_var_m,"9")))
+                                                {
+                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                }else{
+                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 11 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 13 && CompareEqual(oeh_var_m,"9") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 22 && CompareEqual(oeh_var_m,"9")))
+                                                    {
+                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                    }else{
+                                                        if(CompareEqual(oeh_var_draw,"21") && CompareEqual(oeh_var_m,"3"))
+                                                        {
+                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                        }else{
+                                                            if(CompareEqual(oeh_var_draw,"23") && CompareEqual(oeh_var_m,"9"))
+                                                            {
+                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                            }else{
+                                                                if(CompareEqual(oeh_var_draw,"24") && CompareEqual(oeh_var_m,"6"))
+                                                                {
+                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                }else{
+                                                                    if((CompareEqual(oeh_var_draw,"21") && CompareEqual(oeh_var_m,"12")) || (CompareEqual(oeh_var_draw,"22") && CompareEqual(oeh_var_m,"12")))
+                                                                    {
+                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                    }else{
+                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 22 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 31 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"9")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"10")))
+                                                                        {
+                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                        }else{
+                                                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 10 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"10") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"10")))
+                                                                            {
+                                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                            }else{
+                                                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 11 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"10") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"10")))
+                                                                                {
+                                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                }else{
+                                                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 21 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 30 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"10")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 2 && CompareEqual(oeh_var_m,"11")))
+                                                                                    {
+                                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                    }else{
+                                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"5") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 14 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 3 && CompareEqual(oeh_var_m,"11") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"11")))
+                                                                                        {
+                                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                        }else{
+                                                                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 15 && CompareEqual(oeh_var_m,"5") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 24 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"11") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 21 && CompareEqual(oeh_var_m,"11")))
+                                                                                            {
+                                                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                            }else{
+                                                                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 22 && CompareEqual(oeh_var_m,"11")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 1 && CompareEqual(oeh_var_m,"12")))
+                                                                                                {
+                                                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                }else{
+                                                                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"6") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 2 && CompareEqual(oeh_var_m,"12") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"12")))
+                                                                                                    {
+                                                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                    }else{
+                                                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"6") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"12") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"12")))
+                                                                                                        {
+                                                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                        }
+                                                                                                    }
+                                                                                                }
+                                                                                            }
+                                                                                        }
+                                                                                    }
+                                                                                }
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                if(CompareEqual(oeh_var_peredruid,(-1d).ToString(cul)))
+                    {
+                        oeh_var_ret= "";
+                    }else{
+                        oeh_var_vedruid=var_sgoros.IndexOf("EOF",int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul)).ToString(cul);
+                        oeh_var_ret= Other.SubString(var_sgoros,int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul),int.Parse(oeh_var_vedruid==""?"0":oeh_var_vedruid, cul) - int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul));
+                    }
+                return oeh_var_ret;
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_getdruid");
+                return "";
+            }
+        }//End of function _getdruid
+
+        string _mnabout_click()
+        {
+            try
+            {
+                _about.MyBitmap = Other.GetBitmapFromString("fon240.png");
+                _about.show();
+                _about.drawString(_about.graphics,"Женский Календарь", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(15*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                _about.drawString(_about.graphics,"версия 2.6 для КПК", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(35*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                _about.drawString(_about.graphics,"© 2006-2007", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(55*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                _about.drawString(_about.graphics,"FentaTix Ltd.", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(75*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                if(CompareEqual(var_sreg,""))
+                    {
+                        _about.drawString(_about.graphics,"Пробная версия", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(125*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                        _about.drawString(_about.graphics,"Осталось дней для пробы: " + var_strial, 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(145*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                    }else{
+                        _about.drawString(_about.graphics,"Зарегестрировано на:", 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(125*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                        _about.drawString(_about.graphics,var_sreg, 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(145*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
+                    }
+                _about.Refresh();
+                inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+                return "";
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_mnabout_click");
+                return "";
+            }
+        }//End of function _mnabout_click
+
+        // Другие функции
+
+        string _tbhelp_keypress(string var_key)
+        {
+            try
+            {
+                _tbhelp.handled = bool.Parse("true".ToLower(cul));
+                return "";
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_tbhelp_keypress");
+                return "";
+            }
+        }//End of function _tbhelp_keypress
+
+        string _edexport_keypress(string var_key)
+        {
+            try
+            {
+                if(CompareEqual(((int) var_key[0]).ToString(cul),"13"))
+                    {
+                        _btnexport_click();
+                    }
+                return "";
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_edexport_keypress");
+                return "";
+            }
+        }//End of function _edexport_keypress
+
+        string _btndel_click()
+        {
+            string oeh_var_passa = "";
+            string oeh_var_cname = "";
+            string oeh_var_r = "";
+            string oeh_var__length = "";
+            string oeh_var_ind = "";
+            string oeh_var_st = "";
+            try
+            {
+                if(!CompareEqual(_cbname.SelectedIndex.ToString(cul),(-1d).ToString(cul)))
+                    {
+                        oeh_var__length=_cbname.Items[int.Parse(_cbname.SelectedIndex.ToString(cul), cul)].ToString();
+                        oeh_var_cname=oeh_var__length;
+                        oeh_var_ind=var_sdat.IndexOf("]" + oeh_var__length + "[" ,0).ToString(cul);
+                        oeh_var_ind=(int.Parse(oeh_var_ind==""?"0":oeh_var_ind, cul)-5).ToString(cul);
+                        oeh_var_passa=_parsedata(var_sdat,"[Pass]",oeh_var_ind);
+                        if(!CompareEqual(oeh_var_passa,var_password))
+                            {
+                                MessageBox.Show("Неверный пароль!","Внимание!",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                _edpass.Text=("").ToString(cul);
+                                var_password = "";
+                                _edpass.Focus();
+                            }else{
+                                oeh_var_r=((int)MessageBox.Show("Удалить пользователя " + oeh_var_cname + " и его данные?","Внимание!",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1)).ToString(cul);
+                                if(CompareEqual(oeh_var_r,"6"))
+                                    {
+                                        oeh_var_st=(6+oeh_var__length.Length+6).ToString(cul);
+                                        oeh_var__length=_parsedata(var_sdat,"[Pass]",oeh_var_ind);
+                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length+7).ToString(cul);
+                                        oeh_var__length=_parsedata(var_sdat,"[Prefs]",oeh_var_ind);
+                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length+6).ToString(cul);
+                                        oeh_var__length=_parsedata(var_sdat,"[Data]",oeh_var_ind);
+                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length).ToString(cul);
+                                        var_sdat = var_sdat.Remove(int.Parse(oeh_var_ind==""?"0":oeh_var_ind, cul), int.Parse(oeh_var_st==""?"0":oeh_var_st, cul));
+                                        _cbname.Items.RemoveAt(int.Parse(_cbname.SelectedIndex.ToString(cul), cul));
+                                        if(_cbname.Items.Count.ToString(cul)!="0")
+                                            {
+                                                _cbname.SelectedIndex=0;
+                                            }
+                                        _edpass.Text=("").ToString(cul);
+                                        _cbname.Refresh();
+                                        _writesdat();
+                                        MessageBox.Show("Пользователь " + oeh_var_cname + " удален!","",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                        var_password = "";
+                                    }
+                            }
+                    }
+                if(CompareEqual(_cbname.Items.Count.ToString(cul),"0"))
+                    {
+                        _btnok.Enabled = bool.Parse("false".ToLower(cul));
+                        _btndel.Enabled = bool.Parse("false".ToLower(cul));
+                        _btnq.Enabled = bool.Parse("false".ToLower(cul));
+                        var_snotes = "";
+                        _savesnotes();
+                    }
+                return "";
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_btndel_click");
+                return "";
+            }
+        }//End of function _btndel_click
+
+        string _btnokreg_click()
+        {
+            string oeh_var_name = "";
+            string oeh_var_ot = "";
+            string oeh_var_s = "";
+            try
+            {
+                if(_edregname.Text=="")
+                    {
+                        MessageBox.Show("Введите имя пользователя!","Ошибка!",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                        _edregname.Focus();
+                    }else{
+                        if(_edregkey.Text=="")
+                            {
+                                MessageBox.Show("Введите регистрационный ключ!","Ошибка!",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                _edregkey.Focus();
+                            }else{
+                                oeh_var_name=_edregname.Text;
+                                oeh_var_name=oeh_var_name.Replace(" ", "");
+                                oeh_var_name=oeh_var_name.ToLower(cul);
+                                oeh_var_ot=(0).ToString(cul);
+                                for(double oeh_var_ct = 0; oeh_var_ct <= oeh_var_name.Length - 1; oeh_var_ct++)
+                                    {
+                                        oeh_var_s=(int.Parse(oeh_var_s==""?"0":oeh_var_s, cul) + oeh_var_name.Substring(int.Parse(oeh_var_ot==""?"0":oeh_var_ot, cul), 1)[0]).ToString(cul);
+                                        oeh_var_ot=(int.Parse(oeh_var_ot==""?"0":oeh_var_ot, cul) + 1).ToString(cul);
+                                    }
+                                oeh_var_s=(Math.Abs(Math.Sin(int.Parse(oeh_var_s==""?"0":oeh_var_s, cul)) + Math.Cos(int.Parse(oeh_var_s==""?"0":oeh_var_s, cul)) + Math.Tan(int.Parse(oeh_var_s==""?"0":oeh_var_s, cul)))*10000000000).ToString(cul);
+                                oeh_var_s=Math.Round(double.Parse(oeh_var_s==""?"0":oeh_var_s, cul), 0).ToString(cul);
+                                if(CompareEqual(oeh_var_s,_edregkey.Text))
+                                    {
+                                        MessageBox.Show("Программа успешно зарегестрирована!","",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                        var_sreg = _edregname.Text;
+                                        _mnreg.Enabled = bool.Parse("false".ToLower(cul));
+                                        var_sdat = var_sdat.Insert(19,var_sreg);
+                                        _writesdat();
+                                        _register.close();
+                                        if(_main.ForeLayer.ToString(cul).ToLower(cul)=="false")
+                                            {
+                                                if(_cbname.SelectedIndex >= 0)
+                                                    {
+                                                        _edpass.Focus();
+                                                        _btnok.Enabled = bool.Parse("true".ToLower(cul));
+                                                    }else{
+                                                        _cbname.Focus();
+                                                    }
+                                            }else{
+                                                inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+                                                _main.Focus();
+                                            }
+                                    }else{
+                                        MessageBox.Show("Неверное имя пользователя или регистрационный ключ!","Ошибка!",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                        _edregkey.Focus();
+                                    }
+                            }
+                    }
+                return "";
+            }
+            catch(Exception oeh_e)
+            {
+                ShowError(oeh_e, "_btnokreg_click");
+                return "";
+            }
+        }//End of function _btnokreg_click
+    }
+}
