@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
+using Telnorel.EnhancedControls;
 namespace Telnorel {
  public partial class b4p : Object {
 private string _filldays(string var_t) {

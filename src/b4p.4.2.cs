@@ -1,5 +1,6 @@
 #pragma warning disable 0219, 0414, 0168
 namespace Telnorel {
+using Telnorel.EnhancedControls;
 	public partial class b4p {
 		string _mnimport_click()
 		{try {

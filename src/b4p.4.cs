@@ -5,6 +5,7 @@ namespace Telnorel
 	using System.Windows.Forms;
 	using System.Drawing;	
 	using Microsoft.WindowsCE.Forms;
+	using Telnorel.EnhancedControls;
 public partial class b4p
 {
 	

@@ -47,6 +47,7 @@ namespace Telnorel {
 		{try {
 		// var_curt stores ticks as a string, and the other date helpers take that string format.
 		var_curt = System.DateTime.Now.Ticks.ToString(cul);
+		_normalizecurt();
 		_formmenu();
 		_refreshcontrol(var_curt);
 		_refreshcalendar(var_curt);

@@ -31,7 +31,7 @@ namespace Telnorel
 				var_curm = _checkfirstday("1", (new DateTime((long)((var_curt=="" ? 0 : double.Parse(var_curt, cul))))).Month.ToString(cul), (new DateTime((long)((var_curt=="" ? 0 : double.Parse(var_curt, cul))))).Year.ToString(cul));
 				// Day count of the month from the var_nummohths table, indexed month - 1, so
 				// January is slot 0.
-				var_w = var_nummohths[((int)((new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Month - 1))].ToString(cul);
+				var_w = ((int[])var_nummohths)[((int)((new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Month - 1))].ToString(cul);
 				var_curd = (new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Day.ToString(cul);
 
 

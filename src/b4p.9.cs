@@ -9,7 +9,6 @@ using Telnorel.EnhancedControls;
 namespace Telnorel {
     public partial class b4p {
 
-        public static System.Globalization.CultureInfo cul;
 
         #region CONTROL METHODS
 

@@ -23,7 +23,7 @@ namespace Telnorel
         public System.Text.ASCIIEncoding ae = new System.Text.ASCIIEncoding();
 		public string sender = "";
 		public System.Collections.Hashtable htStreams = new Hashtable();
-        private Telnorel.b4p.Other Other;
+        private Telnorel.Other Other;
 		public string dateFormat;
 		public string timeFormat;
 		public string b4pdir;
@@ -32,12 +32,13 @@ namespace Telnorel
 		{
 			try
 			{
-				// CodeBase comes back as a URI-style path. When the folder starts with "file:\",
-				// those 6 characters are stripped so b4pdir is a plain path, for example
-				// "file:\Program Files\App" becomes "\Program Files\App". cPPC turns "false" only
+				// CodeBase comes back as a URI-style path. When the folder starts with "file:" and the
+				// host's separator, the prefix is stripped so b4pdir is a plain path, for example
+				// "file:\Program Files\App" becomes "Program Files\App" and "file:/opt/app" becomes
+				// "/opt/app". cPPC turns "false" only
 				// inside that branch and only when the platform is not WinCE, so it stays "true"
 				// when there is no such prefix.
-				var_args = args; this.CEnhancedObject = new Telnorel.EnhancedControls.CEnhancedObject(this); this.Other = new Telnorel.b4p.Other(this); 					dateFormat = "MM/dd/yyyy"; timeFormat = "HH:mm"; 					b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase); 					cPPC = "true"; 					if (b4pdir.StartsWith("file:\\")) 					{ 						b4pdir = b4pdir.Remove(0, 6); 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE) 							cPPC = "false"; 					} 					
+				var_args = args; this.CEnhancedObject = new Telnorel.EnhancedControls.CEnhancedObject(this); this.Other = new Telnorel.Other(this); 					dateFormat = "MM/dd/yyyy"; timeFormat = "HH:mm"; 					b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase); 					cPPC = "true"; 					if (b4pdir.StartsWith("file:" + Path.DirectorySeparatorChar)) 					{ 						b4pdir = b4pdir.Remove(0, Path.DirectorySeparatorChar == '/' ? 5 : 6); 						if (System.Environment.OSVersion.Platform != PlatformID.WinCE) 							cPPC = "false"; 					} 					
 					// The order matters: initialize sets up the program, _globals resets the
 					// shared state, and _app_start runs the user code that picks shownForm.
 					// Application.Run starts only if one of these set a form.
@@ -305,7 +306,7 @@ namespace Telnorel
 		/// Culture used to format every number that is stored as a string. It must be set before
 		/// _globals runs.
 		/// </summary>
-		public static System.Globalization.CultureInfo cul;
+		public static System.Globalization.CultureInfo cul = System.Globalization.CultureInfo.InvariantCulture;
 		private string cPPC;
 		#region COMMON
 		private Bitwise.Bitwise _bit = null;
