@@ -152,8 +152,8 @@ namespace Telnorel
             string var_nt = "";
             try
             {
-                // Uses the shared dateFormat, which _mnexport_click sets to "dd-MM-yy", so a note
-                // key depends on that field already being set.
+                // The key is yyyyMMdd, the form every reader of notes expects.
+                dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M");
                 var_nt = ("[User]" + var_suser.ToString(cul) + "[Date]" + new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).ToString(dateFormat, cul));
                 var_nt = (var_nt.ToString(cul) + ("[Note]") + _tbnote.Text.ToString(cul) + ("[End]"));
                 var_snotes = var_snotes.ToString(cul).Replace(var_olds.ToString(cul), var_nt.ToString(cul));

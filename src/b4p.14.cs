@@ -256,8 +256,8 @@ namespace Telnorel
 			try
 			{
 				 // Notes are stored in one string as records of the form
-				 // "[User]name[Date]date[Note]text[End]". The date is formatted with whatever
-				 // dateFormat is current at call time, so the key depends on it.
+				 // "[User]name[Date]yyyyMMdd[Note]text[End]", the key every reader of notes expects.
+				 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M");
 				 a = var_snotes.IndexOf("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul), 0).ToString(cul); 
 				 if (CompareEqual(a, (-1d).ToString(cul))) {
 					// If there is no record for this user and date, an empty one is appended, so
