@@ -230,20 +230,25 @@ namespace Telnorel.EnhancedControls
 		}
 
 		/// <summary>
-		/// Keys that reach the form itself (not typed into a text box or list) go to the form's
-		/// keypress handler as decimal key codes: "13" Enter, "37".."40" the arrows.
+		/// Keys that reach the form itself (not typed into a shown text box or list) go to the
+		/// form's keypress handler as decimal key codes: "13" Enter, "37".."40" the arrows.
 		/// </summary>
+		private bool KeysToForm()
+		{
+			return !(ActiveControl is TextBoxBase || ActiveControl is ListControl) || !ActiveControl.Visible;
+		}
+
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
-			if (!(ActiveControl is TextBoxBase || ActiveControl is ListControl))
+			if (KeysToForm())
 				CEnhancedObject.Run(b4pObject, name + "_keypress", ((int)e.KeyCode).ToString(b4p.cul));
 		}
 
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
 			Keys k = keyData & Keys.KeyCode;
-			if ((k == Keys.Enter || (k >= Keys.Left && k <= Keys.Down)) && !(ActiveControl is TextBoxBase || ActiveControl is ListControl) && b4pObject.htSubs[name + "_keypress"] != null)
+			if ((k == Keys.Enter || (k >= Keys.Left && k <= Keys.Down)) && KeysToForm() && b4pObject.htSubs[name + "_keypress"] != null)
 			{
 				OnKeyDown(new KeyEventArgs(keyData));
 				return true;
