@@ -142,13 +142,21 @@ public class Run
 		{
 			KeyPressEventArgs e = new KeyPressEventArgs(c);
 			Raise(box, "OnKeyPress", e);
-			if (!e.Handled && c != '\r')
-			{
-				int at = box.SelectionStart;
-				box.Text = box.Text.Insert(at, c.ToString());
-				box.SelectionStart = at + 1;
-			}
+			int at = box.SelectionStart;
+			if (e.Handled || c == '\r' || c == '\b' && at == 0)
+				continue;
+			box.Text = c == '\b' ? box.Text.Remove(at - 1, 1) : box.Text.Insert(at, c.ToString());
+			box.SelectionStart = c == '\b' ? at - 1 : at + 1;
 		}
+	}
+
+	/// <summary>Edits a text box as a user does: it takes the focus, gets the text, then loses the focus.</summary>
+	public void Edit(string name, string text)
+	{
+		TextBox box = Get<TextBox>(name);
+		Raise(box, "OnGotFocus", EventArgs.Empty);
+		box.Text = text;
+		Raise(box, "OnLostFocus", EventArgs.Empty);
 	}
 
 	public void Key(Keys key)
