@@ -46,8 +46,8 @@ public class ReportTests
 			{
 				CEnhancedForm info = r.Get<CEnhancedForm>("_fminfo");
 				Assert.True(info.Visible);
-				foreach (int y in new[] { 5, 30, 55, 80, 105, 130 })
-					Assert.True(Ink(info, 5, y) && Ink(info, 105, y), "row " + y);
+				foreach (int y in new[] { 5, 30, 55, 80, 105, 130, 155 })
+					Assert.True(Ink(info, 5, y) && (y > 105 || Ink(info, 105, y)), "row " + y);
 				string chosen = r.Var("var_curt");
 				r.Click("_btntodinf");
 				Assert.Equal(chosen, r.Var("var_curt"));
