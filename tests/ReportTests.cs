@@ -114,6 +114,9 @@ public class ReportTests
 				Assert.True(Ink(r.Get<CEnhancedForm>("_zader"), 165, 30));
 				// Ovulation 14 days before the next start (28 April + 29), the due date 266 days after it.
 				Assert.Equal(new DateTime(2024, 4, 28).AddDays(29 - 14 + 266), new DateTime(long.Parse(r.Var("var_gort"))));
+				r.Click("_btnadvanced");
+				Assert.True(r.Get<Form>("_goros").Visible);
+				Assert.Equal(new DateTime(2024, 4, 28).AddDays(29 - 14 + 266), r.Get<DateTimePicker>("_clndate").Value);
 			},
 		}).ToArray());
 	}
