@@ -161,6 +161,8 @@ public class AccountTests
 		r.Go(() => r.Click("_mnabout"), () =>
 		{
 			Assert.True(r.Get<Form>("_about").Visible);
+			foreach (int y in new[] { 15, 35, 125, 145 })
+				Assert.True(Run.Ink(r.Get<CEnhancedForm>("_about").backBitmap, 30, y), "row " + y);
 			r.Get<CEnhancedForm>("_about").Close();
 			Assert.False(r.Get<Form>("_about").Visible);
 			r.Click("_btncancel");

@@ -188,6 +188,16 @@ public class Run
 		return Get<CEnhancedForm>("_main").foreBitmap.GetPixel((14 + (col - 1) * 30 + dx) * 2, (23 + (row - 1) * 30 + 10) * 2).ToArgb();
 	}
 
+	/// <summary>True when the layer has black text in the row band starting at base unit y, right of base unit x.</summary>
+	public static bool Ink(System.Drawing.Bitmap layer, int x, int y)
+	{
+		for (int py = y * 2; py < y * 2 + 24; py++)
+			for (int px = x * 2; px < x * 2 + 120; px++)
+				if (layer.GetPixel(px, py).ToArgb() == -16777216)
+					return true;
+		return false;
+	}
+
 	/// <summary>The column and row of a day of the shown month, Monday first.</summary>
 	public static int[] Cell(DateTime d)
 	{

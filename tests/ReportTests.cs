@@ -28,12 +28,6 @@ public class ReportTests
 		}).ToArray();
 	}
 
-	/// <summary>True when the fore layer has black text in the row band starting at base unit y, right of base unit x.</summary>
-	static bool Ink(CEnhancedForm f, int x, int y)
-	{
-		return Enumerable.Range(y * 2, 24).Any(py => Enumerable.Range(x * 2, 120).Any(px => f.foreBitmap.GetPixel(px, py).ToArgb() == -16777216));
-	}
-
 	[Fact]
 	public void DayInfoShowsTheSevenRowsAndTodayKeepsTheChosenDay()
 	{
@@ -47,7 +41,7 @@ public class ReportTests
 				CEnhancedForm info = r.Get<CEnhancedForm>("_fminfo");
 				Assert.True(info.Visible);
 				foreach (int y in new[] { 5, 30, 55, 80, 105, 130, 155 })
-					Assert.True(Ink(info, 5, y) && (y > 105 || Ink(info, 105, y)), "row " + y);
+					Assert.True(Run.Ink(info.foreBitmap, 5, y) && (y > 105 || Run.Ink(info.foreBitmap, 105, y)), "row " + y);
 				string chosen = r.Var("var_curt");
 				r.Click("_btntodinf");
 				Assert.Equal(chosen, r.Var("var_curt"));
@@ -68,7 +62,7 @@ public class ReportTests
 				Assert.True(r.Get<Form>("_stat").Visible);
 				Assert.Equal(new[] { "2", "28", "30", "29", "80" }, new[] { r.Var("var_numc"), r.Var("var_minc"), r.Var("var_maxc"), r.Var("var_avec"), r.Var("var_nadp") });
 				foreach (int y in new[] { 5, 30, 55, 80, 105 })
-					Assert.True(Ink(r.Get<CEnhancedForm>("_stat"), 175, y), "row " + y);
+					Assert.True(Run.Ink(r.Get<CEnhancedForm>("_stat").foreBitmap, 175, y), "row " + y);
 			},
 		}).ToArray());
 	}
@@ -111,7 +105,7 @@ public class ReportTests
 			() => r.Click("_mnzader"),
 			() =>
 			{
-				Assert.True(Ink(r.Get<CEnhancedForm>("_zader"), 165, 30));
+				Assert.True(Run.Ink(r.Get<CEnhancedForm>("_zader").foreBitmap, 165, 30));
 				// Ovulation 14 days before the next start (28 April + 29), the due date 266 days after it.
 				Assert.Equal(new DateTime(2024, 4, 28).AddDays(29 - 14 + 266), new DateTime(long.Parse(r.Var("var_gort"))));
 				r.Click("_btnadvanced");
