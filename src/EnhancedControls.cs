@@ -104,22 +104,13 @@ namespace Telnorel.EnhancedControls
 			get { return foreBitmap != null; }
 			set
 			{
-				if (value == ForeLayer)
+				// The program only ever turns the layer on.
+				if (!value || foreBitmap != null)
 					return;
-				if (value)
-				{
-					foreBitmap = new Bitmap(backBitmap.Width, backBitmap.Height, PixelFormat.Format32bppArgb);
-					foreGraphics = Graphics.FromImage(foreBitmap);
-					foreGraphics.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
-					foreGraphics.Clear(b4pObject.transColor);
-				}
-				else
-				{
-					foreGraphics.Dispose();
-					foreBitmap.Dispose();
-					foreGraphics = null;
-					foreBitmap = null;
-				}
+				foreBitmap = new Bitmap(backBitmap.Width, backBitmap.Height, PixelFormat.Format32bppArgb);
+				foreGraphics = Graphics.FromImage(foreBitmap);
+				foreGraphics.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
+				foreGraphics.Clear(b4pObject.transColor);
 				Invalidate();
 			}
 		}
@@ -255,7 +246,6 @@ namespace Telnorel.EnhancedControls
 			}
 			return base.ProcessDialogKey(keyData);
 		}
-
 	}
 
 	public class CEnhancedPanel : Panel
@@ -269,7 +259,6 @@ namespace Telnorel.EnhancedControls
 		public void AddEvents()
 		{
 		}
-
 	}
 
 	public class CEnhancedLabel : Label
@@ -279,7 +268,6 @@ namespace Telnorel.EnhancedControls
 		public CEnhancedLabel(b4p b4pObject)
 		{
 		}
-
 	}
 
 	public class CEnhancedButton : Button
@@ -296,7 +284,6 @@ namespace Telnorel.EnhancedControls
 		{
 			Click += delegate { CEnhancedObject.Run(b4pObject, name + "_click"); };
 		}
-
 	}
 
 	/// <summary>A flat button that shows its image centred.</summary>
@@ -356,7 +343,6 @@ namespace Telnorel.EnhancedControls
 			GotFocus += delegate { CEnhancedObject.Run(b4pObject, name + "_gotfocus"); };
 			LostFocus += delegate { CEnhancedObject.Run(b4pObject, name + "_lostfocus"); };
 		}
-
 	}
 
 	public class CEnhancedCombo : ComboBox
@@ -378,7 +364,6 @@ namespace Telnorel.EnhancedControls
 					CEnhancedObject.Run(b4pObject, name + "_selectionchanged", SelectedIndex.ToString(b4p.cul), Items[SelectedIndex].ToString());
 			};
 		}
-
 	}
 
 	public class CEnhancedListBox : ListBox
@@ -400,7 +385,6 @@ namespace Telnorel.EnhancedControls
 					CEnhancedObject.Run(b4pObject, name + "_selectionchanged", SelectedIndex.ToString(b4p.cul), Items[SelectedIndex].ToString());
 			};
 		}
-
 	}
 
 	/// <summary>A read-only grid that shows the rows of dataTable.</summary>
@@ -444,7 +428,6 @@ namespace Telnorel.EnhancedControls
 		public void AddEvents()
 		{
 		}
-
 	}
 
 	/// <summary>The device's day picker settings; a desktop picker keeps them only.</summary>
@@ -478,7 +461,6 @@ namespace Telnorel.EnhancedControls
 		{
 			ValueChanged += delegate { CEnhancedObject.Run(b4pObject, name + "_valuechanged"); };
 		}
-
 	}
 
 	/// <summary>A menu item: on a form's menu bar or under another menu item.</summary>
@@ -510,7 +492,6 @@ namespace Telnorel.EnhancedControls
 		{
 			Click += delegate { CEnhancedObject.Run(b4pObject, name + "_click"); };
 		}
-
 	}
 
 	public class CStreamRandom : FileStream, IStream

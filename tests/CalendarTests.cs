@@ -49,7 +49,7 @@ public class CalendarTests
 			int[] today = Run.Cell(DateTime.Now);
 			Assert.Equal(Orange, r.Pixel(today[0], today[1], 25));
 			Assert.Equal(DateTime.Today, Curt(r));
-			Assert.NotEqual(main.foreBitmap.GetPixel((14 + (today[0] - 1) * 30) * 2 + 1, (23 + (today[1] - 1) * 30) * 2 + 1).ToArgb(), Red);
+			Assert.NotEqual(Red, main.foreBitmap.GetPixel((14 + (today[0] - 1) * 30) * 2 + 1, (23 + (today[1] - 1) * 30) * 2 + 1).ToArgb());
 		});
 	}
 
