@@ -42,7 +42,7 @@ return "";
 private string _btnnewok_click() {
 try {
 string var_name = _ednewuser.Text;
-if (CompareEqual(var_name, ""))
+if (var_name == "")
 { MessageBox.Show("Введите имя пользователя!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 _ednewuser.Focus();
 } else if (_cbname.Items.Contains(var_name))
@@ -51,7 +51,7 @@ _ednewuser.Focus();
 } else if (_ednewpass.Text != _ednewpassrep.Text)
 { MessageBox.Show("Пароли не совпадают!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 _ednewpass.Focus();
-} else if (CompareEqual(_edanimal.Text, ""))
+} else if (_edanimal.Text == "")
 { MessageBox.Show("Введите ответ на вопрос!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 _edanimal.Focus();
 } else
@@ -171,13 +171,14 @@ return "";
 }
 private string _testnotesday(string var_t) {
 try {
-string var_pos = "";
-dateFormat = "yyyyMMdd";
-var_pos = var_snotes.IndexOf("[User]" + var_suser + "[Date]" + new DateTime((long)(var_t == "" ? 0d : double.Parse(var_t, cul))).ToString(dateFormat, cul), 0).ToString(cul);
-if (CompareEqual(var_pos, "-1") || CompareEqual(_parsedata(var_snotes, "[Note]", var_pos), ""))
-{ return "false";
-}
-return "true";
+string var_old = "";
+string var_note = "";
+// var_curt is set to that day only for the lookup, then restored, as _btntodinf_click does.
+var_old = var_curt;
+var_curt = var_t;
+var_note = _getnote();
+var_curt = var_old;
+return var_note == "" ? "false" : "true";
 } catch (Exception var_ex) {
 ShowError(var_ex, "_testnotesday");
 return "false";
