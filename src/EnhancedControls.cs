@@ -76,6 +76,7 @@ namespace Telnorel.EnhancedControls
 		public Graphics foreGraphics;
 		private Bitmap myBitmap;
 		private bool closed;
+		private bool menuShown;
 
 		public CEnhancedForm(b4p b4pObject)
 		{
@@ -206,7 +207,8 @@ namespace Telnorel.EnhancedControls
 		{
 			MouseDown += delegate(object s, MouseEventArgs e) { Mouse("mousedown", e); };
 			MouseUp += delegate(object s, MouseEventArgs e) { Mouse("mouseup", e); };
-			MouseMove += delegate(object s, MouseEventArgs e) { Mouse("mousemove", e); };
+			// As with a stylus, the pointer moves the program's cursor only while it is pressed.
+			MouseMove += delegate(object s, MouseEventArgs e) { if (e.Button != MouseButtons.None) Mouse("mousemove", e); };
 			KeyPreview = true;
 		}
 
@@ -221,12 +223,24 @@ namespace Telnorel.EnhancedControls
 		}
 
 		/// <summary>
-		/// Keys that reach the form itself (not typed into a shown text box or list) go to the
-		/// form's keypress handler as decimal key codes: "13" Enter, "37".."40" the arrows.
+		/// Keys that reach the form itself (not typed into a shown text box or list, nor taken by
+		/// an open context menu) go to the form's keypress handler as decimal key codes: "13"
+		/// Enter, "37".."40" the arrows.
 		/// </summary>
 		private bool KeysToForm()
 		{
-			return !(ActiveControl is TextBoxBase || ActiveControl is ListControl) || !ActiveControl.Visible;
+			return !menuShown && (!(ActiveControl is TextBoxBase || ActiveControl is ListControl) || !ActiveControl.Visible);
+		}
+
+		/// <summary>The context menu runs its own loop inside WM_CONTEXTMENU (0x7B), keys included.</summary>
+		protected override void WndProc(ref Message m)
+		{
+			bool menu = m.Msg == 0x7B;
+			if (menu)
+				menuShown = true;
+			base.WndProc(ref m);
+			if (menu)
+				menuShown = false;
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)

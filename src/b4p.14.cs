@@ -180,7 +180,7 @@ namespace Telnorel
 					 var_password += var_key; 
 				}
 				 _edpass.handled = true; 
-				 ((Control)(_edpass)).Text = Other.SubString("", 0, (int)((double)(var_password.Length))).Replace(" ", "*"); 
+				 ((Control)(_edpass)).Text = Other.SubString(new string(' ', var_password.Length), 0, (int)((double)(var_password.Length))).Replace(" ", "*"); 
 				 ((TextBoxBase)(_edpass)).SelectionStart = (int)((double)(((Control)(_edpass)).Text.Length)); 
 				 return "";
 			} catch(Exception e) {

@@ -48,14 +48,15 @@ public class AccountTests
 	{
 		Run.Clean();
 		Run r = new Run();
-		Action[] steps = r.NewUserAndLogin("Анна", "12");
+		Action[] steps = r.NewUserAndLogin("Анна", "ab");
 		steps[2] = () =>
 		{
 			r.Type("_edpass", "13");
+			Assert.Equal("**", r.Get<TextBox>("_edpass").Text);
 			r.Click("_btnok");
 			Assert.Equal("", r.Get<TextBox>("_edpass").Text);
 			Assert.Equal("", r.Var("var_password"));
-			r.Type("_edpass", "12\r");
+			r.Type("_edpass", "abx\b\r");
 		};
 		r.Go(steps[0], steps[1], steps[2], () =>
 		{

@@ -169,6 +169,9 @@ public class CalendarTests
 			() =>
 			{
 				int[] a = Run.Cell(new DateTime(2024, 3, 4)), b = Run.Cell(new DateTime(2024, 3, 12));
+				r.Press("OnMouseDown", a[0], a[1], MouseButtons.Right);
+				r.Press("OnMouseMove", b[0], b[1], MouseButtons.None);
+				Assert.Equal(new DateTime(2024, 3, 4), Curt(r));
 				r.Press("OnMouseDown", a[0], a[1]);
 				r.Press("OnMouseMove", b[0], b[1]);
 				Assert.True(r.Get<Control>("_pninfo1").Visible);
