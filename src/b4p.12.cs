@@ -214,6 +214,7 @@ string var_pos = "";
 if (File.Exists(Path.Combine(b4pdir, "sync.dats")))
 { MessageBox.Show("Обнаружена незавершенная синхронизация!\r\nПерезапустите программу для завершения!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 _main.close();
+return "";
 }
 Cursor.Current = Cursors.WaitCursor;
 // The file is deleted first because OpenOrCreate does not truncate, and a shorter write would
@@ -266,6 +267,8 @@ GC.Collect();
 Cursor.Current = Cursors.Default;
 return "";
 } catch (Exception var_ex) {
+if (htStreams.Contains("f1")) { ((IStream)htStreams["f1"]).Close(); htStreams.Remove("f1"); }
+if (htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); }
 ShowError(var_ex, "_writesdat");
 return "";
 }

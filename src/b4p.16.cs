@@ -349,7 +349,7 @@ namespace Telnorel
 						// 4. A file with no carriage return imports no notes.
 						var_dif = (var_str.IndexOf(('\r').ToString(cul),0)).ToString(cul);
 						if (CompareEqual(var_dif,(-1).ToString(cul)) == false) {
-							var_notes = Other.SubString(var_str, (int)((((var_dif==""?0:Double.Parse(var_dif,cul))+1))), (int)((var_str.Length - (var_dif==""?0:Double.Parse(var_dif,cul)))));
+							var_notes = Other.SubString(var_str, (int)((((var_dif==""?0:Double.Parse(var_dif,cul))+1))), (int)((var_str.Length - (var_dif==""?0:Double.Parse(var_dif,cul)) - 1)));
 							var_str = Other.SubString(var_str, 0, (int)((var_dif==""?0:Double.Parse(var_dif,cul))));
 						} else {
 							var_notes = "";
@@ -377,6 +377,7 @@ namespace Telnorel
 				}
 				return "";
 			} catch (Exception E) {
+				if (htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); }
 				if (err_subroutine_pointer > 0) {
 					err_btnimport_click = err_subroutine_pointer;
 					localVars = new System.String[] { var_all, var_path, var_str, var_msg, var_notes, var_dif };

@@ -232,6 +232,14 @@ namespace Telnorel
         {
             try {
                 Cursor.Current = (bool.Parse("true".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default);
+                // These allocations are replaced straight away by the StringToBytes and Encrypt
+                // results.
+                this.var_dat = new byte[((int)(var_snotes.Length))];
+                this.var_dats = new byte[((int)(var_snotes.Length))];
+                this.var_dat = this._bit.StringToBytes(var_snotes, 0, ((int)(var_snotes.Length)));
+                // The whole note store is encrypted with var_secret as one block before the old
+                // file is deleted, and written in a single WriteBytes call.
+                this.var_dats = this._dbc.Encrypt(this.var_secret, ((byte[])(this.var_dat)));
                 if ((File.Exists(Path.Combine(this.b4pdir, "notes.dat")).ToString(cul).ToLower(cul).ToLower(cul) == "true")) {
                     File.Delete(Path.Combine(this.b4pdir, "notes.dat"));
                 }
@@ -245,14 +253,6 @@ namespace Telnorel
                 this._file = new BinaryFile.BinaryFile(((System.IO.Stream)(this.htStreams["f1"])), bool.Parse("true".ToLower(cul)));
                 this.htControls.Add("_file", this._file);
                 if ((CEnhancedObject.htShemotAzamim.Contains(this._file) != true)) CEnhancedObject.htShemotAzamim.Add(this._file, "_file");
-                // These allocations are replaced straight away by the StringToBytes and Encrypt
-                // results.
-                this.var_dat = new byte[((int)(var_snotes.Length))];
-                this.var_dats = new byte[((int)(var_snotes.Length))];
-                this.var_dat = this._bit.StringToBytes(var_snotes, 0, ((int)(var_snotes.Length)));
-                // The whole note store is encrypted with var_secret as one block and written in a
-                // single WriteBytes call.
-                this.var_dats = this._dbc.Encrypt(this.var_secret, ((byte[])(this.var_dat)));
                 this._file.WriteBytes(((byte[])(this.var_dats)));
                 // The stream is closed and unregistered so the next save can add "f1" again.
                 if ((this.htStreams.Contains("f1") == true)) {
@@ -268,6 +268,7 @@ namespace Telnorel
                 return "";
             }
             catch (System.Exception var_e) {
+                if (this.htStreams.Contains("f1")) { ((IStream)(this.htStreams["f1"])).Close(); this.htStreams.Remove("f1"); }
                 ShowError(var_e, "_savesnotes");
                 return "";
             }

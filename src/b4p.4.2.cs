@@ -9,6 +9,7 @@ using Telnorel.EnhancedControls;
 		string var_rst = "";
 		_import.show();
 		htControls.Remove("_flb");
+		CEnhancedObject.htShemotAzamim.Remove(_flb);
 		_flb =  new FormLib.FormLib((System.Windows.Forms.Form)(CEnhancedObject.GetControlStringOrRef("Import")), this);
 		htControls.Add("_flb", _flb);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_flb)) CEnhancedObject.htShemotAzamim.Add(_flb,"_flb");

@@ -385,6 +385,7 @@ public partial class b4p
 		}
 		catch(Exception _localException)
 		{
+			if(htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); }
 			if (err > 0)
 			{
 				err_exportdata=err;

@@ -11,6 +11,7 @@ using Telnorel.EnhancedControls;
 		{
 		((int)System.Windows.Forms.MessageBox.Show("Обнаружена незавершенная синхронизация!"+((char) 13).ToString(cul)+((char) 10).ToString(cul)+"Перезапустите программу для завершения!", "Внимание!", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
 		_main.close();
+		return "";
 		}
 		System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
 		// With no notes, a single CR is passed in place of an empty string, so _resort always gets
@@ -51,7 +52,7 @@ using Telnorel.EnhancedControls;
 		System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
 		return "";
 		}
-		catch (System.Exception __ex) {ShowError(__ex, "_writesndat");}
+		catch (System.Exception __ex) {if (htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); } ShowError(__ex, "_writesndat");}
 		return "";}
 		string _app_start()
 		{try {

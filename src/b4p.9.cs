@@ -323,6 +323,7 @@ namespace Telnorel {
             string var_g = "";
             try {
                 var_e = ((System.Windows.Forms.ListControl)_lbselnote).SelectedIndex.ToString(cul);
+                if (CompareEqual(var_e, "-1")) return "";
                 var_a = (_lbselnote.Items[(int)((var_e == "" ? 0 : double.Parse(var_e, cul)))]).ToString();
                 var_b = ((int)(MessageBox.Show("Удалить заметку " + var_a + " ?", "Внимание!", 
                     MessageBoxButtons.YesNo, 

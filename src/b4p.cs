@@ -198,10 +198,15 @@ namespace Telnorel
 							}
 						}
 						// -1 means no start fell in the previous month, and the last recorded
-						// cycle is used as the index.
+						// cycle that is not after the shown month is used as the index.
 						if (CompareEqual(var_color1, (-1d).ToString(cul)))
 						{
 							var_color1 = (_cycles.Count - 1d).ToString(cul);
+							while ((var_color1 == "" ? 0: double.Parse(var_color1, cul)) > 0 && string.CompareOrdinal(Other.SubString(_cycles[(int)(var_color1 == "" ? 0: double.Parse(var_color1, cul))].ToString(), 0, 6), (new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).ToString("yyyyMM", cul)) > 0)
+							{
+								var_color1 = ((var_color1 == "" ? 0: double.Parse(var_color1, cul)) - 1).ToString(cul);
+							}
+							var_mixdate = Other.DateTimeParse(_cycles[(int)(var_color1 == "" ? 0: double.Parse(var_color1, cul))].ToString(), dateFormat).ToString(cul);
 						}
 						// If the anchor start already lies in the shown month, the index moves
 						// back one cycle so that the days before it are still covered. The date is

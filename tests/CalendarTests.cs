@@ -22,9 +22,9 @@ public class CalendarTests
 	}
 
 	/// <summary>Right-clicks the cell of that day of the shown month and chooses the menu item.</summary>
-	static void Mark(Run r, int day, string item)
+	static void Mark(Run r, int day, string item, int month = 3)
 	{
-		int[] c = Run.Cell(new DateTime(2024, 3, day));
+		int[] c = Run.Cell(new DateTime(2024, month, day));
 		r.Press("OnMouseDown", c[0], c[1], MouseButtons.Right);
 		r.Press("OnMouseUp", c[0], c[1], MouseButtons.Right);
 		r.Menu(item);
@@ -88,12 +88,30 @@ public class CalendarTests
 				Assert.NotEqual(Red, At(r, 10));
 				Assert.NotEqual(Blue, At(r, 5, 9));
 				Assert.Equal(Magenta, At(r, 29));
+				r.Click("_ibtnright");
+				Mark(r, 1, "Добавить цикл...", 4);
+				r.Click("_ibtnright");
+				Mark(r, 1, "Добавить цикл...", 5);
+			},
+			() =>
+			{
+				for (int i = 0; i < 4; i++)
+					r.Click("_ibtnleft");
+				Mark(r, 31, "Добавить цикл...", 1);
+			},
+			() =>
+			{
+				// February holds no start, so March is read from 31 January on.
+				r.Click("_ibtnright");
+				r.Click("_ibtnright");
+				Assert.Equal(Cyan, At(r, 18));
+				Assert.Equal(Green, At(r, 13));
 			},
 		}).ToArray());
 		Assert.Equal("Добавить цикл 1 марта 2024 г.?", r.Messages[1]);
 		byte[] toc = File.ReadAllBytes(Path.Combine(Run.Dir, "toc.dat"));
 		byte[] plain = new Common.Crypto().Decrypt("primaryid", toc);
-		Assert.EndsWith("[Data]c20240301", new Bitwise.Bitwise().BytesToString(plain, 0, plain.Length));
+		Assert.EndsWith("[Data]c20240301c20240401c20240501c20240131", new Bitwise.Bitwise().BytesToString(plain, 0, plain.Length));
 	}
 
 	[Fact]
