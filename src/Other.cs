@@ -45,7 +45,7 @@ namespace Telnorel
 		}
 
 		/// <summary>An ascending order of equal-length digit strings (n 1: yyyyMMdd, n 2: ticks).</summary>
-		public IComparer GetComparar(int n)
+		public IComparer GetComparer(int n)
 		{
 			return new CCompareNumbers();
 		}

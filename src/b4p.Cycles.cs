@@ -53,7 +53,7 @@ namespace Telnorel
 				}
 				// Sorting by date makes each difference below between neighbours a positive gap,
 				// assuming the comparer orders ascending.
-				_cycles.Sort(this.Other.GetComparar(1));
+				_cycles.Sort(this.Other.GetComparer(1));
 				
 				// The number of gaps is one less than the number of starts. With a single start
 				// there are no gaps and everything is zeroed.
@@ -163,8 +163,8 @@ namespace Telnorel
 				a = m;
 				
 				// m becomes the last day of the current month, using the day count in
-				// var_nummohths for that month.
-				m = new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).AddYears(0).AddMonths(0).AddDays(((double)(((int[])var_nummohths))[((int)((double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Month) - 1d))] - (double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day))).Ticks.ToString(cul);
+				// var_nummonths for that month.
+				m = new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).AddYears(0).AddMonths(0).AddDays(((double)(((int[])var_nummonths))[((int)((double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Month) - 1d))] - (double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day))).Ticks.ToString(cul);
 				
 				// a becomes the first day of the current month.
 				a = new System.DateTime((long)(a == "" ? 0d : double.Parse(a, cul))).AddYears(0).AddMonths(0).AddDays(0d - (new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day - 1d)).Ticks.ToString(cul);

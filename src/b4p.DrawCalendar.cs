@@ -58,7 +58,7 @@ namespace Telnorel
 				_lbinfocap.Text = (_lbinfocap.Text)+("~Дата родов**:"+(('\r').ToString(cul))+(('\n').ToString(cul)));
 				_lbinfocap.Text = (_lbinfocap.Text)+("Заметка:");
 				var_j = "0";
-				// Twelve month names, indexes 0 to 11, which match Month minus 1 on line 67.
+				// Twelve month names, indexes 0 to 11, which match Month minus 1 below.
 				for (var_k = Double.Parse(var_j,cul); var_k <= 11; var_k = var_k + 1) {
 					_cbmonth.Items.Add(((string[])var_months)[(int)((var_j==""?0:Double.Parse(var_j,cul)))] ?? "");
 					var_j = (var_k + 1).ToString(cul);

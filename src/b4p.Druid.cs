@@ -8,105 +8,105 @@ namespace Telnorel {
     public partial class b4p
     {
         // Общие функции
-        string _getdruid(string oeh_var_dz)
+        string _getdruid(string var_dz)
         {
-            string oeh_var_draw = "";
-            string oeh_var_ret= "";
-            string oeh_var_peredruid= "";
-            string oeh_var_vedruid= "";
-            string oeh_var_m= "";
+            string var_day = "";
+            string var_ret= "";
+            string var_peredruid= "";
+            string var_vedruid= "";
+            string var_month= "";
             try
             {
-                oeh_var_peredruid = (-1d).ToString(cul);
-                oeh_var_draw=new DateTime((long)(oeh_var_dz==""?0:Double.Parse(oeh_var_dz, cul))).Day.ToString(cul);
-                oeh_var_m=new DateTime((long)(oeh_var_dz==""?0:Double.Parse(oeh_var_dz, cul))).Month.ToString(cul);
-                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 23 && CompareEqual(oeh_var_m,"12")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 1 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 4 && CompareEqual(oeh_var_m,"7")))
+                var_peredruid = (-1d).ToString(cul);
+                var_day=new DateTime((long)(var_dz==""?0:Double.Parse(var_dz, cul))).Day.ToString(cul);
+                var_month=new DateTime((long)(var_dz==""?0:Double.Parse(var_dz, cul))).Month.ToString(cul);
+                if((double.Parse(var_day==""?"0":var_day, cul) >= 23 && CompareEqual(var_month,"12")) || (double.Parse(var_day==""?"0":var_day, cul) <= 1 && CompareEqual(var_month,"1")) || (double.Parse(var_day==""?"0":var_day, cul) >= 25 && CompareEqual(var_month,"6")) || (double.Parse(var_day==""?"0":var_day, cul) <= 4 && CompareEqual(var_month,"7")))
                     {
-                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                     }else{
-                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 2 && CompareEqual(oeh_var_m,"1") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 5 && CompareEqual(oeh_var_m,"7") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 14 && CompareEqual(oeh_var_m,"7")))
+                        if((double.Parse(var_day==""?"0":var_day, cul) >= 2 && CompareEqual(var_month,"1") && double.Parse(var_day==""?"0":var_day, cul) <= 11 && CompareEqual(var_month,"1")) || (double.Parse(var_day==""?"0":var_day, cul) >= 5 && CompareEqual(var_month,"7") && double.Parse(var_day==""?"0":var_day, cul) <= 14 && CompareEqual(var_month,"7")))
                         {
-                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                         }else{
-                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"1") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 24 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 15 && CompareEqual(oeh_var_m,"7") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 25 && CompareEqual(oeh_var_m,"7")))
+                            if((double.Parse(var_day==""?"0":var_day, cul) >= 12 && CompareEqual(var_month,"1") && double.Parse(var_day==""?"0":var_day, cul) <= 24 && CompareEqual(var_month,"1")) || (double.Parse(var_day==""?"0":var_day, cul) >= 15 && CompareEqual(var_month,"7") && double.Parse(var_day==""?"0":var_day, cul) <= 25 && CompareEqual(var_month,"7")))
                             {
-                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                             }else{
-                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"1")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 26 && CompareEqual(oeh_var_m,"7")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 4 && CompareEqual(oeh_var_m,"8")))
+                                if((double.Parse(var_day==""?"0":var_day, cul) >= 25 && CompareEqual(var_month,"1")) || (double.Parse(var_day==""?"0":var_day, cul) <= 3 && CompareEqual(var_month,"2")) || (double.Parse(var_day==""?"0":var_day, cul) >= 26 && CompareEqual(var_month,"7")) || (double.Parse(var_day==""?"0":var_day, cul) <= 4 && CompareEqual(var_month,"8")))
                                 {
-                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                    var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                 }else{
-                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 8 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 5 && CompareEqual(oeh_var_m,"8") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"8")))
+                                    if((double.Parse(var_day==""?"0":var_day, cul) >= 4 && CompareEqual(var_month,"2") && double.Parse(var_day==""?"0":var_day, cul) <= 8 && CompareEqual(var_month,"2")) || (double.Parse(var_day==""?"0":var_day, cul) >= 5 && CompareEqual(var_month,"8") && double.Parse(var_day==""?"0":var_day, cul) <= 13 && CompareEqual(var_month,"8")))
                                     {
-                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                     }else{
-                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 9 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 18 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"8") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"8")))
+                                        if((double.Parse(var_day==""?"0":var_day, cul) >= 9 && CompareEqual(var_month,"2") && double.Parse(var_day==""?"0":var_day, cul) <= 18 && CompareEqual(var_month,"2")) || (double.Parse(var_day==""?"0":var_day, cul) >= 14 && CompareEqual(var_month,"8") && double.Parse(var_day==""?"0":var_day, cul) <= 23 && CompareEqual(var_month,"8")))
                                         {
-                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                         }else{
-                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 19 && CompareEqual(oeh_var_m,"2") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 29 && CompareEqual(oeh_var_m,"2")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"8")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 2 && CompareEqual(oeh_var_m,"9")))
+                                            if((double.Parse(var_day==""?"0":var_day, cul) >= 19 && CompareEqual(var_month,"2") && double.Parse(var_day==""?"0":var_day, cul) <= 29 && CompareEqual(var_month,"2")) || (double.Parse(var_day==""?"0":var_day, cul) >= 24 && CompareEqual(var_month,"8")) || (double.Parse(var_day==""?"0":var_day, cul) <= 2 && CompareEqual(var_month,"9")))
                                             {
-                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                             }else{
-                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 10 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 3 && CompareEqual(oeh_var_m,"9") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 12 && CompareEqual(oeh_var_m,"9")))
+                                                if((double.Parse(var_day==""?"0":var_day, cul) >= 1 && CompareEqual(var_month,"3") && double.Parse(var_day==""?"0":var_day, cul) <= 10 && CompareEqual(var_month,"3")) || (double.Parse(var_day==""?"0":var_day, cul) >= 3 && CompareEqual(var_month,"9") && double.Parse(var_day==""?"0":var_day, cul) <= 12 && CompareEqual(var_month,"9")))
                                                 {
-                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                    var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                 }else{
-                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 11 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 13 && CompareEqual(oeh_var_m,"9") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 22 && CompareEqual(oeh_var_m,"9")))
+                                                    if((double.Parse(var_day==""?"0":var_day, cul) >= 11 && CompareEqual(var_month,"3") && double.Parse(var_day==""?"0":var_day, cul) <= 20 && CompareEqual(var_month,"3")) || (double.Parse(var_day==""?"0":var_day, cul) >= 13 && CompareEqual(var_month,"9") && double.Parse(var_day==""?"0":var_day, cul) <= 22 && CompareEqual(var_month,"9")))
                                                     {
-                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                     }else{
-                                                        if(CompareEqual(oeh_var_draw,"21") && CompareEqual(oeh_var_m,"3"))
+                                                        if(CompareEqual(var_day,"21") && CompareEqual(var_month,"3"))
                                                         {
-                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                         }else{
-                                                            if(CompareEqual(oeh_var_draw,"23") && CompareEqual(oeh_var_m,"9"))
+                                                            if(CompareEqual(var_day,"23") && CompareEqual(var_month,"9"))
                                                             {
-                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                             }else{
-                                                                if(CompareEqual(oeh_var_draw,"24") && CompareEqual(oeh_var_m,"6"))
+                                                                if(CompareEqual(var_day,"24") && CompareEqual(var_month,"6"))
                                                                 {
-                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                    var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                 }else{
-                                                                    if((CompareEqual(oeh_var_draw,"21") && CompareEqual(oeh_var_m,"12")) || (CompareEqual(oeh_var_draw,"22") && CompareEqual(oeh_var_m,"12")))
+                                                                    if((CompareEqual(var_day,"21") && CompareEqual(var_month,"12")) || (CompareEqual(var_day,"22") && CompareEqual(var_month,"12")))
                                                                     {
-                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                     }else{
-                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 22 && CompareEqual(oeh_var_m,"3") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 31 && CompareEqual(oeh_var_m,"3")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"9")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"10")))
+                                                                        if((double.Parse(var_day==""?"0":var_day, cul) >= 22 && CompareEqual(var_month,"3") && double.Parse(var_day==""?"0":var_day, cul) <= 31 && CompareEqual(var_month,"3")) || (double.Parse(var_day==""?"0":var_day, cul) >= 24 && CompareEqual(var_month,"9")) || (double.Parse(var_day==""?"0":var_day, cul) <= 3 && CompareEqual(var_month,"10")))
                                                                         {
-                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                         }else{
-                                                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 10 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"10") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"10")))
+                                                                            if((double.Parse(var_day==""?"0":var_day, cul) >= 1 && CompareEqual(var_month,"4") && double.Parse(var_day==""?"0":var_day, cul) <= 10 && CompareEqual(var_month,"4")) || (double.Parse(var_day==""?"0":var_day, cul) >= 4 && CompareEqual(var_month,"10") && double.Parse(var_day==""?"0":var_day, cul) <= 13 && CompareEqual(var_month,"10")))
                                                                             {
-                                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                             }else{
-                                                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 11 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"10") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"10")))
+                                                                                if((double.Parse(var_day==""?"0":var_day, cul) >= 11 && CompareEqual(var_month,"4") && double.Parse(var_day==""?"0":var_day, cul) <= 20 && CompareEqual(var_month,"4")) || (double.Parse(var_day==""?"0":var_day, cul) >= 14 && CompareEqual(var_month,"10") && double.Parse(var_day==""?"0":var_day, cul) <= 23 && CompareEqual(var_month,"10")))
                                                                                 {
-                                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                    var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                 }else{
-                                                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 21 && CompareEqual(oeh_var_m,"4") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 30 && CompareEqual(oeh_var_m,"4")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 24 && CompareEqual(oeh_var_m,"10")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 2 && CompareEqual(oeh_var_m,"11")))
+                                                                                    if((double.Parse(var_day==""?"0":var_day, cul) >= 21 && CompareEqual(var_month,"4") && double.Parse(var_day==""?"0":var_day, cul) <= 30 && CompareEqual(var_month,"4")) || (double.Parse(var_day==""?"0":var_day, cul) >= 24 && CompareEqual(var_month,"10")) || (double.Parse(var_day==""?"0":var_day, cul) <= 2 && CompareEqual(var_month,"11")))
                                                                                     {
-                                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                     }else{
-                                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 1 && CompareEqual(oeh_var_m,"5") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 14 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 3 && CompareEqual(oeh_var_m,"11") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"11")))
+                                                                                        if((double.Parse(var_day==""?"0":var_day, cul) >= 1 && CompareEqual(var_month,"5") && double.Parse(var_day==""?"0":var_day, cul) <= 14 && CompareEqual(var_month,"5")) || (double.Parse(var_day==""?"0":var_day, cul) >= 3 && CompareEqual(var_month,"11") && double.Parse(var_day==""?"0":var_day, cul) <= 11 && CompareEqual(var_month,"11")))
                                                                                         {
-                                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                         }else{
-                                                                                            if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 15 && CompareEqual(oeh_var_m,"5") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 24 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"11") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 21 && CompareEqual(oeh_var_m,"11")))
+                                                                                            if((double.Parse(var_day==""?"0":var_day, cul) >= 15 && CompareEqual(var_month,"5") && double.Parse(var_day==""?"0":var_day, cul) <= 24 && CompareEqual(var_month,"5")) || (double.Parse(var_day==""?"0":var_day, cul) >= 12 && CompareEqual(var_month,"11") && double.Parse(var_day==""?"0":var_day, cul) <= 21 && CompareEqual(var_month,"11")))
                                                                                             {
-                                                                                                oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                             }else{
-                                                                                                if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 25 && CompareEqual(oeh_var_m,"5")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 3 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 22 && CompareEqual(oeh_var_m,"11")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 1 && CompareEqual(oeh_var_m,"12")))
+                                                                                                if((double.Parse(var_day==""?"0":var_day, cul) >= 25 && CompareEqual(var_month,"5")) || (double.Parse(var_day==""?"0":var_day, cul) <= 3 && CompareEqual(var_month,"6")) || (double.Parse(var_day==""?"0":var_day, cul) >= 22 && CompareEqual(var_month,"11")) || (double.Parse(var_day==""?"0":var_day, cul) <= 1 && CompareEqual(var_month,"12")))
                                                                                                 {
-                                                                                                    oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                    var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                                 }else{
-                                                                                                    if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 4 && CompareEqual(oeh_var_m,"6") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 13 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 2 && CompareEqual(oeh_var_m,"12") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 11 && CompareEqual(oeh_var_m,"12")))
+                                                                                                    if((double.Parse(var_day==""?"0":var_day, cul) >= 4 && CompareEqual(var_month,"6") && double.Parse(var_day==""?"0":var_day, cul) <= 13 && CompareEqual(var_month,"6")) || (double.Parse(var_day==""?"0":var_day, cul) >= 2 && CompareEqual(var_month,"12") && double.Parse(var_day==""?"0":var_day, cul) <= 11 && CompareEqual(var_month,"12")))
                                                                                                     {
-                                                                                                        oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                        var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                                     }else{
-                                                                                                        if((double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 14 && CompareEqual(oeh_var_m,"6") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 23 && CompareEqual(oeh_var_m,"6")) || (double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) >= 12 && CompareEqual(oeh_var_m,"12") && double.Parse(oeh_var_draw==""?"0":oeh_var_draw, cul) <= 20 && CompareEqual(oeh_var_m,"12")))
+                                                                                                        if((double.Parse(var_day==""?"0":var_day, cul) >= 14 && CompareEqual(var_month,"6") && double.Parse(var_day==""?"0":var_day, cul) <= 23 && CompareEqual(var_month,"6")) || (double.Parse(var_day==""?"0":var_day, cul) >= 12 && CompareEqual(var_month,"12") && double.Parse(var_day==""?"0":var_day, cul) <= 20 && CompareEqual(var_month,"12")))
                                                                                                         {
-                                                                                                            oeh_var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
+                                                                                                            var_peredruid = var_sgoros.IndexOf("".ToString(cul), 70000).ToString(cul);
                                                                                                         }
                                                                                                     }
                                                                                                 }
@@ -129,18 +129,18 @@ namespace Telnorel {
                             }
                         }
                     }
-                if(CompareEqual(oeh_var_peredruid,(-1d).ToString(cul)))
+                if(CompareEqual(var_peredruid,(-1d).ToString(cul)))
                     {
-                        oeh_var_ret= "";
+                        var_ret= "";
                     }else{
-                        oeh_var_vedruid=var_sgoros.IndexOf("EOF",int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul)).ToString(cul);
-                        oeh_var_ret= Other.SubString(var_sgoros,int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul),int.Parse(oeh_var_vedruid==""?"0":oeh_var_vedruid, cul) - int.Parse(oeh_var_peredruid==""?"0":oeh_var_peredruid, cul));
+                        var_vedruid=var_sgoros.IndexOf("EOF",int.Parse(var_peredruid==""?"0":var_peredruid, cul)).ToString(cul);
+                        var_ret= Other.SubString(var_sgoros,int.Parse(var_peredruid==""?"0":var_peredruid, cul),int.Parse(var_vedruid==""?"0":var_vedruid, cul) - int.Parse(var_peredruid==""?"0":var_peredruid, cul));
                     }
-                return oeh_var_ret;
+                return var_ret;
             }
-            catch(Exception oeh_e)
+            catch(Exception e)
             {
-                ShowError(oeh_e, "_getdruid");
+                ShowError(e, "_getdruid");
                 return "";
             }
         }//End of function _getdruid
@@ -167,9 +167,9 @@ namespace Telnorel {
                 inputPanel.Enabled = bool.Parse("false".ToLower(cul));
                 return "";
             }
-            catch(Exception oeh_e)
+            catch(Exception e)
             {
-                ShowError(oeh_e, "_mnabout_click");
+                ShowError(e, "_mnabout_click");
                 return "";
             }
         }//End of function _mnabout_click
@@ -183,9 +183,9 @@ namespace Telnorel {
                 _tbhelp.handled = bool.Parse("true".ToLower(cul));
                 return "";
             }
-            catch(Exception oeh_e)
+            catch(Exception e)
             {
-                ShowError(oeh_e, "_tbhelp_keypress");
+                ShowError(e, "_tbhelp_keypress");
                 return "";
             }
         }//End of function _tbhelp_keypress
@@ -200,48 +200,48 @@ namespace Telnorel {
                     }
                 return "";
             }
-            catch(Exception oeh_e)
+            catch(Exception e)
             {
-                ShowError(oeh_e, "_edexport_keypress");
+                ShowError(e, "_edexport_keypress");
                 return "";
             }
         }//End of function _edexport_keypress
 
         string _btndel_click()
         {
-            string oeh_var_passa = "";
-            string oeh_var_cname = "";
-            string oeh_var_r = "";
-            string oeh_var__length = "";
-            string oeh_var_ind = "";
-            string oeh_var_st = "";
+            string var_passa = "";
+            string var_cname = "";
+            string var_r = "";
+            string var_length = "";
+            string var_ind = "";
+            string var_st = "";
             try
             {
                 if(!CompareEqual(_cbname.SelectedIndex.ToString(cul),(-1d).ToString(cul)))
                     {
-                        oeh_var__length=_cbname.Items[int.Parse(_cbname.SelectedIndex.ToString(cul), cul)].ToString();
-                        oeh_var_cname=oeh_var__length;
-                        oeh_var_ind=var_sdat.IndexOf("]" + oeh_var__length + "[" ,0).ToString(cul);
-                        oeh_var_ind=(int.Parse(oeh_var_ind==""?"0":oeh_var_ind, cul)-5).ToString(cul);
-                        oeh_var_passa=_parsedata(var_sdat,"[Pass]",oeh_var_ind);
-                        if(!CompareEqual(oeh_var_passa,var_password))
+                        var_length=_cbname.Items[int.Parse(_cbname.SelectedIndex.ToString(cul), cul)].ToString();
+                        var_cname=var_length;
+                        var_ind=var_sdat.IndexOf("]" + var_length + "[" ,0).ToString(cul);
+                        var_ind=(int.Parse(var_ind==""?"0":var_ind, cul)-5).ToString(cul);
+                        var_passa=_parsedata(var_sdat,"[Pass]",var_ind);
+                        if(!CompareEqual(var_passa,var_password))
                             {
                                 MessageBox.Show("Неверный пароль!","Внимание!",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
                                 _edpass.Text=("").ToString(cul);
                                 var_password = "";
                                 _edpass.Focus();
                             }else{
-                                oeh_var_r=((int)MessageBox.Show("Удалить пользователя " + oeh_var_cname + " и его данные?","Внимание!",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1)).ToString(cul);
-                                if(CompareEqual(oeh_var_r,"6"))
+                                var_r=((int)MessageBox.Show("Удалить пользователя " + var_cname + " и его данные?","Внимание!",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1)).ToString(cul);
+                                if(CompareEqual(var_r,"6"))
                                     {
-                                        oeh_var_st=(6+oeh_var__length.Length+6).ToString(cul);
-                                        oeh_var__length=_parsedata(var_sdat,"[Pass]",oeh_var_ind);
-                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length+7).ToString(cul);
-                                        oeh_var__length=_parsedata(var_sdat,"[Prefs]",oeh_var_ind);
-                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length+6).ToString(cul);
-                                        oeh_var__length=_parsedata(var_sdat,"[Data]",oeh_var_ind);
-                                        oeh_var_st=(int.Parse(oeh_var_st==""?"0":oeh_var_st, cul)+oeh_var__length.Length).ToString(cul);
-                                        var_sdat = var_sdat.Remove(int.Parse(oeh_var_ind==""?"0":oeh_var_ind, cul), int.Parse(oeh_var_st==""?"0":oeh_var_st, cul));
+                                        var_st=(6+var_length.Length+6).ToString(cul);
+                                        var_length=_parsedata(var_sdat,"[Pass]",var_ind);
+                                        var_st=(int.Parse(var_st==""?"0":var_st, cul)+var_length.Length+7).ToString(cul);
+                                        var_length=_parsedata(var_sdat,"[Prefs]",var_ind);
+                                        var_st=(int.Parse(var_st==""?"0":var_st, cul)+var_length.Length+6).ToString(cul);
+                                        var_length=_parsedata(var_sdat,"[Data]",var_ind);
+                                        var_st=(int.Parse(var_st==""?"0":var_st, cul)+var_length.Length).ToString(cul);
+                                        var_sdat = var_sdat.Remove(int.Parse(var_ind==""?"0":var_ind, cul), int.Parse(var_st==""?"0":var_st, cul));
                                         _cbname.Items.RemoveAt(int.Parse(_cbname.SelectedIndex.ToString(cul), cul));
                                         if(_cbname.Items.Count.ToString(cul)!="0")
                                             {
@@ -250,7 +250,7 @@ namespace Telnorel {
                                         _edpass.Text=("").ToString(cul);
                                         _cbname.Refresh();
                                         _writesdat();
-                                        MessageBox.Show("Пользователь " + oeh_var_cname + " удален!","",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
+                                        MessageBox.Show("Пользователь " + var_cname + " удален!","",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
                                         var_password = "";
                                     }
                             }
@@ -265,9 +265,9 @@ namespace Telnorel {
                     }
                 return "";
             }
-            catch(Exception oeh_e)
+            catch(Exception e)
             {
-                ShowError(oeh_e, "_btndel_click");
+                ShowError(e, "_btndel_click");
                 return "";
             }
         }//End of function _btndel_click

@@ -112,9 +112,9 @@ public partial class b4p
 
 			return var_pos2;
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_getgastro");
+			ShowError(e, "_getgastro");
 			return "";
 		}
 	}
@@ -136,9 +136,9 @@ public partial class b4p
     	    _ednewuser.Focus();
 			return "";
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_btnnew_click");
+			ShowError(e, "_btnnew_click");
 			return "";
 		}
 	}
@@ -146,11 +146,11 @@ public partial class b4p
 	private string _getnextovul()
 	{
 		string var_move, var_dod, var_pos, var_its;
-		int _localCount;
+		int count;
 		try
 		{
-		    _localCount=_cycles.Count;
-		    if (_localCount.ToString(cul)=="0")
+		    count=_cycles.Count;
+		    if (count.ToString(cul)=="0")
 	     	{
 	           return "";
 			}
@@ -182,29 +182,17 @@ public partial class b4p
 			// caps the loop at 10001 passes.
 			if (((var_curt=="")?0.0:double.Parse(var_curt,cul)) >= ((var_pos=="")?0.0:double.Parse(var_pos,cul)))
 			{
-				System.DateTime _localVar15 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-				_localVar15=_localVar15.AddYears(0);
-				_localVar15=_localVar15.AddMonths(0);
-				_localVar15=_localVar15.AddDays (-14);
-    			var_pos=(_localVar15.Ticks).ToString(cul);
+				var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
 				var_its="0";
-				for (double _localVar16 = double.Parse(var_its,cul); _localVar16 <= 10000; _localVar16 += 1)
+				for (double i = double.Parse(var_its,cul); i <= 10000; i += 1)
 				{
-					var_its=((_localVar16)).ToString(cul);
-					System.DateTime _localVar17 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-					_localVar17=_localVar17.AddYears(0);
-					_localVar17=_localVar17.AddMonths(0);
-					_localVar17=_localVar17.AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul)));
-    				var_pos=(_localVar17.Ticks).ToString(cul);
+					var_its=i.ToString(cul);
+					var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul))).Ticks.ToString(cul);
 					if (((var_pos=="")?0.0:double.Parse(var_pos,cul)) > ((var_curt=="")?0.0:double.Parse(var_curt,cul)))
 					{
 						break;
 					}
-					System.DateTime _localVar18 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-					_localVar18=_localVar18.AddYears(0);
-					_localVar18=_localVar18.AddMonths(0);
-					_localVar18=_localVar18.AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul)));
-    				var_pos=(_localVar18.Ticks).ToString(cul);
+					var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul))).Ticks.ToString(cul);
 					if (((var_pos=="")?0.0:double.Parse(var_pos,cul)) > ((var_curt=="")?0.0:double.Parse(var_curt,cul)))
 					{
 						break;
@@ -216,15 +204,11 @@ public partial class b4p
 		 		// Otherwise the cycles are walked from the latest back to index 0. The loop looks
 		 		// for the last one whose "start minus 14 days" is on or before today.
 		 		var_its=((_cycles.Count-1.0).ToString(cul));
-			    for (double _localVar13 = -1, _localVar14 = double.Parse(var_its,cul); ((_localVar13>0) ? (_localVar14 <= 0.0):(_localVar14 >= 0.0)); _localVar14 += _localVar13)
+			    for (double step = -1, i = double.Parse(var_its,cul); ((step>0) ? (i <= 0.0):(i >= 0.0)); i += step)
 				{
-					var_its=((_localVar14)).ToString(cul);
+					var_its=i.ToString(cul);
             		var_pos=this.Other.DateTimeParse(_cycles[(int) ((var_its=="")?0.0:double.Parse(var_its,cul))].ToString(),dateFormat).ToString(cul);
-					System.DateTime _localVar18 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-					_localVar18=_localVar18.AddYears(0);
-					_localVar18=_localVar18.AddMonths(0);
-					_localVar18=_localVar18.AddDays (-14);
-    				var_pos=(_localVar18.Ticks).ToString(cul);
+					var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
 					if (((var_curt=="")?0.0:double.Parse(var_curt,cul)) >= ((var_pos=="")?0.0:double.Parse(var_pos,cul)))
 					{
            				// If the match is the last cycle, its estimate is pushed forward by one
@@ -232,20 +216,12 @@ public partial class b4p
            				// days.
            				if ((((var_its=="")?0.0:double.Parse(var_its,cul))+1) > (_cycles.Count-1) )
 						{
-					    	System.DateTime _localVar19 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-							_localVar19=_localVar19.AddYears(0);
-							_localVar19=_localVar19.AddMonths(0);
-							_localVar19=_localVar19.AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul)));
-    						var_pos=(_localVar19.Ticks).ToString(cul);
+					    	var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(((var_dod=="")?0.0:double.Parse(var_dod,cul))).Ticks.ToString(cul);
 						}
 						else
 						{
             				var_pos=this.Other.DateTimeParse(_cycles[(int) (((var_its=="")?0.0:double.Parse(var_its,cul))+1)].ToString(),dateFormat).ToString(cul);
-							System.DateTime _localVar20 = new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul)));
-							_localVar20=_localVar20.AddYears(0);
-							_localVar20=_localVar20.AddMonths(0);
-							_localVar20=_localVar20.AddDays (-14);
-    						var_pos=(_localVar20.Ticks).ToString(cul);
+							var_pos=new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
 						}
 						break;
 					}
@@ -254,17 +230,16 @@ public partial class b4p
 			// The tick difference is read as a date after year 1, so DayOfYear minus 1 gives whole
 			// days. A gap of 5 days and 3 hours gives DayOfYear 6, so "5 дн." is shown. This holds
 			// only for gaps under a year, because DayOfYear starts again after that.
-			System.DateTime _localVar21 = new DateTime((long) (((var_pos=="")?0.0:double.Parse(var_pos,cul))-((var_curt=="")?0.0:double.Parse(var_curt,cul))));
-			_localCount=_localVar21.DayOfYear;
-			var_dod=(_localCount).ToString(cul);
+			count=new DateTime((long) (((var_pos=="")?0.0:double.Parse(var_pos,cul))-((var_curt=="")?0.0:double.Parse(var_curt,cul)))).DayOfYear;
+			var_dod=count.ToString(cul);
 			// "dd.MM.yy" is used for display only. Later parses must set dateFormat again.
 			dateFormat="dd.mm.yy".ToLower(cul).Replace("m","M");
 			var_move= new DateTime((long) ((var_pos=="")?0.0:double.Parse(var_pos,cul))).ToString(dateFormat,cul) + "  "+"чер."+" " + (((var_dod=="")?0.0:double.Parse(var_dod,cul))-1).ToString(cul)+" "+"дн.";
 			return var_move;
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_getnextovul");
+			ShowError(e, "_getnextovul");
 			return "";
 		}
 	}
@@ -277,9 +252,9 @@ public partial class b4p
 			var_oldtbnote=_tbeditnote.Text;
 			return "";
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_tbeditnote_gotfocus");
+			ShowError(e, "_tbeditnote_gotfocus");
 			return "";
 		}
 	}
@@ -383,7 +358,7 @@ public partial class b4p
 			}
 			return "";
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
 			if(htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); }
 			if (err > 0)
@@ -392,7 +367,7 @@ public partial class b4p
 				localVars = new string[]{ var_all, var_len, var_res, var_nts, var_pos };
 				return _exportdata(var_fn);
 			}
-			ShowError(_localException, "_exportdata");
+			ShowError(e, "_exportdata");
 			return "";
 		}
 	}
@@ -406,9 +381,9 @@ public partial class b4p
               _btnadvanced_click();
 			return "";
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_mngors_click");
+			ShowError(e, "_mngors_click");
 			return "";
 		}
 	}
@@ -440,9 +415,9 @@ public partial class b4p
 			// to. With no notes, the result is "\r" alone.
 			return '\r'.ToString(cul)+var_res;
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_getcurnotes");
+			ShowError(e, "_getcurnotes");
 			return "";
 		}
 	}
@@ -461,9 +436,9 @@ public partial class b4p
 			_fmnote.show();
 			return "";
 		}
-		catch(Exception _localException)
+		catch(Exception e)
 		{
-			ShowError(_localException, "_setnote");
+			ShowError(e, "_setnote");
 			return "";
 		}
 	}

@@ -14,7 +14,7 @@ string var_d = "";
 string var_w = "";
 string var_week = "";
 string var_i = "";
-string var_mohth = "";
+string var_month = "";
 string var_f = "";
 string var_pos = "";
 string var_dt = "";
@@ -37,12 +37,12 @@ while (var_o <= var_s.Length / 9d) {
 var_d = this.Other.SubString(var_s, (int)(((var_i == "" ? 0d : double.Parse(var_i, cul)) - 1d) * 9d), 9);
 var_year = var_date.Year.ToString(cul);
 if (CompareEqual(this.Other.SubString(var_d, 1, 4), var_year))
-{ var_mohth = var_date.Month.ToString(cul);
+{ var_month = var_date.Month.ToString(cul);
 // The month is zero-padded so it matches the two-digit MM field of a record.
-if (var_mohth.Length.ToString(cul) == "1")
-{ var_mohth = "0" + var_mohth;
+if (var_month.Length.ToString(cul) == "1")
+{ var_month = "0" + var_month;
 }
-if (CompareEqual(this.Other.SubString(var_d, 5, 2), var_mohth))
+if (CompareEqual(this.Other.SubString(var_d, 5, 2), var_month))
 { var_day = this.Other.SubString(var_d, 7, 2);
 var_w = _checkfirstday(var_day, var_date.Month.ToString(cul), var_date.Year.ToString(cul));
 // This is the grid row, with var_f as the weekday column of day 1. For example, with var_f = 3,
@@ -89,9 +89,9 @@ var_cur = var_cur.AddDays(1d - var_cur.Day);
 var_dt = var_cur.Ticks.ToString(cul);
 var_i = "1";
 var_o = double.Parse(var_i, cul);
-// The day count comes from var_nummohths, indexed by Month-1, so the table must hold at least
+// The day count comes from var_nummonths, indexed by Month-1, so the table must hold at least
 // twelve entries.
-while (var_o <= ((int[])var_nummohths)[var_date.Month - 1]) {
+while (var_o <= ((int[])var_nummonths)[var_date.Month - 1]) {
 if (_testnotesday(var_dt) == "true")
 { var_w = _checkfirstday(var_i, var_date.Month.ToString(cul), var_date.Year.ToString(cul));
 var_week = (Math.Floor(((var_i == "" ? 0d : double.Parse(var_i, cul)) + (var_f == "" ? 0d : double.Parse(var_f, cul)) - 2d) / 7d) + 1d).ToString(cul);
@@ -165,18 +165,18 @@ try {
 string var_day = "";
 string var_year = "";
 string var_c = "";
-string var_mohth = "";
+string var_month = "";
 DateTime var_date = new DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul)));
 var_day = var_date.Day.ToString(cul);
-var_mohth = var_date.Month.ToString(cul);
+var_month = var_date.Month.ToString(cul);
 var_year = var_date.Year.ToString(cul);
 var_c = var_year;
 // Builds a zero-padded yyyyMMdd string and parses it back, which removes the time of day from
 // var_curt.
-if ((var_mohth == "" ? 0d : double.Parse(var_mohth, cul)) < 10d)
-{ var_c = var_c + "0" + var_mohth;
+if ((var_month == "" ? 0d : double.Parse(var_month, cul)) < 10d)
+{ var_c = var_c + "0" + var_month;
 } else
-{ var_c += var_mohth;
+{ var_c += var_month;
 }
 if ((var_day == "" ? 0d : double.Parse(var_day, cul)) < 10d)
 { var_c = var_c + "0" + var_day;

@@ -118,7 +118,7 @@ namespace Telnorel
                 if (!CompareEqual(_alnotes.Count.ToString(cul), "0"))
                 {
                     dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M");
-                    _alnotes.Sort(this.Other.GetComparar(2));
+                    _alnotes.Sort(this.Other.GetComparer(2));
                     for (double step = 1, i = System.Convert.ToDouble(var_point = "0", cul); step > 0 ? i <= _alnotes.Count - 1 : i >= _alnotes.Count - 1; var_point = System.Convert.ToString(i += step, cul))
                     {
                         _lbselnote.Items.Add(new DateTime((long)System.Convert.ToDouble(_alnotes[(int)(System.Convert.ToDouble(var_point, cul))], cul)).ToString(dateFormat, cul));

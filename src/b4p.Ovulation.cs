@@ -116,14 +116,14 @@ private string _getzachat()
         }
         else
         {
-            // Walks the recorded starts from the newest down. Because line 39 guarantees var_curt
-            // is not before _cycles[0], a bracketing pair is found while var_sl is still at least
-            // 1, so index var_sl-1 stays valid.
+            // Walks the recorded starts from the newest down. Because the check above keeps var_curt
+            // from being before _cycles[0], a bracketing pair is found while var_sl is still at
+            // least 1, so index var_sl-1 stays valid.
             var_sl = (_cycles.Count - 1d).ToString(cul);
             var_i = -1;
             {
-                double forEndRHsm = Double.Parse(var_sl, cul);
-                while (var_i > 0d ? forEndRHsm <= 0d : forEndRHsm >= 0d)
+                double index = Double.Parse(var_sl, cul);
+                while (var_i > 0d ? index <= 0d : index >= 0d)
                 {
                     var_prevroc = (Other.DateTimeParse(_cycles[(int)_num(var_sl)].ToString(), dateFormat)).ToString(cul);
                     var_pos = (Other.DateTimeParse(_cycles[(int)(_num(var_sl) - 1d)].ToString(), dateFormat)).ToString(cul);
@@ -147,7 +147,7 @@ private string _getzachat()
                         }
                         break;
                     }
-                    var_di = forEndRHsm = forEndRHsm + var_i;
+                    var_di = index = index + var_i;
                     var_sl = var_di.ToString(cul);
                 }
             }
@@ -247,8 +247,8 @@ private string _getchild()
             var_sl = (_cycles.Count - 1d).ToString(cul);
             var_i = -1;
             {
-                double forEndBJaHm = Double.Parse(var_sl, cul);
-                while (var_i > 0d ? forEndBJaHm <= 0d : forEndBJaHm >= 0d)
+                double index = Double.Parse(var_sl, cul);
+                while (var_i > 0d ? index <= 0d : index >= 0d)
                 {
                     var_datar = (Other.DateTimeParse(_cycles[(int)_num(var_sl)].ToString(), dateFormat)).ToString(cul);
                     if ((_num(var_curt) >= _num(var_datar)) == true)
@@ -266,7 +266,7 @@ private string _getchild()
                         }
                         break;
                     }
-                    var_di = forEndBJaHm = forEndBJaHm + var_i;
+                    var_di = index = index + var_i;
                     var_sl = var_di.ToString(cul);
                 }
             }
@@ -328,7 +328,7 @@ private string _main_mousedown(string var_x, string var_y)
         {
             var_day = (Math.Floor((_num(var_x) - _num(var_cx) * _num(var_whi)) / (30d * _num(var_whi))) + 1d).ToString(cul);
             var_day1 = (Math.Floor((_num(var_y) - _num(var_cy) * _num(var_whi)) / (30d * _num(var_whi))) + 1d).ToString(cul);
-            var_monthday = (((int[])var_nummohths)[(int)(new DateTime((long)_num(var_curt)).Month - 1d)]).ToString(cul);
+            var_monthday = (((int[])var_nummonths)[(int)(new DateTime((long)_num(var_curt)).Month - 1d)]).ToString(cul);
             var_first = _checkfirstday("1", (new DateTime((long)_num(var_curt))).Month.ToString(cul), (new DateTime((long)_num(var_curt))).Year.ToString(cul));
             // Cell index minus the weekday offset of day 1 gives the day of the month. For
             // example, column 3 in row 2 with var_first 5 gives 3+7-5+1 = 6. Values outside

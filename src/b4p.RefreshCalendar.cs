@@ -36,10 +36,10 @@ namespace Telnorel {
                 if (((var_x == "" ? 0 : double.Parse(var_x, cul)) >= ((var_cx == "" ? 0 : double.Parse(var_cx, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) && ((var_x == "" ? 0 : double.Parse(var_x, cul)) <= (((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 210) * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) && ((var_y == "" ? 0 : double.Parse(var_y, cul)) >= ((var_cy == "" ? 0 : double.Parse(var_cy, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) && ((var_y == "" ? 0 : double.Parse(var_y, cul)) <= (((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 180) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))))) {
                     var_g = (Math.Floor(((var_x == "" ? 0 : double.Parse(var_x, cul)) - ((var_cx == "" ? 0 : double.Parse(var_cx, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) / (30 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) + 1).ToString(cul);
                     var_i = (Math.Floor(((var_y == "" ? 0 : double.Parse(var_y, cul)) - ((var_cy == "" ? 0 : double.Parse(var_cy, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) / (30 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) + 1).ToString(cul);
-                    // var_m is the length of the shown month, taken from var_nummohths.
+                    // var_m is the length of the shown month, taken from var_nummonths.
                     // _refreshcalendar writes the February entry, so the length is only right
                     // after the calendar has been drawn for that year.
-                    var_m = (((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 1))]).ToString(cul);
+                    var_m = (((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 1))]).ToString(cul);
                     var_b = _checkfirstday("1", new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month.ToString(cul), new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Year
                     
                     .ToString(cul));
@@ -149,13 +149,13 @@ namespace Telnorel {
                 if (new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month.ToString(cul) == "2") {
                     // Leap year test: the year is a leap year when it is divisible by 4. This is
                     // the rule the whole grid follows, and it writes the February entry of
-                    // var_nummohths, which other methods read.
+                    // var_nummonths, which other methods read.
                     if ((Math.Floor(new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Year / 4d) * 4).ToString(cul) == new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Year.ToString(cul)) {
-                        ((int[])var_nummohths)[1] = 29;
+                        ((int[])var_nummonths)[1] = 29;
                         var_a = "29";
                     }
                     else {
-                        ((int[])var_nummohths)[1] = 28;
+                        ((int[])var_nummonths)[1] = 28;
                         var_a = "28";
                     }
                     // For February, var_b is January's length of 31.
@@ -169,8 +169,8 @@ namespace Telnorel {
                         var_b = "31";
                     }
                     else {
-                        var_a = (((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 1))]).ToString(cul);
-                        var_b = (((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 2))]).ToString(cul);
+                        var_a = (((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 1))]).ToString(cul);
+                        var_b = (((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month - 2))]).ToString(cul);
                     }
                 }
                 _filldays(var_t);
@@ -178,14 +178,14 @@ namespace Telnorel {
                 // using the February length just worked out.
                 if (new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Month.ToString(cul) == "3") {
                     if ((Math.Floor(new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Year / 4d) * 4).ToString(cul) == new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Year.ToString(cul)) {
-                        ((int[])var_nummohths)[1] = 29;
+                        ((int[])var_nummonths)[1] = 29;
                         var_a = "31";
                     }
                     else {
-                        ((int[])var_nummohths)[1] = 28;
+                        ((int[])var_nummonths)[1] = 28;
                         var_a = "31";
                     }
-                    var_b = (((int[])var_nummohths)[1]).ToString(cul);
+                    var_b = (((int[])var_nummonths)[1]).ToString(cul);
                 }
                 if (((var_m == "" ? 0 : double.Parse(var_m, cul)) > 1)) {
                     // First grey day of the month before: prevLen - firstCol + 2. Example: with a

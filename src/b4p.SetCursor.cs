@@ -12,7 +12,6 @@ namespace Telnorel
 		/// </summary>
 		private string _setcursor(string var_t, string var_td)
 		{
-			string varres = "";
 			string var_w = "";
 			string var_x = "";
 			string var_curd = "";
@@ -29,9 +28,9 @@ namespace Telnorel
 				// below is counted from the month on display, so both dates are expected to fall
 				// in the same month.
 				var_curm = _checkfirstday("1", (new DateTime((long)((var_curt=="" ? 0 : double.Parse(var_curt, cul))))).Month.ToString(cul), (new DateTime((long)((var_curt=="" ? 0 : double.Parse(var_curt, cul))))).Year.ToString(cul));
-				// Day count of the month from the var_nummohths table, indexed month - 1, so
+				// Day count of the month from the var_nummonths table, indexed month - 1, so
 				// January is slot 0.
-				var_w = ((int[])var_nummohths)[((int)((new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Month - 1))].ToString(cul);
+				var_w = ((int[])var_nummonths)[((int)((new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Month - 1))].ToString(cul);
 				var_curd = (new DateTime((long)((var_t=="" ? 0 : double.Parse(var_t, cul))))).Day.ToString(cul);
 
 
@@ -177,7 +176,7 @@ namespace Telnorel
 			{
 				// Any failure is reported through ShowError and the method still returns an empty
 				// string. Failures include a date string that is not a number, a tick count out of
-				// range, a month index outside var_nummohths, or a pixel read outside foreBitmap.
+				// range, a month index outside var_nummonths, or a pixel read outside foreBitmap.
 				// When that happens, a border may be left half repainted.
 				ShowError(e, "_setcursor");
 				return "";

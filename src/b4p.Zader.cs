@@ -57,7 +57,7 @@ namespace Telnorel
 				}
 				 // After sorting, the last element of _zachats is taken as the latest conception
 				 // date.
-				 _zachats.Sort(Other.GetComparar(1)); 
+				 _zachats.Sort(Other.GetComparer(1)); 
 				 // No "c" record at all means there is no cycle to measure from, so the right
 				 // column is redrawn to show "нет циклов".
 				 if (a.IndexOf("c", 0).ToString(cul) == (-1d).ToString(cul)) {

@@ -17,7 +17,7 @@ namespace Telnorel
 			try
 			{
 				var var_color1 = "";
-				var var_color = ""; var var_fristd = ""; var var_d__1 = ""; var var_maxd = ""; var var_mind = ""; var var_color2 = ""; var var_color3 = ""; var var_curtd = ""; var var_mixdate = ""; var var_mixdate1 = ""; var var_newdate = ""; var var_pdate = ""; var var_poscolumn = ""; var var_tedate = "";
+				var var_color = ""; var var_firstd = ""; var var_d__1 = ""; var var_maxd = ""; var var_mind = ""; var var_color2 = ""; var var_color3 = ""; var var_curtd = ""; var var_mixdate = ""; var var_mixdate1 = ""; var var_newdate = ""; var var_pdate = ""; var var_poscolumn = ""; var var_tedate = "";
 				var_color = "0";
 				var_color2 = "0";
 				// This path assumes at least one recorded start and, when var_numc is not "0", at
@@ -34,7 +34,7 @@ namespace Telnorel
 						// after that.
 						var_tedate = (new DateTime((long)(var_mixdate == "" ? 0: double.Parse(var_mixdate, cul)))).AddYears(0).AddMonths(0).AddDays(28).Ticks.ToString(cul);
 						var_pdate = (new DateTime((long)(var_mixdate == "" ? 0: double.Parse(var_mixdate, cul)))).AddYears(0).AddMonths(0).AddDays(14).Ticks.ToString(cul);
-						var_fristd = (new DateTime((long)(var_pdate == "" ? 0: double.Parse(var_pdate, cul)))).AddYears(0).AddMonths(0).AddDays(28).Ticks.ToString(cul);
+						var_firstd = (new DateTime((long)(var_pdate == "" ? 0: double.Parse(var_pdate, cul)))).AddYears(0).AddMonths(0).AddDays(28).Ticks.ToString(cul);
 					}
 					else
 					{
@@ -45,24 +45,24 @@ namespace Telnorel
 							// With a third recorded start, the next cycle's ovulation is taken 14
 							// days before it; otherwise it is projected from the average cycle
 							// length var_avec.
-							var_fristd = (new DateTime((long)Other.DateTimeParse(_cycles[2].ToString(), dateFormat))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
+							var_firstd = (new DateTime((long)Other.DateTimeParse(_cycles[2].ToString(), dateFormat))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
 						}
 						else
 						{
-							var_fristd = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays((var_avec == "" ? 0: double.Parse(var_avec, cul)) - 14).Ticks.ToString(cul);
+							var_firstd = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays((var_avec == "" ? 0: double.Parse(var_avec, cul)) - 14).Ticks.ToString(cul);
 						}
 						var_mind = var_minc;
 						var_maxd = var_maxc;
 					}
 					// Painting stops at the next period's start when it falls in the shown month;
-					// otherwise it runs to the last day of the month from var_nummohths.
+					// otherwise it runs to the last day of the month from var_nummonths.
 					if ((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month.ToString(cul) == (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Month.ToString(cul))
 					{
 						var_newdate = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Day.ToString(cul);
 					}
 					else
 					{
-						var_newdate = ((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
+						var_newdate = ((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
 					}
 					var_d__1 = var_d;
 					for (var var_d_1 = double.Parse(var_d__1, cul); var_d_1 <= (var_newdate == "" ? 0: double.Parse(var_newdate, cul)); var_d_1 += 1, var_d__1 = var_d_1.ToString(cul))
@@ -91,7 +91,7 @@ namespace Telnorel
 						if (CompareEqual(var_d__1, (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Day.ToString(cul)) && (new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month.ToString(cul) == (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Month.ToString(cul))
 						{
 							var_color3 = ((var_newdate == "" ? 0: double.Parse(var_newdate, cul)) + 1).ToString(cul);
-							for (var var_d_2 = double.Parse(var_color3, cul); var_d_2 <= ((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)]; var_d_2 += 1, var_color3 = var_d_2.ToString(cul))
+							for (var var_d_2 = double.Parse(var_color3, cul); var_d_2 <= ((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)]; var_d_2 += 1, var_color3 = var_d_2.ToString(cul))
 							{
 								if (var_d_2 >= (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Day + ((var_mind == "" ? 0: double.Parse(var_mind, cul)) - 18) && var_d_2 <= (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Day + ((var_maxd == "" ? 0: double.Parse(var_maxd, cul)) - 11))
 								{
@@ -105,7 +105,7 @@ namespace Telnorel
 								{
 									var_color2 = "-256";
 								}
-								if (CompareEqual(var_color3, (new DateTime((long)(var_fristd == "" ? 0: double.Parse(var_fristd, cul)))).Day.ToString(cul)))
+								if (CompareEqual(var_color3, (new DateTime((long)(var_firstd == "" ? 0: double.Parse(var_firstd, cul)))).Day.ToString(cul)))
 								{
 									var_color2 = "-16711681";
 								}
@@ -152,12 +152,12 @@ namespace Telnorel
 						var_maxd = "28";
 						var_tedate = (new DateTime((long)(var_mixdate == "" ? 0: double.Parse(var_mixdate, cul)))).AddYears(0).AddMonths(0).AddDays(28).Ticks.ToString(cul);
 						// Three consecutive starts are held: var_mixdate, var_tedate (next period)
-						// and var_mixdate1 (the one after), with var_pdate and var_fristd 14 days
+						// and var_mixdate1 (the one after), with var_pdate and var_firstd 14 days
 						// after the first two. In the recorded-cycle branch the same marks are
 						// instead taken 14 days before the following start.
 						var_mixdate1 = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays(28).Ticks.ToString(cul);
 						var_pdate = (new DateTime((long)(var_mixdate == "" ? 0: double.Parse(var_mixdate, cul)))).AddYears(0).AddMonths(0).AddDays(14).Ticks.ToString(cul);
-						var_fristd = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays(14).Ticks.ToString(cul);
+						var_firstd = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays(14).Ticks.ToString(cul);
 					}
 					else
 					{
@@ -269,7 +269,7 @@ namespace Telnorel
 							var_mixdate1 = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays(var_avec == "" ? 0: double.Parse(var_avec, cul)).Ticks.ToString(cul);
 						}
 						var_pdate = (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
-						var_fristd = (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
+						var_firstd = (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul);
 					}
 					if ((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month.ToString(cul) == (new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Month.ToString(cul))
 					{
@@ -277,7 +277,7 @@ namespace Telnorel
 					}
 					else
 					{
-						var_newdate = ((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
+						var_newdate = ((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
 					}
 					var_d__1 = "1";
 					for (var var_d_1 = double.Parse(var_d__1, cul); var_d_1 <= (var_newdate == "" ? 0: double.Parse(var_newdate, cul)); var_d_1 += 1, var_d__1 = var_d_1.ToString(cul))
@@ -338,7 +338,7 @@ namespace Telnorel
 					}
 					else
 					{
-						var_newdate = ((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
+						var_newdate = ((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)].ToString(cul);
 					}
 					var_poscolumn = ((new DateTime((long)(var_tedate == "" ? 0: double.Parse(var_tedate, cul)))).Day + 1).ToString(cul);
 					if ((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month.ToString(cul) == (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).Month.ToString(cul))
@@ -371,7 +371,7 @@ namespace Telnorel
 						if (CompareEqual(var_d__1, (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).Day.ToString(cul)) && (new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month.ToString(cul) == (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).Month.ToString(cul))
 						{
 							var_color3 = ((var_newdate == "" ? 0: double.Parse(var_newdate, cul)) + 1).ToString(cul);
-							for (var var_d_2 = double.Parse(var_color3, cul); var_d_2 <= ((int[])var_nummohths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)]; var_d_2 += 1, var_color3 = var_d_2.ToString(cul))
+							for (var var_d_2 = double.Parse(var_color3, cul); var_d_2 <= ((int[])var_nummonths)[(int)((new DateTime((long)(var_curt == "" ? 0: double.Parse(var_curt, cul)))).Month - 1)]; var_d_2 += 1, var_color3 = var_d_2.ToString(cul))
 							{
 								if (var_d_2 >= (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).Day + ((var_mind == "" ? 0: double.Parse(var_mind, cul)) - 18) && var_d_2 <= (new DateTime((long)(var_mixdate1 == "" ? 0: double.Parse(var_mixdate1, cul)))).Day + ((var_maxd == "" ? 0: double.Parse(var_maxd, cul)) - 11))
 								{
@@ -385,7 +385,7 @@ namespace Telnorel
 								{
 									var_color2 = "-256";
 								}
-								if (CompareEqual(var_color3, (new DateTime((long)(var_fristd == "" ? 0: double.Parse(var_fristd, cul)))).Day.ToString(cul)))
+								if (CompareEqual(var_color3, (new DateTime((long)(var_firstd == "" ? 0: double.Parse(var_firstd, cul)))).Day.ToString(cul)))
 								{
 									var_color2 = "-16711681";
 								}
@@ -394,7 +394,7 @@ namespace Telnorel
 							}
 							var_color = Color.FromArgb(255, 0, 255).ToArgb().ToString(cul);
 						}
-						if (CompareEqual(var_d__1, (new DateTime((long)(var_fristd == "" ? 0: double.Parse(var_fristd, cul)))).Day.ToString(cul)))
+						if (CompareEqual(var_d__1, (new DateTime((long)(var_firstd == "" ? 0: double.Parse(var_firstd, cul)))).Day.ToString(cul)))
 						{
 							var_color = "-16711681";
 						}
