@@ -4,7 +4,7 @@ namespace Telnorel {
 		string _edanswer1_keypress(string var_key)
 		{try {
 		int c = (int)var_key[0];
-		if ((c).ToString(cul)== ((int)13).ToString(cul))
+		if ((c).ToString(cul)== (13).ToString(cul))
 		{
 		// Character code 13 is Enter, so pressing Enter in the answer box acts like clicking the
 		// answer button.

@@ -7,13 +7,13 @@ using Telnorel.EnhancedControls;
 		string var_ds = "";
 		// If sn.dats is still present, an earlier sync merge did not finish. The main form is
 		// closed so the next start can complete that merge in _app_start.
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		((int)System.Windows.Forms.MessageBox.Show("Обнаружена незавершенная синхронизация!"+((char) 13).ToString(cul)+((char) 10).ToString(cul)+"Перезапустите программу для завершения!", "Внимание!", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
 		_main.close();
 		return "";
 		}
-		System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+		System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 		// With no notes, a single CR is passed in place of an empty string, so _resort always gets
 		// some content.
 		if (CompareEqual(var_snotes,""))
@@ -25,7 +25,7 @@ using Telnorel.EnhancedControls;
 		var_ds = var_snotes;
 		}
 		_resort(var_ds);
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul)==("true"))
 		{
 		// sn.dat is deleted first so the rewrite below starts from an empty file. With
 		// OpenOrCreate alone, old bytes beyond the new length would remain.
@@ -37,7 +37,7 @@ using Telnorel.EnhancedControls;
 		{
 		htStreams.Add("f2",  new CStreamRandom(System.IO.Path.Combine(b4pdir,"sn.dat"), System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite));
 		htControls.Remove("_file");
-		_file =  new BinaryFile.BinaryFile((System.IO.Stream)(System.IO.Stream)htStreams["f2"], bool.Parse("true".ToLower(cul)));
+		_file =  new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f2"], true);
 		htControls.Add("_file", _file);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 		_file.WriteBytes((byte[])var_dats);
@@ -49,7 +49,7 @@ using Telnorel.EnhancedControls;
 		System.GC.Collect();
 		}
 		}
-		System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+		System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 		return "";
 		}
 		catch (System.Exception __ex) {if (htStreams.Contains("f2")) { ((IStream)htStreams["f2"]).Close(); htStreams.Remove("f2"); } ShowError(__ex, "_writesndat");}
@@ -100,22 +100,22 @@ using Telnorel.EnhancedControls;
 		// var_whi has to be set before _normalizecontrols and before any scaled drawing below.
 		_normalizecontrols();
 		_main.show();
-		_stat.ForeLayer = bool.Parse("true".ToLower(cul));
-		_legend.ForeLayer = bool.Parse("true".ToLower(cul));
-		_zader.ForeLayer = bool.Parse("true".ToLower(cul));
-		_fminfo.ForeLayer = bool.Parse("true".ToLower(cul));
-		_goros.ForeLayer = bool.Parse("true".ToLower(cul));
+		_stat.ForeLayer = true;
+		_legend.ForeLayer = true;
+		_zader.ForeLayer = true;
+		_fminfo.ForeLayer = true;
+		_goros.ForeLayer = true;
 		_normalizecurt();
 		htControls.Remove("_flb");
 		_flb =  new FormLib.FormLib((System.Windows.Forms.Form)(CEnhancedObject.GetControlStringOrRef("Main")), this);
 		htControls.Add("_flb", _flb);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_flb)) CEnhancedObject.htShemotAzamim.Add(_flb,"_flb");
-		_flb.MinimizeBox = bool.Parse("true".ToLower(cul));
+		_flb.MinimizeBox = true;
 		_main.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
 		_main.drawString(_main.graphics, "Пользователь:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(15*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216));
 		_main.drawString(_main.graphics, "Пароль:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(65*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216));
-		System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"goros.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"goros.dat")).ToString(cul).ToLower(cul)==("true"))
 		{
 		htStreams.Add("fg",  new CStreamReader(System.IO.Path.Combine(b4pdir,"goros.dat"), System.Text.Encoding.UTF8));
 		var_sgoros = ((System.IO.StreamReader)htStreams["fg"]).ReadToEnd();
@@ -130,7 +130,7 @@ using Telnorel.EnhancedControls;
 		// tries to decrypt it.
 		htStreams.Add("f1",  new CStreamRandom(System.IO.Path.Combine(b4pdir,"toc.dat"), System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite));
 		htControls.Remove("_file");
-		_file =  new BinaryFile.BinaryFile((System.IO.Stream)(System.IO.Stream)htStreams["f1"], bool.Parse("true".ToLower(cul)));
+		_file =  new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f1"], true);
 		htControls.Add("_file", _file);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 		htControls.Remove("_bit");
@@ -145,11 +145,11 @@ using Telnorel.EnhancedControls;
 		// brand-new record.
 		if (_file.Length.ToString(cul)==("0"))
 		{
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul)==("true"))
 		{
 		System.IO.File.Delete(System.IO.Path.Combine(b4pdir,"sync.dat"));
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		System.IO.File.Delete(System.IO.Path.Combine(b4pdir,"sync.dats"));
 		}
@@ -193,11 +193,11 @@ using Telnorel.EnhancedControls;
 		{
 		var_strial = "0";
 		_delallexpfiles();
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul)==("true"))
 		{
 		System.IO.File.Delete(System.IO.Path.Combine(b4pdir,"sync.dat"));
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul)==("true"))
 		{
 		System.IO.File.Delete(System.IO.Path.Combine(b4pdir,"sn.dat"));
 		}
@@ -210,7 +210,7 @@ using Telnorel.EnhancedControls;
 		}
 		else
 		{
-		_mnreg.Enabled = bool.Parse("false".ToLower(cul));
+		_mnreg.Enabled = false;
 		}
 		}
 		if (htStreams.Contains("f1"))
@@ -221,11 +221,11 @@ using Telnorel.EnhancedControls;
 		}
 		// sync.dats holds data that has not yet been merged. It is read in full, decoded by
 		// _desort, spliced into var_sdat, then deleted and saved again.
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		htStreams.Add("f2",  new CStreamRandom(System.IO.Path.Combine(b4pdir,"sync.dats"), System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite));
 		htControls.Remove("_file");
-		_file =  new BinaryFile.BinaryFile((System.IO.Stream)(System.IO.Stream)htStreams["f2"], bool.Parse("true".ToLower(cul)));
+		_file =  new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f2"], true);
 		htControls.Add("_file", _file);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 		var_t = new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sync.dats")).Length.ToString(cul);
@@ -257,7 +257,7 @@ using Telnorel.EnhancedControls;
 		{
 		var_sdat = var_sdat.Replace(var_cont, var_i);
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		// The pending file is only deleted after it has been merged into var_sdat, and before the
 		// record is written back.
@@ -268,11 +268,11 @@ using Telnorel.EnhancedControls;
 		_loadsnotes();
 		// A pending sn.dats replaces the loaded notes outright, not merged. It is deleted before
 		// saving so it is not applied twice.
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		htStreams.Add("f2",  new CStreamRandom(System.IO.Path.Combine(b4pdir,"sn.dats"), System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite));
 		htControls.Remove("_file");
-		_file =  new BinaryFile.BinaryFile((System.IO.Stream)(System.IO.Stream)htStreams["f2"], bool.Parse("true".ToLower(cul)));
+		_file =  new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f2"], true);
 		htControls.Add("_file", _file);
 		if (!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 		var_t = new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sn.dats")).Length.ToString(cul);
@@ -285,26 +285,26 @@ using Telnorel.EnhancedControls;
 		System.GC.Collect();
 		}
 		var_snotes = _desort("sn.dats");
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul).ToLower(cul)==("true"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dats")).ToString(cul).ToLower(cul)==("true"))
 		{
 		System.IO.File.Delete(System.IO.Path.Combine(b4pdir,"sn.dats"));
 		}
 		_savesnotes();
 		}
 		// A missing or zero-length sync.dat or sn.dat is rebuilt from the in-memory data.
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("false"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul)==("false"))
 		{
 		_writesdat();
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true") && new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sync.dat")).Length.ToString(cul)==("0"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sync.dat")).ToString(cul).ToLower(cul)==("true") && new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sync.dat")).Length.ToString(cul)==("0"))
 		{
 		_writesdat();
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("false"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul)==("false"))
 		{
 		_writesndat();
 		}
-		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul).ToLower(cul)==("true") && new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sn.dat")).Length.ToString(cul)==("0"))
+		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"sn.dat")).ToString(cul).ToLower(cul)==("true") && new System.IO.FileInfo(System.IO.Path.Combine(b4pdir,"sn.dat")).Length.ToString(cul)==("0"))
 		{
 		_writesndat();
 		}
@@ -328,15 +328,15 @@ using Telnorel.EnhancedControls;
 		{
 		_cbname.SelectedIndex = 0;
 		_edpass.Focus();
-		_btnq.Enabled = bool.Parse("true".ToLower(cul));
+		_btnq.Enabled = true;
 		}
 		else
 		{
 		_cbname.Focus();
-		_btnq.Enabled = bool.Parse("false".ToLower(cul));
+		_btnq.Enabled = false;
 		}
 		_main.Refresh();
-		System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+		System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 		return "";
 		}
 		catch (System.Exception __ex) {ShowError(__ex, "_app_start");}

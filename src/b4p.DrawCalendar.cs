@@ -37,19 +37,19 @@ namespace Telnorel
 					var_lns = "2";
 				}
 				// The soft input panel is hidden while the calendar is drawn.
-				inputPanel.Enabled = bool.Parse("false".ToLower(cul));
-				Cursor.Current = (((bool.Parse("true".ToLower(cul)))) ? Cursors.WaitCursor : Cursors.Default);
-				_ibtnleft.Visible = bool.Parse("true".ToLower(cul));
-				_ibtnright.Visible = bool.Parse("true".ToLower(cul));
-				_cbmonth.Visible = bool.Parse("true".ToLower(cul));
-				_cbyear.Visible = bool.Parse("true".ToLower(cul));
-				_btntoday.Visible = bool.Parse("true".ToLower(cul));
-				_mnleg.Enabled = bool.Parse("true".ToLower(cul));
-				_mncalc.Enabled = bool.Parse("true".ToLower(cul));
-				_mnexport.Enabled = bool.Parse("true".ToLower(cul));
-				_mnimport.Enabled = bool.Parse("true".ToLower(cul));
-				_mnnotes.Enabled = bool.Parse("true".ToLower(cul));
-				_mngors.Enabled = bool.Parse("true".ToLower(cul));
+				inputPanel.Enabled = false;
+				Cursor.Current = Cursors.WaitCursor;
+				_ibtnleft.Visible = true;
+				_ibtnright.Visible = true;
+				_cbmonth.Visible = true;
+				_cbyear.Visible = true;
+				_btntoday.Visible = true;
+				_mnleg.Enabled = true;
+				_mncalc.Enabled = true;
+				_mnexport.Enabled = true;
+				_mnimport.Enabled = true;
+				_mnnotes.Enabled = true;
+				_mngors.Enabled = true;
 				_lbinfocap.Text = "Дата:"+(('\r').ToString(cul))+(('\n').ToString(cul));
 				_lbinfocap.Text = (_lbinfocap.Text)+("День цикла:"+(('\r').ToString(cul))+(('\n').ToString(cul)));
 				_lbinfocap.Text = (_lbinfocap.Text)+("След. цикл:"+(('\r').ToString(cul))+(('\n').ToString(cul)));
@@ -78,10 +78,10 @@ namespace Telnorel
 				}
 				_cbyear.SelectedIndex = (int)((new System.DateTime((long)(var_curt==""?0:Double.Parse(var_curt,cul))).Year-2000));
 				var_rc = "false";
-				_main.ForeLayer = bool.Parse("true".ToLower(cul));
-				_flb.SetFontStyle((Control)(CEnhancedObject.GetControlStringOrRef("Main")),bool.Parse("true".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)));
-				_flb.SetFontStyle((Control)CEnhancedObject.GetControlStringOrRef("cbMonth"),bool.Parse("true".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)));
-				_flb.SetFontStyle((Control)CEnhancedObject.GetControlStringOrRef("cbYear"),bool.Parse("true".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)),bool.Parse("false".ToLower(cul)));
+				_main.ForeLayer = true;
+				_flb.SetFontStyle((Control)(CEnhancedObject.GetControlStringOrRef("Main")),true,false,false,false);
+				_flb.SetFontStyle((Control)CEnhancedObject.GetControlStringOrRef("cbMonth"),true,false,false,false);
+				_flb.SetFontStyle((Control)CEnhancedObject.GetControlStringOrRef("cbYear"),true,false,false,false);
 				// The context menu is removed from the control table before it is re-created, so
 				// the "_contmenu" key is never added twice.
 				htControls.Remove("_contmenu");
@@ -286,14 +286,14 @@ namespace Telnorel
 				// var_sreg value always enables it.
 				if (CompareEqual(var_sreg,"")) {
 					if (CompareEqual(var_strial,"0")) {
-						_btnok.Enabled = bool.Parse("false".ToLower(cul));
+						_btnok.Enabled = false;
 					} else {
-						_btnok.Enabled = bool.Parse("true".ToLower(cul));
+						_btnok.Enabled = true;
 					}
 				} else {
-					_btnok.Enabled = bool.Parse("true".ToLower(cul));
+					_btnok.Enabled = true;
 				}
-				_btndel.Enabled = bool.Parse("true".ToLower(cul));
+				_btndel.Enabled = true;
 				return "";
 			} catch (Exception E) {
 				ShowError(E,"_cbname_selectionchanged");
@@ -324,7 +324,7 @@ namespace Telnorel
 					// A typed name takes precedence over the selected list item. Either way ".exp"
 					// is appended.
 					if (_edimport.Text == "") {
-						var_path = _listimport.Items[((System.Windows.Forms.ListControl)_listimport).SelectedIndex].ToString();
+						var_path = _listimport.Items[_listimport.SelectedIndex].ToString();
 					} else {
 						var_path = _edimport.Text;
 					}
@@ -338,7 +338,7 @@ namespace Telnorel
 					if (CompareEqual(var_msg,"6")) {
 						htStreams.Add("f2", new CStreamRandom(Path.Combine(b4pdir,var_path),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
 						htControls.Remove("_file");
-						_file = new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f2"], bool.Parse("true".ToLower(cul)));
+						_file = new BinaryFile.BinaryFile((System.IO.Stream)htStreams["f2"], true);
 						htControls.Add("_file", _file);
 						if (!(CEnhancedObject.htShemotAzamim.Contains(_file)))
 							CEnhancedObject.htShemotAzamim.Add(_file,"_file");
@@ -395,7 +395,7 @@ namespace Telnorel
 		private string _edpass_gotfocus()
 		{
 			try {
-				inputPanel.Enabled = bool.Parse("true".ToLower(cul));
+				inputPanel.Enabled = true;
 				return "";
 			} catch (Exception E) {
 				ShowError(E,"_edpass_gotfocus");

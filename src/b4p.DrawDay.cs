@@ -37,12 +37,12 @@ namespace Telnorel
 
             try {
                 // Hides the on-screen keyboard once editing ends.
-                this.inputPanel.Enabled = bool.Parse("false".ToLower(cul));
-                var_stext = ((Control)(this._tbeditnote)).Text;
+                this.inputPanel.Enabled = false;
+                var_stext = this._tbeditnote.Text;
                 // Nothing is changed unless the text differs from var_oldtbnote, so leaving an
                 // unchanged note never rewrites the store.
                 if ((CompareEqual(var_oldtbnote, var_stext) != true)) {
-                    var_m = ((ListControl)(this._lbselnote)).SelectedIndex.ToString(cul);
+                    var_m = this._lbselnote.SelectedIndex.ToString(cul);
                     // List items start with a dd?mm?yyyy date. The three SubString calls below
                     // turn it into yyyymmdd, which is the key used after "[Date]". For example,
                     // "05.03.2024" becomes "20240305".
@@ -76,10 +76,10 @@ namespace Telnorel
                         // it moves to the new last item. With an empty list this sets -1.
                         if ((((var_m == "" ? 0 : Double.Parse(var_m, cul)) <= (this._lbselnote.Items.Count - 1)) 
                                     == true)) {
-                            ((ListControl)(this._lbselnote)).SelectedIndex = ((int)((var_m == "" ? 0 : Double.Parse(var_m, cul))));
+                            this._lbselnote.SelectedIndex = ((int)((var_m == "" ? 0 : Double.Parse(var_m, cul))));
                         }
                         else {
-                            ((ListControl)(this._lbselnote)).SelectedIndex = ((int)((this._lbselnote.Items.Count - 1)));
+                            this._lbselnote.SelectedIndex = ((int)((this._lbselnote.Items.Count - 1)));
                         }
                     }
                     else {
@@ -166,7 +166,7 @@ namespace Telnorel
                 // _parsedata as a string.
                 var_pos1 = var_sns.IndexOf((("[User]" + var_suser) 
                             + ("[Date]" + var_sdate)), 0).ToString(cul);
-                ((Control)(this._tbeditnote)).Text = _parsedata(var_sns, "[Note]", var_pos1);
+                this._tbeditnote.Text = _parsedata(var_sns, "[Note]", var_pos1);
                 return "";
             }
             catch (System.Exception var_e) {
@@ -186,16 +186,16 @@ namespace Telnorel
                 bool var_forelayer = this._main.ForeLayer;
                 if (((var_forelayer.ToString(cul).ToLower(cul) == "false") 
                             == true)) {
-                    if (((((ListControl)(this._cbname)).SelectedIndex >= 0) 
+                    if (((this._cbname.SelectedIndex >= 0) 
                                 == true)) {
-                        ((Control)(this._edpass)).Focus();
+                        this._edpass.Focus();
                     }
                     else {
-                        ((Control)(this._cbname)).Focus();
+                        this._cbname.Focus();
                     }
                 }
                 else {
-                    ((Control)(this._main)).Focus();
+                    this._main.Focus();
                 }
                 
                 return "";
@@ -231,7 +231,7 @@ namespace Telnorel
         private string _savesnotes()
         {
             try {
-                Cursor.Current = (bool.Parse("true".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default);
+                Cursor.Current = Cursors.WaitCursor;
                 // These allocations are replaced straight away by the StringToBytes and Encrypt
                 // results.
                 this.var_dat = new byte[((int)(var_snotes.Length))];
@@ -240,7 +240,7 @@ namespace Telnorel
                 // The whole note store is encrypted with var_secret as one block before the old
                 // file is deleted, and written in a single WriteBytes call.
                 this.var_dats = this._dbc.Encrypt(this.var_secret, ((byte[])(this.var_dat)));
-                if ((File.Exists(Path.Combine(this.b4pdir, "notes.dat")).ToString(cul).ToLower(cul).ToLower(cul) == "true")) {
+                if ((File.Exists(Path.Combine(this.b4pdir, "notes.dat")).ToString(cul).ToLower(cul) == "true")) {
                     File.Delete(Path.Combine(this.b4pdir, "notes.dat"));
                 }
                 
@@ -250,7 +250,7 @@ namespace Telnorel
                 // The previous "_file" entry is removed first so that Add does not fail on a
                 // duplicate key.
                 this.htControls.Remove("_file");
-                this._file = new BinaryFile.BinaryFile(((System.IO.Stream)(this.htStreams["f1"])), bool.Parse("true".ToLower(cul)));
+                this._file = new BinaryFile.BinaryFile(((System.IO.Stream)(this.htStreams["f1"])), true);
                 this.htControls.Add("_file", this._file);
                 if ((CEnhancedObject.htShemotAzamim.Contains(this._file) != true)) CEnhancedObject.htShemotAzamim.Add(this._file, "_file");
                 this._file.WriteBytes(((byte[])(this.var_dats)));
@@ -261,7 +261,7 @@ namespace Telnorel
                     System.GC.Collect();
                 }
                 
-                Cursor.Current = (bool.Parse("false".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default);
+                Cursor.Current = Cursors.Default;
                 // The user data file is written after the notes, and only when the notes step did
                 // not throw.
                 this._writesndat();
@@ -283,8 +283,8 @@ namespace Telnorel
         {
             try {
                 this.var_rc = "true";
-                ((ListControl)(this._cbmonth)).SelectedIndex = ((int)((new DateTime(((long)((var_curt == "" ? 0 : Double.Parse(var_curt, cul))))).Month - 1)));
-                ((ListControl)(this._cbyear)).SelectedIndex = ((int)((new DateTime(((long)((var_curt == "" ? 0 : Double.Parse(var_curt, cul))))).Year - 2000)));
+                this._cbmonth.SelectedIndex = ((int)((new DateTime(((long)((var_curt == "" ? 0 : Double.Parse(var_curt, cul))))).Month - 1)));
+                this._cbyear.SelectedIndex = ((int)((new DateTime(((long)((var_curt == "" ? 0 : Double.Parse(var_curt, cul))))).Year - 2000)));
                 var_rc = "false";
                 return "";
             }
@@ -487,17 +487,17 @@ namespace Telnorel
             string var_spass = "";
 
             try {
-                if (((((Control)(this._edanswer1)).Text == "") 
+                if (((this._edanswer1.Text == "") 
                             == true)) {
                     ((int)(MessageBox.Show("Введите ответ на вопрос!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1))).ToString(cul);
-                    ((Control)(this._edanswer1)).Focus();
+                    this._edanswer1.Focus();
                     return "";
                 }
                 
                 // Both sides are lower-cased with the same culture, so letter case in the answer
                 // does not matter.
-                if (((((Control)(this._edanswer1)).Text.ToLower(cul) == this.var_gsp.ToLower(cul)) == true)) {
-                    var_ds = this._cbname.Items[(int)((double)(((ListControl)(this._cbname)).SelectedIndex))].ToString();
+                if (((this._edanswer1.Text.ToLower(cul) == this.var_gsp.ToLower(cul)) == true)) {
+                    var_ds = this._cbname.Items[this._cbname.SelectedIndex].ToString();
                     // Finds the name as it appears in var_sdat, wrapped in "]" and "[". Stepping
                     // back 5 characters from there puts the position before the name's surrounding
                     // tag, from which _parsedata reads the following [Pass] field.
@@ -507,17 +507,17 @@ namespace Telnorel
                     var_spass = this._parsedata(var_sdat, "[Pass]", var_p);
                     ((int)(MessageBox.Show(var_spass, "Ваш пароль:", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1))).ToString(cul);
                     this._getpass.close();
-                    if (((((ListControl)(this._cbname)).SelectedIndex >= 0) 
+                    if (((this._cbname.SelectedIndex >= 0) 
                                 == true)) {
-                        ((Control)(this._edpass)).Focus();
+                        this._edpass.Focus();
                     }
                     else {
-                        ((Control)(this._cbname)).Focus();
+                        this._cbname.Focus();
                     }
                 }
                 else {
                     ((int)(MessageBox.Show("Неверный ответ!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1))).ToString(cul);
-                    ((Control)(this._edanswer1)).Focus();
+                    this._edanswer1.Focus();
                 }
                 
                 return "";
@@ -662,7 +662,7 @@ namespace Telnorel
         private string _btnadvanced_click()
         {
             try {
-                this.inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+                this.inputPanel.Enabled = false;
                 // Clears the header strip with the transparent colour before the labels are
                 // redrawn, so repeated openings do not draw over old text.
                 this._goros.line(this._goros.foreGraphics, 0, 0, ((int)(239 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(20 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), this.transColor, true, true);
@@ -684,8 +684,8 @@ namespace Telnorel
                     this._cbgoros.Items.Add("Гастрономический");
                 }
                 
-                ((ListControl)(this._cbgoros)).SelectedIndex = 0;
-                ((Control)(this._clndate)).Focus();
+                this._cbgoros.SelectedIndex = 0;
+                this._clndate.Focus();
                 this._goros.show();
                 return "";
             }

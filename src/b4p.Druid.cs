@@ -164,7 +164,7 @@ namespace Telnorel {
                         _about.drawString(_about.graphics,var_sreg, 9, (int)(30*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(145*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))), (int)(400*(Double.Parse(var_whi==""?"0":var_whi, cul))),Color.FromArgb(int.Parse("-16777216".ToString(cul), cul)));
                     }
                 _about.Refresh();
-                inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+                inputPanel.Enabled = false;
                 return "";
             }
             catch(Exception e)
@@ -180,7 +180,7 @@ namespace Telnorel {
         {
             try
             {
-                _tbhelp.handled = bool.Parse("true".ToLower(cul));
+                _tbhelp.handled = true;
                 return "";
             }
             catch(Exception e)
@@ -257,9 +257,9 @@ namespace Telnorel {
                     }
                 if(CompareEqual(_cbname.Items.Count.ToString(cul),"0"))
                     {
-                        _btnok.Enabled = bool.Parse("false".ToLower(cul));
-                        _btndel.Enabled = bool.Parse("false".ToLower(cul));
-                        _btnq.Enabled = bool.Parse("false".ToLower(cul));
+                        _btnok.Enabled = false;
+                        _btndel.Enabled = false;
+                        _btnq.Enabled = false;
                         var_snotes = "";
                         _savesnotes();
                     }
@@ -304,7 +304,7 @@ namespace Telnorel {
                                     {
                                         MessageBox.Show("Программа успешно зарегестрирована!","",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1).ToString(cul);
                                         var_sreg = _edregname.Text;
-                                        _mnreg.Enabled = bool.Parse("false".ToLower(cul));
+                                        _mnreg.Enabled = false;
                                         var_sdat = var_sdat.Insert(19,var_sreg);
                                         _writesdat();
                                         _register.close();
@@ -313,12 +313,12 @@ namespace Telnorel {
                                                 if(_cbname.SelectedIndex >= 0)
                                                     {
                                                         _edpass.Focus();
-                                                        _btnok.Enabled = bool.Parse("true".ToLower(cul));
+                                                        _btnok.Enabled = true;
                                                     }else{
                                                         _cbname.Focus();
                                                     }
                                             }else{
-                                                inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+                                                inputPanel.Enabled = false;
                                                 _main.Focus();
                                             }
                                     }else{

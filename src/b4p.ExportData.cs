@@ -124,7 +124,7 @@ public partial class b4p
 		try
 		{
 			_newuser.show();
-			inputPanel.Enabled = Boolean.Parse("true".ToLower(cul));
+			inputPanel.Enabled = true;
 		    _newuser.MyBitmap=Other.GetBitmapFromString("fon240.png");
 			_newuser.drawString(_newuser.graphics,"Имя пользователя:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (5*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
 			_newuser.drawString(_newuser.graphics,"Пароль:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (40*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
@@ -248,7 +248,7 @@ public partial class b4p
 	{
 		try
 		{
-			inputPanel.Enabled=Boolean.Parse("true".ToLower(cul));
+			inputPanel.Enabled=true;
 			var_oldtbnote=_tbeditnote.Text;
 			return "";
 		}
@@ -306,7 +306,7 @@ public partial class b4p
 				// entry is dropped after closing.
 				htStreams.Add("f2",new CStreamRandom(System.IO.Path.Combine(b4pdir,var_fn),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
 				htControls.Remove("_file");
-				_file=new BinaryFile.BinaryFile((System.IO.Stream) htStreams["f2"],(bool)Boolean.Parse("true".ToLower(cul)));
+				_file=new BinaryFile.BinaryFile((System.IO.Stream) htStreams["f2"],true);
 				htControls.Add("_file",_file);
 				if(!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 				_file.WriteBytes((byte[])var_dats);
@@ -316,7 +316,7 @@ public partial class b4p
 					htStreams.Remove("f2");
 					GC.Collect();
 				}
-				inputPanel.Enabled = Boolean.Parse("false".ToLower(cul));
+				inputPanel.Enabled = false;
 				(System.Windows.Forms.MessageBox.Show("Данные успешно экспортированы!","",MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1)).ToString(cul); ;
 				_export.close();
 				_main.Focus();
@@ -334,7 +334,7 @@ public partial class b4p
 					System.IO.File.Delete(System.IO.Path.Combine(b4pdir,var_fn));
 					htStreams.Add("f2",new CStreamRandom(System.IO.Path.Combine(b4pdir,var_fn),System.IO.FileMode.OpenOrCreate,System.IO.FileAccess.ReadWrite));
 					htControls.Remove("_file");
-					_file=new BinaryFile.BinaryFile((System.IO.Stream) htStreams["f2"],(bool)Boolean.Parse("true".ToLower(cul)));
+					_file=new BinaryFile.BinaryFile((System.IO.Stream) htStreams["f2"],true);
 					htControls.Add("_file",_file);
 				    if(!CEnhancedObject.htShemotAzamim.Contains(_file)) CEnhancedObject.htShemotAzamim.Add(_file,"_file");
 					_file.WriteBytes((byte[])var_dats);
@@ -344,7 +344,7 @@ public partial class b4p
 						htStreams.Remove("f2");
 						GC.Collect();
 					}
-					inputPanel.Enabled = Boolean.Parse("false".ToLower(cul));
+					inputPanel.Enabled = false;
 					(System.Windows.Forms.MessageBox.Show("Данные успешно экспортированы!","",MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1)).ToString(cul); ;
 					_export.close();
 					_main.Focus();
@@ -428,7 +428,7 @@ public partial class b4p
 		{
 			_fmnote.Text=_parsedate(var_curt);
 			_tbnote.Focus();
-		    inputPanel.Enabled = Boolean.Parse("true".ToLower(cul));
+		    inputPanel.Enabled = true;
 			// _loadnote must run first, because the note text is read from var_olds, which it is
 			// expected to fill.
 			_loadnote();

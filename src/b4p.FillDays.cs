@@ -128,10 +128,10 @@ _register.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
 double var_whin = var_whi == "" ? 0d : double.Parse(var_whi, cul);
 _register.drawString(_register.graphics, "Пользователь:", 9d, (int)(30d * var_whin), (int)(15d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.FromArgb(-16777216));
 _register.drawString(_register.graphics, "Ключ:", 9d, (int)(30d * var_whin), (int)(65d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.FromArgb(-16777216));
-((Control)_edregkey).Text = "";
-((Control)_edregname).Text = "";
-((Control)_register).Refresh();
-((Control)_edregname).Focus();
+_edregkey.Text = "";
+_edregname.Text = "";
+_register.Refresh();
+_edregname.Focus();
 return "";
 } catch (Exception var_ex) {
 ShowError(var_ex, "_mnreg_click");

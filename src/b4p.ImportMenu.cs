@@ -32,8 +32,8 @@ using Telnorel.EnhancedControls;
 		// The open button and free-text box are only shown when var_sreg is not empty.
 		if (!CompareEqual(var_sreg,""))
 		{
-		_btnopen.Visible = bool.Parse("true".ToLower(cul));
-		_edimport.Visible = bool.Parse("true".ToLower(cul));
+		_btnopen.Visible = true;
+		_edimport.Visible = true;
 		_edimport.Text = "";
 		}
 		_listimport.Focus();

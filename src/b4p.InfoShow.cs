@@ -21,7 +21,7 @@ namespace Telnorel
 				// Clears the whole 239 by 319 base area before drawing, so text from an earlier
 				// date does not show through. The transColor fill must come first, or it would
 				// cover the labels.
-				_fminfo.line(_fminfo.foreGraphics,0, 0, (int)(239 * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))),(int)(319 * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (Color)transColor, (bool)true, (bool)true);
+				_fminfo.line(_fminfo.foreGraphics,0, 0, (int)(239 * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))),(int)(319 * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), transColor, true, true);
 				// Labels sit at x = 5 and step down 25 base units per row (5, 30, 55 ... 155).
 				// Each value below must use the same y as its label to stay on the same row. With
 				// var_whi = 1.5, row y = 55 lands at pixel 82.

@@ -37,7 +37,7 @@ namespace Telnorel {
 		}
 		}
 		var_notech = "false";
-		inputPanel.Enabled = bool.Parse("false".ToLower(cul));
+		inputPanel.Enabled = false;
 		_refreshcalendar(var_curt);
 		return "";
 		}
@@ -53,7 +53,7 @@ namespace Telnorel {
 		_refreshcalendar(var_curt);
 		// The 210 by 180 area is scaled by var_whi, like all other drawing.
 		_main.line(_main.foreGraphics, (int)((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))+210)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))+180)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), true, false);
-		((System.Windows.Forms.Control)_main).Focus();
+		_main.Focus();
 		return "";
 		}
 		catch (System.Exception __ex) {ShowError(__ex, "_btntoday_click");}

@@ -365,9 +365,9 @@ private string _main_mouseup(string var_x, string var_y)
         var_mbpress = "false";
         // Releasing the press hides the info panel. Resetting var_prevdd to "0" makes the next
         // press start fresh.
-        _pninfo1.Visible = bool.Parse("false".ToLower(cul));
-        _lbinfocap.Visible = bool.Parse("false".ToLower(cul));
-        _lbinfo.Visible = bool.Parse("false".ToLower(cul));
+        _pninfo1.Visible = false;
+        _lbinfocap.Visible = false;
+        _lbinfo.Visible = false;
         var_prevdd = "0";
         return "";
     }

@@ -175,7 +175,7 @@ namespace Telnorel
         {
             try
             {
-                inputPanel.Enabled = bool.Parse(("false").ToLower(cul));
+                inputPanel.Enabled = false;
                 _export.close();
                 _main.Focus();
                 return ("");
@@ -218,7 +218,7 @@ namespace Telnorel
             try
             {
                 _export.show();
-                inputPanel.Enabled = bool.Parse(("true").ToLower(cul));
+                inputPanel.Enabled = true;
                 htControls.Remove("_flb");
                 // The FormLib wrapper is replaced each time the dialog opens. The old entry is
                 // removed from htControls first so that Add does not hit a duplicate key.
@@ -243,7 +243,7 @@ namespace Telnorel
                 // The extra save button is shown only when var_sreg holds some value.
                 if (!noRegistration)
                 {
-                    _btnselsave.Visible = bool.Parse(("true").ToLower(cul));
+                    _btnselsave.Visible = true;
                 }
                 _edexport.Focus();
                 return ("");

@@ -28,7 +28,7 @@ namespace Telnorel {
             string var_m = "";
             try {
                 // Does nothing unless the left button is visible and var_mbpress is true.
-                if ((bool.Parse(_ibtnleft.Visible.ToString(cul).ToLower(cul)) == bool.Parse("false")) || CompareEqual(var_mbpress, "false")) {
+                if ((_ibtnleft.Visible == false) || CompareEqual(var_mbpress, "false")) {
                     return "";
                 }
                 // The drag counts only while the pointer is inside the scaled grid rectangle.
@@ -52,19 +52,19 @@ namespace Telnorel {
                     // then clamped to the 235 by 285 unit screen area: the right and bottom edges
                     // are checked first, then the left edge at 5 units, so on a narrow screen the
                     // left clamp wins.
-                    var_d = ((var_x == "" ? 0 : double.Parse(var_x, cul)) - (((System.Windows.Forms.Control)_pninfo1).Width / 2d)).ToString(cul);
+                    var_d = ((var_x == "" ? 0 : double.Parse(var_x, cul)) - (_pninfo1.Width / 2d)).ToString(cul);
                     var_e = ((var_y == "" ? 0 : double.Parse(var_y, cul)) + (5 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))).ToString(cul);
-                    if (((var_d == "" ? 0 : double.Parse(var_d, cul)) + ((System.Windows.Forms.Control)_pninfo1).Width) > (235 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) {
-                        var_d = ((235 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((System.Windows.Forms.Control)_pninfo1).Width).ToString(cul);
+                    if (((var_d == "" ? 0 : double.Parse(var_d, cul)) + _pninfo1.Width) > (235 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) {
+                        var_d = ((235 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - _pninfo1.Width).ToString(cul);
                     }
                     if ((var_d == "" ? 0 : double.Parse(var_d, cul)) < (5 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) {
                         var_d = (5 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))).ToString(cul);
                     }
-                    if (((var_e == "" ? 0 : double.Parse(var_e, cul)) + ((System.Windows.Forms.Control)_pninfo1).Height) > (285 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) {
-                        var_e = ((285 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((System.Windows.Forms.Control)_pninfo1).Height).ToString(cul);
+                    if (((var_e == "" ? 0 : double.Parse(var_e, cul)) + _pninfo1.Height) > (285 * (var_whi == "" ? 0 : double.Parse(var_whi, cul)))) {
+                        var_e = ((285 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - _pninfo1.Height).ToString(cul);
                     }
-                    ((System.Windows.Forms.Control)_pninfo1).Left = (int)((var_d == "" ? 0 : double.Parse(var_d, cul)));
-                    ((System.Windows.Forms.Control)_pninfo1).Top = (int)((var_e == "" ? 0 : double.Parse(var_e, cul)));
+                    _pninfo1.Left = (int)((var_d == "" ? 0 : double.Parse(var_d, cul)));
+                    _pninfo1.Top = (int)((var_e == "" ? 0 : double.Parse(var_e, cul)));
                     // The panel is moved on every event, but the day text is rebuilt only when the
                     // touched day changes, so the details are not recalculated while the finger
                     // stays on the same cell.
@@ -75,11 +75,11 @@ namespace Telnorel {
                     // Only a real day of the shown month moves the cursor. Grey days from the
                     // months before and after never change var_curt.
                     if (((var_a == "" ? 0 : double.Parse(var_a, cul)) > 0) && ((var_a == "" ? 0 : double.Parse(var_a, cul)) <= (var_m == "" ? 0 : double.Parse(var_m, cul)))) {
-                        var_c = this.Other.SubString(((System.Windows.Forms.Control)_lbinfocap).Text, 0, 5);
+                        var_c = this.Other.SubString(_lbinfocap.Text, 0, 5);
                         // Once another day is picked, the caption's "today" label is swapped for a
                         // plain "date" label.
                         if (CompareEqual(var_c, "Сегод")) {
-                            ((System.Windows.Forms.Control)_lbinfocap).Text = ((System.Windows.Forms.Control)_lbinfocap).Text.Replace("Сегодня:", "Дата:");
+                            _lbinfocap.Text = _lbinfocap.Text.Replace("Сегодня:", "Дата:");
                         }
                         // The old cursor has to be cleared before var_curt changes, or its mark
                         // stays on the grid.
@@ -89,13 +89,13 @@ namespace Telnorel {
                         var_curt = (new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul)))).AddYears(0).AddMonths(0).AddDays((0-new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul))).Day) + 1).Ticks.ToString(cul);
                         var_curt = (new DateTime((long)(var_curt == "" ? 0 : double.Parse(var_curt, cul)))).AddYears(0).AddMonths(0).AddDays((var_a == "" ? 0 : double.Parse(var_a, cul)) - 1).Ticks.ToString(cul);
                         _setcursor(var_curt, "true");
-                        ((System.Windows.Forms.Control)_lbinfo).Text = _parsedate(var_curt) + '\r'.ToString(cul) + '\n'.ToString(cul);
-                        ((System.Windows.Forms.Control)_lbinfo).Text = ((System.Windows.Forms.Control)_lbinfo).Text + _getdaycycle() + '\r'.ToString(cul) + '\n'.ToString(cul) + _getnextcycle() +
+                        _lbinfo.Text = _parsedate(var_curt) + '\r'.ToString(cul) + '\n'.ToString(cul);
+                        _lbinfo.Text = _lbinfo.Text + _getdaycycle() + '\r'.ToString(cul) + '\n'.ToString(cul) + _getnextcycle() +
                             '\r'.ToString(cul) + '\n'.ToString(cul) + _getnextovul() + '\r'.ToString(cul) + '\n'.ToString(cul) + _getzachat() + '\r'.ToString(cul) + '\n'.ToString(cul) + _getchild() +
                             '\r'.ToString(cul) + '\n'.ToString(cul) + _getnote();
-                        ((System.Windows.Forms.Control)_pninfo1).Visible = bool.Parse("true".ToLower(cul));
-                        ((System.Windows.Forms.Control)_lbinfocap).Visible = bool.Parse("true".ToLower(cul));
-                        ((System.Windows.Forms.Control)_lbinfo).Visible = bool.Parse("true".ToLower(cul));
+                        _pninfo1.Visible = true;
+                        _lbinfocap.Visible = true;
+                        _lbinfo.Visible = true;
                     }
                 }
                 _formmenu();
@@ -123,25 +123,25 @@ namespace Telnorel {
             string var_i = "";
             string var_m = "";
             try {
-                System.Windows.Forms.Cursor.Current = bool.Parse("true".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
-                _main.line(_main.foreGraphics, (int)((var_cx == "" ? 0 : double.Parse(var_cx, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((var_cy == "" ? 0 : double.Parse(var_cy, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 210) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 180) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), bool.Parse(("true".ToLower(cul))), bool.Parse(("false".ToLower(cul))));
-                _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 210) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 180) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-1), bool.Parse(("true".ToLower(cul))), bool.Parse(("true".ToLower(cul))));
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                _main.line(_main.foreGraphics, (int)((var_cx == "" ? 0 : double.Parse(var_cx, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((var_cy == "" ? 0 : double.Parse(var_cy, cul)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 210) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 180) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), true, false);
+                _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 210) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 180) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-1), true, true);
                 var_d = "30";
                 for (; (var_d == "" ? 0 : double.Parse(var_d, cul)) <= 180; var_d = ((var_d == "" ? 0 : double.Parse(var_d, cul)) + 30).ToString(cul)) {
                     if (CompareEqual(var_d, "150") || CompareEqual(var_d, "180")) {
-                        _main.line(_main.foreGraphics, (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 179) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), System.Drawing.Color.FromArgb(-65536), bool.Parse(("false".ToLower(cul))), bool.Parse(("false".ToLower(cul))));
+                        _main.line(_main.foreGraphics, (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 179) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), System.Drawing.Color.FromArgb(-65536), false, false);
                     }
                     else {
-                        _main.line(_main.foreGraphics, (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 179) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), System.Drawing.Color.FromArgb(-16777216), bool.Parse(("false".ToLower(cul))), bool.Parse(("false".ToLower(cul))));
+                        _main.line(_main.foreGraphics, (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + 179) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), System.Drawing.Color.FromArgb(-16777216), false, false);
                     }
                 }
                 var_d = "30";
                 for (; (var_d == "" ? 0 : double.Parse(var_d, cul)) <= 150; var_d = ((var_d == "" ? 0 : double.Parse(var_d, cul)) + 30).ToString(cul)) {
-                    _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 149) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216), bool.Parse(("false".ToLower(cul))), bool.Parse(("false".ToLower(cul))));
+                    _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 149) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216), false, false);
                 }
                 var_d = "30";
                 for (; (var_d == "" ? 0 : double.Parse(var_d, cul)) <= 150; var_d = ((var_d == "" ? 0 : double.Parse(var_d, cul)) + 30).ToString(cul)) {
-                    _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 151) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 209) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), bool.Parse(("false".ToLower(cul))), bool.Parse(("false".ToLower(cul))));
+                    _main.line(_main.foreGraphics, (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 151) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + 209) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) + (var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (var_d == "" ? 0 : double.Parse(var_d, cul))) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), false, false);
                 }
                 // var_m is the column (1 to 7) of the 1st day of the month. Further down it is
                 // reused as a loop counter.
@@ -256,7 +256,7 @@ namespace Telnorel {
                         var_g = ((var_g == "" ? 0 : double.Parse(var_g, cul)) + 1).ToString(cul);
                     }
                 }
-                System.Windows.Forms.Cursor.Current = bool.Parse("false".ToLower(cul)) ? System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 _setcursor(var_curt, "true");
                 return "";
             }
@@ -285,7 +285,7 @@ namespace Telnorel {
                 if (_cbgoros.Items.Count.ToString(cul) == "0") {
                     return "";
                 }
-                _cbgoros_selectionchanged(((System.Windows.Forms.ListControl)_cbgoros).SelectedIndex.ToString((System.IFormatProvider)cul), ((object)_cbgoros.Items[(int)((System.Windows.Forms.ListControl)_cbgoros).SelectedIndex]).ToString());
+                _cbgoros_selectionchanged(_cbgoros.SelectedIndex.ToString(cul), _cbgoros.Items[_cbgoros.SelectedIndex].ToString());
                 return "";
             }
             catch (System.Exception ex) {
@@ -300,7 +300,7 @@ namespace Telnorel {
         /// </summary>
         private string _filldayij(string var_i, string var_j, string var_c) {
             try {
-                _main.line(_main.foreGraphics, (int)(((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (((var_i == "" ? 0 : double.Parse(var_i, cul)) - 1) * 30)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (((var_j == "" ? 0 : double.Parse(var_j, cul)) - 1) * 30)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + ((var_i == "" ? 0 : double.Parse(var_i, cul)) * 30)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + ((var_j == "" ? 0 : double.Parse(var_j, cul)) * 30)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb((int)(var_c == "" ? 0 : double.Parse(var_c, cul))), bool.Parse(("true".ToLower(cul))), bool.Parse(("true".ToLower(cul))));
+                _main.line(_main.foreGraphics, (int)(((((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + (((var_i == "" ? 0 : double.Parse(var_i, cul)) - 1) * 30)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + (((var_j == "" ? 0 : double.Parse(var_j, cul)) - 1) * 30)) + 1) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))) - ((var_whi == "" ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((var_cx == "" ? 0 : double.Parse(var_cx, cul)) + ((var_i == "" ? 0 : double.Parse(var_i, cul)) * 30)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy == "" ? 0 : double.Parse(var_cy, cul)) + ((var_j == "" ? 0 : double.Parse(var_j, cul)) * 30)) * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb((int)(var_c == "" ? 0 : double.Parse(var_c, cul))), true, true);
                 return "";
             }
             catch (System.Exception ex) {
@@ -322,7 +322,7 @@ namespace Telnorel {
             string var_e = "";
             string var_g = "";
             try {
-                var_e = ((System.Windows.Forms.ListControl)_lbselnote).SelectedIndex.ToString(cul);
+                var_e = _lbselnote.SelectedIndex.ToString(cul);
                 if (CompareEqual(var_e, "-1")) return "";
                 var_a = (_lbselnote.Items[(int)((var_e == "" ? 0 : double.Parse(var_e, cul)))]).ToString();
                 var_b = ((int)(MessageBox.Show("Удалить заметку " + var_a + " ?", "Внимание!", 
@@ -333,9 +333,9 @@ namespace Telnorel {
                 if (CompareEqual(var_b, "6")) {
                     // The selection event is switched off around RemoveAt, so removing the item
                     // does not fire the selection handler for a list that is only half updated.
-                    _lbselnote.selectionEvent = bool.Parse(("false".ToLower(cul)));
+                    _lbselnote.selectionEvent = false;
                     _lbselnote.Items.RemoveAt((int)((var_e == "" ? 0 : double.Parse(var_e, cul))));
-                    _lbselnote.selectionEvent = bool.Parse(("true".ToLower(cul)));
+                    _lbselnote.selectionEvent = true;
                     var_c = this.Other.SubString(var_a, 6, 4);
                     var_c = var_c + this.Other.SubString(var_a, 3, 2);
                     var_c = var_c + this.Other.SubString(var_a, 0, 2);
@@ -347,15 +347,15 @@ namespace Telnorel {
                     var_snotes = var_snotes.Replace(var_c, "");
                     // var_sns is kept equal to var_snotes before saving.
                     var_sns = var_snotes;
-                    ((System.Windows.Forms.Control)_tbeditnote).Text = "";
+                    _tbeditnote.Text = "";
                     _savesnotes();
                     // After removal the selection stays at the same position, or moves to the new
                     // last item. When the list is empty that index is -1.
                     if (((var_e == "" ? 0 : double.Parse(var_e, cul)) <= (_lbselnote.Items.Count - 1))) {
-                        ((System.Windows.Forms.ListControl)_lbselnote).SelectedIndex = (int)((var_e == "" ? 0 : double.Parse(var_e, cul)));
+                        _lbselnote.SelectedIndex = (int)((var_e == "" ? 0 : double.Parse(var_e, cul)));
                     }
                     else {
-                        ((System.Windows.Forms.ListControl)_lbselnote).SelectedIndex = (int)((_lbselnote.Items.Count - 1));
+                        _lbselnote.SelectedIndex = (int)((_lbselnote.Items.Count - 1));
                     }
                 }
                 return "";

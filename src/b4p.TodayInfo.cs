@@ -20,9 +20,9 @@ namespace Telnorel {
 		_lbinfo.Text = _lbinfo.Text+_getzachat()+((char) 13).ToString(cul)+((char) 10).ToString(cul);
 		_lbinfo.Text = _lbinfo.Text+_getchild()+((char) 13).ToString(cul)+((char) 10).ToString(cul);
 		_lbinfo.Text = _lbinfo.Text+_getnote();
-		_pninfo1.Visible = bool.Parse("true".ToLower(cul));
-		_lbinfocap.Visible = bool.Parse("true".ToLower(cul));
-		_lbinfo.Visible = bool.Parse("true".ToLower(cul));
+		_pninfo1.Visible = true;
+		_lbinfocap.Visible = true;
+		_lbinfo.Visible = true;
 		return "";
 		}
 		catch (System.Exception __ex) {ShowError(__ex, "_showtodayinfo");}

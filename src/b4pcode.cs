@@ -261,13 +261,13 @@ namespace Telnorel
 			{
 				// If a user name is already selected, focus goes to the password box. Otherwise it
 				// goes to the name list so a user can be picked first.
-				if (((ListControl)_cbname).SelectedIndex >= 0)
+				if (_cbname.SelectedIndex >= 0)
 				{
-					((Control)_edpass).Focus();
+					_edpass.Focus();
 				}
 				else
 				{
-					((Control)_cbname).Focus();
+					_cbname.Focus();
 				}
 				return "";
 			}
@@ -288,7 +288,7 @@ namespace Telnorel
 			try
 			{
 				// The soft input panel is hidden when help is shown.
-				_help.show(); inputPanel.Enabled = bool.Parse("false".ToLower());
+				_help.show(); inputPanel.Enabled = false;
 				return "";
 			}
 			catch (Exception e)
