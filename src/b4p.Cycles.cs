@@ -16,15 +16,15 @@ namespace Telnorel
 		/// </summary>
 		private string _fillolh(string var_sp)
 		{
-			string a = "";
-			string b = "";
-			string c = "";
-			string d = "";
-			string e = "";
-			string g = "";
-			string i = "";
-			string m = "";
-			string n = "";
+			string var_begin = "";
+			string var_next = "";
+			string var_start = "";
+			string var_day = "";
+			string var_gap = "";
+			string var_ymd = "";
+			string var_rec = "";
+			string var_date = "";
+			string var_num = "";
 			try
 			{
 				// With no "c" anywhere, or an empty string, the list is cleared and the statistics
@@ -41,14 +41,14 @@ namespace Telnorel
 				// rather than minute.
 				dateFormat = ("yyyymmdd").ToLower(cul).Replace("m", "M");
 				
-				n = "1";
-				for (double g1 = Double.Parse(n, cul); g1 <= var_sp.Length / 9d; g1 = g1 + 1, n = g1.ToString(cul))
+				var_num = "1";
+				for (double g1 = Double.Parse(var_num, cul); g1 <= var_sp.Length / 9d; g1 = g1 + 1, var_num = g1.ToString(cul))
 				{
-					i = this.Other.SubString(var_sp, (int)(((n == "" ? 0d : double.Parse(n, cul)) - 1d) * 9d), 9);
+					var_rec = this.Other.SubString(var_sp, (int)(((var_num == "" ? 0d : double.Parse(var_num, cul)) - 1d) * 9d), 9);
 					
-					if (this.Other.SubString(i, 0, 1).Equals("c"))
+					if (this.Other.SubString(var_rec, 0, 1).Equals("c"))
 					{
-						_cycles.Add(this.Other.SubString(i, 1, 8));
+						_cycles.Add(this.Other.SubString(var_rec, 1, 8));
 					}
 				}
 				// Sorting by date makes each difference below between neighbours a positive gap,
@@ -81,28 +81,28 @@ namespace Telnorel
 					var_avec = "0";
 					
 					var_nadp = "76";
-					n = "1";
-					for (double g2 = Double.Parse(n, cul); g2 <= (var_numc == "" ? 0d : double.Parse(var_numc, cul)); g2 = g2 + 1, n = g2.ToString(cul))
+					var_num = "1";
+					for (double g2 = Double.Parse(var_num, cul); g2 <= (var_numc == "" ? 0d : double.Parse(var_numc, cul)); g2 = g2 + 1, var_num = g2.ToString(cul))
 					{
-						c = this.Other.DateTimeParse(_cycles[((int)((n == "" ? 0d : double.Parse(n, cul)) - 1d))].ToString(), dateFormat).ToString(cul);
-						b = this.Other.DateTimeParse(_cycles[((int)(n == "" ? 0d : double.Parse(n, cul)))].ToString(), dateFormat).ToString(cul);
+						var_start = this.Other.DateTimeParse(_cycles[((int)((var_num == "" ? 0d : double.Parse(var_num, cul)) - 1d))].ToString(), dateFormat).ToString(cul);
+						var_next = this.Other.DateTimeParse(_cycles[((int)(var_num == "" ? 0d : double.Parse(var_num, cul)))].ToString(), dateFormat).ToString(cul);
 						// Ticks to days: 10,000,000 ticks per second, then seconds, minutes and
 						// hours. For example, 20240101 to 20240129 gives 28.
-						e = ((((b == "" ? 0d : double.Parse(b, cul)) - (c == "" ? 0d : double.Parse(c, cul))) / 10000000d / 60d / 60d / 24d)).ToString(cul);
+						var_gap = ((((var_next == "" ? 0d : double.Parse(var_next, cul)) - (var_start == "" ? 0d : double.Parse(var_start, cul))) / 10000000d / 60d / 60d / 24d)).ToString(cul);
 						
-						if ((var_minc == "" ? 0d : double.Parse(var_minc, cul)) > (e == "" ? 0d : double.Parse(e, cul)))
+						if ((var_minc == "" ? 0d : double.Parse(var_minc, cul)) > (var_gap == "" ? 0d : double.Parse(var_gap, cul)))
 						{
 							
-							var_minc = e;
+							var_minc = var_gap;
 						}
 						
-						if ((var_maxc == "" ? 0d : double.Parse(var_maxc, cul)) < (e == "" ? 0d : double.Parse(e, cul)))
+						if ((var_maxc == "" ? 0d : double.Parse(var_maxc, cul)) < (var_gap == "" ? 0d : double.Parse(var_gap, cul)))
 						{
 							
-							var_maxc = e;
+							var_maxc = var_gap;
 						}
 						
-						var_avec = (((var_avec == "" ? 0d : double.Parse(var_avec, cul)) + (e == "" ? 0d : double.Parse(e, cul)))).ToString(cul);
+						var_avec = (((var_avec == "" ? 0d : double.Parse(var_avec, cul)) + (var_gap == "" ? 0d : double.Parse(var_gap, cul)))).ToString(cul);
 					}
 					
 					// Mean gap, rounded after adding 0.1. Gaps of 27, 28 and 30 sum to 85; 85 / 3
@@ -129,65 +129,65 @@ namespace Telnorel
 				}
 				
 				// Earliest cycle start after sorting.
-				c = this.Other.DateTimeParse(_cycles[0].ToString(), dateFormat).ToString(cul);
-				g = "";
-				m = var_curt;
+				var_start = this.Other.DateTimeParse(_cycles[0].ToString(), dateFormat).ToString(cul);
+				var_ymd = "";
+				var_date = var_curt;
 				// Rebuilds var_curt as a zero-padded yyyyMMdd string. Parsing it back strips the
 				// time of day, so the range checks compare whole dates.
-				g = new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Year.ToString(cul);
+				var_ymd = new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Year.ToString(cul);
 				
-				if ((new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Month.ToString(cul)).Length.ToString(cul) == "1")
+				if ((new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Month.ToString(cul)).Length.ToString(cul) == "1")
 				{
 					
-					g = (g) + ("0" + (new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Month.ToString(cul)));
+					var_ymd = (var_ymd) + ("0" + (new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Month.ToString(cul)));
 				}
 				else
 				{
 					
-					g = (g) + (new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Month.ToString(cul));
+					var_ymd = (var_ymd) + (new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Month.ToString(cul));
 				}
 				
-				if ((new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Day.ToString(cul)).Length.ToString(cul) == "1")
+				if ((new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Day.ToString(cul)).Length.ToString(cul) == "1")
 				{
 					
-					g = (g) + ("0" + (new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Day.ToString(cul)));
+					var_ymd = (var_ymd) + ("0" + (new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Day.ToString(cul)));
 				}
 				else
 				{
 					
-					g = (g) + (new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).Day.ToString(cul));
+					var_ymd = (var_ymd) + (new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).Day.ToString(cul));
 				}
 				
-				m = this.Other.DateTimeParse(g, dateFormat).ToString(cul);
+				var_date = this.Other.DateTimeParse(var_ymd, dateFormat).ToString(cul);
 				
-				a = m;
+				var_begin = var_date;
 				
-				// m becomes the last day of the current month, using the day count in
+				// var_date becomes the last day of the current month, using the day count in
 				// var_nummonths for that month.
-				m = new System.DateTime((long)(m == "" ? 0d : double.Parse(m, cul))).AddYears(0).AddMonths(0).AddDays(((double)(((int[])var_nummonths))[((int)((double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Month) - 1d))] - (double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day))).Ticks.ToString(cul);
+				var_date = new System.DateTime((long)(var_date == "" ? 0d : double.Parse(var_date, cul))).AddYears(0).AddMonths(0).AddDays(((double)(((int[])var_nummonths))[((int)((double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Month) - 1d))] - (double)(new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day))).Ticks.ToString(cul);
 				
-				// a becomes the first day of the current month.
-				a = new System.DateTime((long)(a == "" ? 0d : double.Parse(a, cul))).AddYears(0).AddMonths(0).AddDays(0d - (new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day - 1d)).Ticks.ToString(cul);
+				// var_begin becomes the first day of the current month.
+				var_begin = new System.DateTime((long)(var_begin == "" ? 0d : double.Parse(var_begin, cul))).AddYears(0).AddMonths(0).AddDays(0d - (new System.DateTime((long)(var_curt == "" ? 0d : double.Parse(var_curt, cul))).Day - 1d)).Ticks.ToString(cul);
 				
 				// If the earliest start lies after this month, nothing is filled.
-				if ((c == "" ? 0d : double.Parse(c, cul)) > (m == "" ? 0d : double.Parse(m, cul)))
+				if ((var_start == "" ? 0d : double.Parse(var_start, cul)) > (var_date == "" ? 0d : double.Parse(var_date, cul)))
 				{
 					return "";
 				}
 				// If the earliest start falls inside this month, filling begins the day after it;
 				// otherwise it begins at day 1.
-				if ((c == "" ? 0d : double.Parse(c, cul)) <= (m == "" ? 0d : double.Parse(m, cul)) && (c == "" ? 0d : double.Parse(c, cul)) >= (a == "" ? 0d : double.Parse(a, cul)))
+				if ((var_start == "" ? 0d : double.Parse(var_start, cul)) <= (var_date == "" ? 0d : double.Parse(var_date, cul)) && (var_start == "" ? 0d : double.Parse(var_start, cul)) >= (var_begin == "" ? 0d : double.Parse(var_begin, cul)))
 				{
 					
-					d = ((new System.DateTime((long)(c == "" ? 0d : double.Parse(c, cul))).Day) + 1d).ToString(cul);
+					var_day = ((new System.DateTime((long)(var_start == "" ? 0d : double.Parse(var_start, cul))).Day) + 1d).ToString(cul);
 					
-					_fillmonth(d);
+					_fillmonth(var_day);
 					return "";
 				}
 				
-				d = "1";
+				var_day = "1";
 				
-				_fillmonth(d);
+				_fillmonth(var_day);
 				
 				return "";
 			}
@@ -228,53 +228,53 @@ namespace Telnorel
 		/// </summary>
 		private string _getstihia(string var_dz)
 		{
-			string a = "";
-			string b = "";
-			string c = "";
-			string d = "";
-			string e = "";
+			string var_day = "";
+			string var_text = "";
+			string var_start = "";
+			string var_end = "";
+			string var_month = "";
 			try
 			{
 				
-				c = (-1d).ToString(cul);
+				var_start = (-1d).ToString(cul);
 				
-				a = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Day.ToString(cul);
+				var_day = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Day.ToString(cul);
 				
-				e = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Month.ToString(cul);
+				var_month = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Month.ToString(cul);
 				// Three day/month boundary pairs per element. The pairs are checked in order, so a
 				// date that matches an earlier branch never reaches a later one.
-				if ((a == "" ? 0d : double.Parse(a, cul)) >= 21d && CompareEqual(e, "4") || (a == "" ? 0d : double.Parse(a, cul)) <= 20d && CompareEqual(e, "5") || (a == "" ? 0d : double.Parse(a, cul)) >= 24d && CompareEqual(e, "8") || (a == "" ? 0d : double.Parse(a, cul)) <= 23d && CompareEqual(e, "9") || (a == "" ? 0d : double.Parse(a, cul)) >= 22d && CompareEqual(e, "12") || (a == "" ? 0d : double.Parse(a, cul)) <= 20d && CompareEqual(e, "1"))
+				if ((var_day == "" ? 0d : double.Parse(var_day, cul)) >= 21d && CompareEqual(var_month, "4") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 20d && CompareEqual(var_month, "5") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 24d && CompareEqual(var_month, "8") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 23d && CompareEqual(var_month, "9") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 22d && CompareEqual(var_month, "12") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 20d && CompareEqual(var_month, "1"))
 				{
 					
-					c = var_sgoros.IndexOf("ЗЕМЛЯ", 70000).ToString(cul);
+					var_start = var_sgoros.IndexOf("ЗЕМЛЯ", 70000).ToString(cul);
 				}
-				else if ((a == "" ? 0d : double.Parse(a, cul)) >= 21d && CompareEqual(e, "5") || (a == "" ? 0d : double.Parse(a, cul)) <= 21d && CompareEqual(e, "6") || (a == "" ? 0d : double.Parse(a, cul)) >= 24d && CompareEqual(e, "9") || (a == "" ? 0d : double.Parse(a, cul)) <= 23d && CompareEqual(e, "10") || (a == "" ? 0d : double.Parse(a, cul)) >= 21d && CompareEqual(e, "1") || (a == "" ? 0d : double.Parse(a, cul)) <= 20d && CompareEqual(e, "2"))
+				else if ((var_day == "" ? 0d : double.Parse(var_day, cul)) >= 21d && CompareEqual(var_month, "5") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 21d && CompareEqual(var_month, "6") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 24d && CompareEqual(var_month, "9") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 23d && CompareEqual(var_month, "10") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 21d && CompareEqual(var_month, "1") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 20d && CompareEqual(var_month, "2"))
 				{
 					
-					c = var_sgoros.IndexOf("ВОЗДУХ", 70000).ToString(cul);
+					var_start = var_sgoros.IndexOf("ВОЗДУХ", 70000).ToString(cul);
 				}
-				else if ((a == "" ? 0d : double.Parse(a, cul)) >= 22d && CompareEqual(e, "6") || (a == "" ? 0d : double.Parse(a, cul)) <= 22d && CompareEqual(e, "7") || (a == "" ? 0d : double.Parse(a, cul)) >= 24d && CompareEqual(e, "10") || (a == "" ? 0d : double.Parse(a, cul)) <= 22d && CompareEqual(e, "11") || (a == "" ? 0d : double.Parse(a, cul)) >= 21d && CompareEqual(e, "2") || (a == "" ? 0d : double.Parse(a, cul)) <= 20d && CompareEqual(e, "3"))
+				else if ((var_day == "" ? 0d : double.Parse(var_day, cul)) >= 22d && CompareEqual(var_month, "6") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 22d && CompareEqual(var_month, "7") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 24d && CompareEqual(var_month, "10") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 22d && CompareEqual(var_month, "11") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 21d && CompareEqual(var_month, "2") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 20d && CompareEqual(var_month, "3"))
 				{
 					
-					c = var_sgoros.IndexOf("ВОДА", 70000).ToString(cul);
+					var_start = var_sgoros.IndexOf("ВОДА", 70000).ToString(cul);
 				}
-				else if ((a == "" ? 0d : double.Parse(a, cul)) >= 21d && CompareEqual(e, "3") || (a == "" ? 0d : double.Parse(a, cul)) <= 20d && CompareEqual(e, "4") || (a == "" ? 0d : double.Parse(a, cul)) >= 23d && CompareEqual(e, "7") || (a == "" ? 0d : double.Parse(a, cul)) <= 23d && CompareEqual(e, "8") || (a == "" ? 0d : double.Parse(a, cul)) >= 23d && CompareEqual(e, "11") || (a == "" ? 0d : double.Parse(a, cul)) <= 21d && CompareEqual(e, "12"))
+				else if ((var_day == "" ? 0d : double.Parse(var_day, cul)) >= 21d && CompareEqual(var_month, "3") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 20d && CompareEqual(var_month, "4") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 23d && CompareEqual(var_month, "7") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 23d && CompareEqual(var_month, "8") || (var_day == "" ? 0d : double.Parse(var_day, cul)) >= 23d && CompareEqual(var_month, "11") || (var_day == "" ? 0d : double.Parse(var_day, cul)) <= 21d && CompareEqual(var_month, "12"))
 				{
 					
-					c = var_sgoros.IndexOf("ОГОНЬ", 70000).ToString(cul);
+					var_start = var_sgoros.IndexOf("ОГОНЬ", 70000).ToString(cul);
 				}
-				if (CompareEqual(c, (-1d).ToString(cul)))
+				if (CompareEqual(var_start, (-1d).ToString(cul)))
 				{
 					return "";
 				}
 				
-				// If "EOF" is missing after the heading, d is -1 and the length is negative. The
-				// resulting exception is reported through ShowError, and the method returns "".
-				d = var_sgoros.IndexOf("EOF", (int)(c == "" ? 0d : double.Parse(c, cul))).ToString(cul);
+				// If "EOF" is missing after the heading, var_end is -1 and the length is negative.
+				// The resulting exception is reported through ShowError, and the method returns "".
+				var_end = var_sgoros.IndexOf("EOF", (int)(var_start == "" ? 0d : double.Parse(var_start, cul))).ToString(cul);
 				
-				b = this.Other.SubString(var_sgoros, (int)(c == "" ? 0d : double.Parse(c, cul)), (int)(((d == "" ? 0d : double.Parse(d, cul)) - (c == "" ? 0d : double.Parse(c, cul)))));
+				var_text = this.Other.SubString(var_sgoros, (int)(var_start == "" ? 0d : double.Parse(var_start, cul)), (int)(((var_end == "" ? 0d : double.Parse(var_end, cul)) - (var_start == "" ? 0d : double.Parse(var_start, cul)))));
 				
-				return b;
+				return var_text;
 			}
 			catch (Exception err)
 			{
@@ -290,127 +290,127 @@ namespace Telnorel
 		/// </summary>
 		private string _getjapan(string var_dz)
 		{
-			string a = "";
-			string b = "";
-			string c = "";
-			string d = "";
+			string var_index = "";
+			string var_text = "";
+			string var_start = "";
+			string var_end = "";
 			try
 			{
 				
-				c = (-1d).ToString(cul);
+				var_start = (-1d).ToString(cul);
 				
-				a = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Year.ToString(cul);
+				var_index = new System.DateTime((long)(var_dz == "" ? 0d : double.Parse(var_dz, cul))).Year.ToString(cul);
 				
-				a = ((a == "" ? 0d : double.Parse(a, cul)) - System.Math.Floor(((a == "" ? 0d : double.Parse(a, cul)) / 12d)) * 12d).ToString(cul);
+				var_index = ((var_index == "" ? 0d : double.Parse(var_index, cul)) - System.Math.Floor(((var_index == "" ? 0d : double.Parse(var_index, cul)) / 12d)) * 12d).ToString(cul);
 				
-				a = ((a == "" ? 0d : double.Parse(a, cul)) + 1d).ToString(cul);
+				var_index = ((var_index == "" ? 0d : double.Parse(var_index, cul)) + 1d).ToString(cul);
 				
-				bool e = false;
-				string g = a;
-				// Runs once in practice, since g is never empty. The loop only exits through the
+				bool found = false;
+				string key = var_index;
+				// Runs once in practice, since key is never empty. The loop only exits through the
 				// break.
 				while (true)
 				{
-					if (g == "1")
+					if (key == "1")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД СИНЕЙ ОБЕЗЬЯНЫ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД СИНЕЙ ОБЕЗЬЯНЫ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "2")
+					else if (key == "2")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД СИНЕГО ПЕТУХА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД СИНЕГО ПЕТУХА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "3")
+					else if (key == "3")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД КРАСНОЙ СОБАКИ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД КРАСНОЙ СОБАКИ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "4")
+					else if (key == "4")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД КРАСНОГО КАБАНА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД КРАСНОГО КАБАНА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "5")
+					else if (key == "5")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД ЖЕЛТОЙ КРЫСЫ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД ЖЕЛТОЙ КРЫСЫ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "6")
+					else if (key == "6")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД ЖЕЛТОГО БЫКА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД ЖЕЛТОГО БЫКА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "7")
+					else if (key == "7")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД БЕЛОГО ТИГРА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД БЕЛОГО ТИГРА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "8")
+					else if (key == "8")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД БЕЛОГО КРОЛИКА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД БЕЛОГО КРОЛИКА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "9")
+					else if (key == "9")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД ЧЕРНОГО ДРАКОНА", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД ЧЕРНОГО ДРАКОНА", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "10")
+					else if (key == "10")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД ЧЕРНОЙ ЗМЕИ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД ЧЕРНОЙ ЗМЕИ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "11")
+					else if (key == "11")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД СИНЕЙ ЛОШАДИ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД СИНЕЙ ЛОШАДИ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					else if (g == "12")
+					else if (key == "12")
 					{
 						
-						c = var_sgoros.IndexOf("ГОД СИНЕЙ ОВЦЫ", 100000).ToString(cul);
+						var_start = var_sgoros.IndexOf("ГОД СИНЕЙ ОВЦЫ", 100000).ToString(cul);
 						
-						e = true;
+						found = true;
 					}
-					if (e || g != "")
+					if (found || key != "")
 					{
 						break;
 					}
-					g = "0";
+					key = "0";
 				}
-				if (CompareEqual(c, (-1d).ToString(cul)))
+				if (CompareEqual(var_start, (-1d).ToString(cul)))
 				{
 					return "";
 				}
 				
-				d = var_sgoros.IndexOf("EOF", (int)(c == "" ? 0d : double.Parse(c, cul))).ToString(cul);
+				var_end = var_sgoros.IndexOf("EOF", (int)(var_start == "" ? 0d : double.Parse(var_start, cul))).ToString(cul);
 				
-				b = this.Other.SubString(var_sgoros, (int)(c == "" ? 0d : double.Parse(c, cul)), (int)(((d == "" ? 0d : double.Parse(d, cul)) - (c == "" ? 0d : double.Parse(c, cul)))));
+				var_text = this.Other.SubString(var_sgoros, (int)(var_start == "" ? 0d : double.Parse(var_start, cul)), (int)(((var_end == "" ? 0d : double.Parse(var_end, cul)) - (var_start == "" ? 0d : double.Parse(var_start, cul)))));
 				
-				return b;
+				return var_text;
 			}
 			catch (Exception err)
 			{

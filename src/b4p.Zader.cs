@@ -16,126 +16,127 @@ namespace Telnorel
 			{
 				 // Every coordinate in this form is a 240x320 layout value multiplied by var_whi,
 				 // the screen scale factor; an empty var_whi turns every size into 0.
-				 _zader.line(_zader.foreGraphics, 0, 0, (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
-				 _zader.drawString(_zader.foreGraphics, "Последняя дата зачатия:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "~Дата наступления родов:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "Прогнозируемый пол:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "Знак зодиака:", 9, (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "нет данных", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+				 _zader.line(_zader.foreGraphics, 0, 0, (int)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), transColor, true, true); 
+				 _zader.drawString(_zader.foreGraphics, "Последняя дата зачатия:", 9, (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "~Дата наступления родов:", 9, (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "Прогнозируемый пол:", 9, (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "Знак зодиака:", 9, (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "нет данных", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				 _zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
 				 // var_gort starts out as the current time and is overwritten with the due date
 				 // only when a due date is computed, so "no data" paths leave it at now.
 				 var_gort = DateTime.Now.Ticks.ToString(cul); 
-				 string a = ""; 
-				 string s = ""; 
-				 string d = ""; 
-				 string c = ""; 
-				 string b = ""; 
-				 string m = ""; 
-				 string i = ""; 
-				 // g ends up 5 characters before "]user[" in the data string, which is the start
-				 // position handed to _parsedata; if the user is not found, g is -6.
-				 string g = var_sdat.IndexOf("]" + var_suser + "[", 0).ToString(cul); 
-				 g = ((double)(((g == "") ? 0 : double.Parse(g, cul)) - 5)).ToString(cul); 
-				 a = _parsedata(var_sdat, "[Data]", g ); 
+				 string var_data = ""; 
+				 string var_conc = ""; 
+				 string var_rec = ""; 
+				 string var_due = ""; 
+				 string var_len = ""; 
+				 string var_last = ""; 
+				 string var_start = ""; 
+				 // var_n ends up 5 characters before "]user[" in the data string, which is the start
+				 // position handed to _parsedata; if the user is not found, var_n is -6.
+				 string var_n = var_sdat.IndexOf("]" + var_suser + "[", 0).ToString(cul); 
+				 var_n = ((((var_n == "") ? 0 : double.Parse(var_n, cul)) - 5)).ToString(cul); 
+				 var_data = _parsedata(var_sdat, "[Data]", var_n ); 
 				 _zachats.Clear(); 
 				 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-				 g = "1"; 
+				 var_n = "1"; 
 				 // The per-user data is a run of 9-character records: a one-letter kind followed
 				 // by an eight-digit yyyyMMdd date. For example, "z20240105" is a conception mark
 				 // on 5 Jan 2024.
-				 for (double r = double.Parse(g, cul); r <= (a.Length / 9); r += 1) {
-					d = Other.SubString(a, (int)((double)((((g == "") ? 0 : double.Parse(g, cul)) - 1) * 9)), 9); 
+				 for (double num = double.Parse(var_n, cul); num <= (var_data.Length / 9); num += 1) {
+					var_rec = Other.SubString(var_data, (int)(((((var_n == "") ? 0 : double.Parse(var_n, cul)) - 1) * 9)), 9); 
 					// Only records of kind "z" are collected here; kind "c" marks cycle starts,
 					// which are read from _cycles instead.
-					if (Other.SubString(d, 0, 1) == "z") {
-						_zachats.Add((object)(Other.SubString(d, 1, 8))); 
+					if (Other.SubString(var_rec, 0, 1) == "z") {
+						_zachats.Add((object)(Other.SubString(var_rec, 1, 8))); 
 					}
-					g = (r + 1).ToString(cul); 
+					var_n = (num + 1).ToString(cul); 
 				}
 				 // After sorting, the last element of _zachats is taken as the latest conception
 				 // date.
 				 _zachats.Sort(Other.GetComparer(1)); 
 				 // No "c" record at all means there is no cycle to measure from, so the right
 				 // column is redrawn to show "нет циклов".
-				 if (a.IndexOf("c", 0).ToString(cul) == (-1d).ToString(cul)) {
-					_zader.line(_zader.foreGraphics, (int)((double)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
-					_zader.drawString(_zader.foreGraphics, "нет циклов", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-				} else if (_zachats.Count.ToString(cul) != "0" && a.IndexOf("c", 0).ToString(cul) != (-1d).ToString(cul)) {
+				 if (var_data.IndexOf("c", 0).ToString(cul) == (-1d).ToString(cul)) {
+					_zader.line(_zader.foreGraphics, (int)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), transColor, true, true); 
+					_zader.drawString(_zader.foreGraphics, "нет циклов", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+					_zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+				} else if (_zachats.Count.ToString(cul) != "0" && var_data.IndexOf("c", 0).ToString(cul) != (-1d).ToString(cul)) {
 					// A missing or non-positive average cycle length falls back to 28 days.
 					if ((var_avec == "" ? 0 : double.Parse(var_avec, cul)) <= 0) {
-						b = "28"; 
+						var_len = "28"; 
 					}
 					else {
-						 b = var_avec; 
+						 var_len = var_avec; 
 					}
-					_zader.line(_zader.foreGraphics, (int)((double)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), transColor, true, true); 
-					 // s and m hold DateTime tick counts as strings: s is the latest conception
-					 // and m is the last cycle start. Both depend on the yyyyMMdd format set just
-					 // before them.
-					 s = Other.DateTimeParse(_zachats[(int)((double)((_zachats.Count - 1)))].ToString(), dateFormat).ToString(cul); 
+					_zader.line(_zader.foreGraphics, (int)((164) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((4) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((239) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((319) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), transColor, true, true); 
+					 // var_conc and var_last hold DateTime tick counts as strings: var_conc is the
+					 // latest conception and var_last is the last cycle start. Both depend on the
+					 // yyyyMMdd format set just before them.
+					 var_conc = Other.DateTimeParse(_zachats[_zachats.Count - 1].ToString(), dateFormat).ToString(cul); 
 					 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-					 m = Other.DateTimeParse(_cycles[(int)((double)((_cycles.Count - 1)))].ToString(), dateFormat).ToString(cul); 
+					 var_last = Other.DateTimeParse(_cycles[_cycles.Count - 1].ToString(), dateFormat).ToString(cul); 
 					 dateFormat = "dd.mm.yy".ToLower(cul).Replace("m", "M"); 
-					 _zader.drawString(_zader.foreGraphics, (new DateTime((long)((s == "") ? 0 : double.Parse(s, cul)))).ToString(dateFormat, cul), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					 _zader.drawString(_zader.foreGraphics, (new DateTime((long)((var_conc == "") ? 0 : double.Parse(var_conc, cul)))).ToString(dateFormat, cul), 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((5) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
 					 // A conception on or before the last cycle start cannot be placed in any
 					 // cycle, so the due date is shown as "невозможно".
-					 if ((s == "" ? 0 : double.Parse(s, cul)) <= (m == "" ? 0 : double.Parse(m, cul))) {
-						_zader.drawString(_zader.foreGraphics, "невозможно", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+					 if ((var_conc == "" ? 0 : double.Parse(var_conc, cul)) <= (var_last == "" ? 0 : double.Parse(var_last, cul))) {
+						_zader.drawString(_zader.foreGraphics, "невозможно", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, "-", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
 					}
 					else {
-						double f = (s == "" ? 0 : double.Parse(s, cul)); 
+						double conc = (var_conc == "" ? 0 : double.Parse(var_conc, cul)); 
 						// If the conception falls within one average cycle after the last start,
-						// that start is used as the cycle start i.
-						if (f < (new DateTime((long)((m == "" ? 0 : double.Parse(m, cul))))).AddYears(0).AddMonths(0).AddDays((b == "" ? 0 : double.Parse(b, cul))).Ticks) {
-							i = m; 
+						// that start is used as the cycle start var_start.
+						if (conc < (new DateTime((long)((var_last == "" ? 0 : double.Parse(var_last, cul))))).AddYears(0).AddMonths(0).AddDays((var_len == "" ? 0 : double.Parse(var_len, cul))).Ticks) {
+							var_start = var_last; 
 						}
 						else {
-							g = b; 
-							double e = (b == "" ? 0 : double.Parse(b, cul)); 
-							// Otherwise cycle starts are projected forward in steps of b days, up
-							// to 600 cycles, until one reaches or passes the conception date. For
-							// example, with m = 1 Jan, b = 28 and s = 10 Feb, the loop stops at 26
-							// Feb.
-							for (double h = double.Parse(g, cul); (e > 0) ? (h <= (600 * (b == "" ? 0 : double.Parse(b, cul)))) : (h >= (600 * (b == "" ? 0 : double.Parse(b, cul)))); h += e) {
-								i = (new DateTime((long)((m == "" ? 0 : double.Parse(m, cul))))).AddYears(0).AddMonths(0).AddDays((g == "" ? 0 : double.Parse(g, cul))).Ticks.ToString(cul); 
-								if ((i == "" ? 0 : double.Parse(i, cul)) >= (s == "" ? 0 : double.Parse(s, cul))) {
+							var_n = var_len; 
+							double step = (var_len == "" ? 0 : double.Parse(var_len, cul)); 
+							// Otherwise cycle starts are projected forward in steps of var_len days,
+							// up to 600 cycles, until one reaches or passes the conception date. For
+							// example, with var_last = 1 Jan, var_len = 28 and var_conc = 10 Feb, the
+							// loop stops at 26 Feb.
+							for (double days = double.Parse(var_n, cul); (step > 0) ? (days <= (600 * (var_len == "" ? 0 : double.Parse(var_len, cul)))) : (days >= (600 * (var_len == "" ? 0 : double.Parse(var_len, cul)))); days += step) {
+								var_start = (new DateTime((long)((var_last == "" ? 0 : double.Parse(var_last, cul))))).AddYears(0).AddMonths(0).AddDays((var_n == "" ? 0 : double.Parse(var_n, cul))).Ticks.ToString(cul); 
+								if ((var_start == "" ? 0 : double.Parse(var_start, cul)) >= (var_conc == "" ? 0 : double.Parse(var_conc, cul))) {
 									break; 
 								}
-								g = (h + e).ToString(cul); 
+								var_n = (days + step).ToString(cul); 
 							}
 							// A projected start that overshot the conception is moved back one
-							// cycle, so i is the start of the cycle that contains s; in the
+							// cycle, so var_start begins the cycle that contains var_conc; in the
 							// example that is 29 Jan. An exact match is kept as is.
-							if (CompareEqual(i, s) == false) {
-								i = (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays(-((b == "" ? 0 : double.Parse(b, cul)))).Ticks.ToString(cul); 
+							if (CompareEqual(var_start, var_conc) == false) {
+								var_start = (new DateTime((long)((var_start == "" ? 0 : double.Parse(var_start, cul))))).AddYears(0).AddMonths(0).AddDays(-((var_len == "" ? 0 : double.Parse(var_len, cul)))).Ticks.ToString(cul); 
 							}
 						}
-						// The ovulation day is taken as 14 days before the next cycle start (i + b
-						// - 14). A conception before that day shows "девочка", and the due date is
-						// then counted from the ovulation day.
-						if (f < (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays((b == "" ? 0 : double.Parse(b, cul)) - 14).Ticks) {
-							// The due date is ovulation + 266 days. For example, with i = 29 Jan
-							// and b = 28, ovulation falls on 12 Feb and the due date is 5 Nov.
-							c = (new DateTime((long)((i == "" ? 0 : double.Parse(i, cul))))).AddYears(0).AddMonths(0).AddDays(((b == "" ? 0 : double.Parse(b, cul)) - 14) + 266).Ticks.ToString(cul); 
-							_zader.drawString(_zader.foreGraphics, "девочка", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+						// The ovulation day is taken as 14 days before the next cycle start
+						// (var_start + var_len - 14). A conception before that day shows "девочка", and
+						// the due date is then counted from the ovulation day.
+						if (conc < (new DateTime((long)((var_start == "" ? 0 : double.Parse(var_start, cul))))).AddYears(0).AddMonths(0).AddDays((var_len == "" ? 0 : double.Parse(var_len, cul)) - 14).Ticks) {
+							// The due date is ovulation + 266 days. For example, with var_start =
+							// 29 Jan and var_len = 28, ovulation falls on 12 Feb and the due date is
+							// 5 Nov.
+							var_due = (new DateTime((long)((var_start == "" ? 0 : double.Parse(var_start, cul))))).AddYears(0).AddMonths(0).AddDays(((var_len == "" ? 0 : double.Parse(var_len, cul)) - 14) + 266).Ticks.ToString(cul); 
+							_zader.drawString(_zader.foreGraphics, "девочка", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
 						}
 						else {
 							 // A conception on or after the ovulation day shows "мальчик", and the
 							 // due date is counted as the conception + 266 days.
-							 c = new DateTime((long)((s == "" ? 0 : double.Parse(s, cul)))).AddYears(0).AddMonths(0).AddDays(266).Ticks.ToString(cul); 
-							 _zader.drawString(_zader.foreGraphics, "мальчик", 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
+							 var_due = new DateTime((long)((var_conc == "" ? 0 : double.Parse(var_conc, cul)))).AddYears(0).AddMonths(0).AddDays(266).Ticks.ToString(cul); 
+							 _zader.drawString(_zader.foreGraphics, "мальчик", 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((55) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
 						}
-						_zader.drawString(_zader.foreGraphics, (new DateTime((long)((c == "" ? 0 : double.Parse(c, cul))))).ToString(dateFormat, cul), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-						_zader.drawString(_zader.foreGraphics, _zodiac(c), 9, (int)((double)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), (int)((double)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), Color.FromArgb(-16777216)); 
-						var_gort = c; 
+						_zader.drawString(_zader.foreGraphics, (new DateTime((long)((var_due == "" ? 0 : double.Parse(var_due, cul))))).ToString(dateFormat, cul), 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+						_zader.drawString(_zader.foreGraphics, _zodiac(var_due), 9, (int)((165) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((400) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb(-16777216)); 
+						var_gort = var_due; 
 					}
 				}
 				// The shared dateFormat is set back to yyyyMMdd, because the other handlers parse
@@ -157,8 +158,8 @@ namespace Telnorel
 			{
 				 // Typed characters are kept in var_password, and the box only shows masking. This
 				 // only works while the caret is at the end, so edits anywhere else are swallowed.
-				 sTmp = ((Control)(_edpass)).Text.Length.ToString(cul);
-				 if (CompareEqual(((TextBoxBase)(_edpass)).SelectionStart.ToString(cul), sTmp) == false) {
+				 sTmp = _edpass.Text.Length.ToString(cul);
+				 if (CompareEqual(_edpass.SelectionStart.ToString(cul), sTmp) == false) {
 					 _edpass.handled = true; 
 					 return "";
 				}
@@ -166,11 +167,11 @@ namespace Telnorel
 				 // on an empty box.
 				 if (((int)var_key[0]).ToString(cul) == "8") {
 					 if ((sTmp == "" ? 0 : double.Parse(sTmp, cul)) > 0) {
-						var_password = var_password.Remove((int)((double)(((sTmp == "") ? 0 : double.Parse(sTmp, cul)) - 1)), 1); 
+						var_password = var_password.Remove((int)((((sTmp == "") ? 0 : double.Parse(sTmp, cul)) - 1)), 1); 
 					}
 				}
 				 else if (((int)var_key[0]).ToString(cul) == "13") {
-					 if (((ListControl)(_cbname)).SelectedIndex.ToString(cul) != (-1d).ToString(cul)) {
+					 if (_cbname.SelectedIndex.ToString(cul) != (-1d).ToString(cul)) {
 						 _edpass.handled = true; 
 						 _btnok_click(); 
 					}
@@ -180,8 +181,8 @@ namespace Telnorel
 					 var_password += var_key; 
 				}
 				 _edpass.handled = true; 
-				 ((Control)(_edpass)).Text = Other.SubString(new string(' ', var_password.Length), 0, (int)((double)(var_password.Length))).Replace(" ", "*"); 
-				 ((TextBoxBase)(_edpass)).SelectionStart = (int)((double)(((Control)(_edpass)).Text.Length)); 
+				 _edpass.Text = Other.SubString(new string(' ', var_password.Length), 0, var_password.Length).Replace(" ", "*"); 
+				 _edpass.SelectionStart = _edpass.Text.Length; 
 				 return "";
 			} catch(Exception e) {
 				ShowError(e, "_edpass_keypress");
@@ -204,9 +205,9 @@ namespace Telnorel
 				 // The columns are added only on the first open. Later opens just clear the rows,
 				 // so the columns are never duplicated.
 				 if (((System.Data.InternalDataCollectionBase)(_tbllist.dataTable.Columns)).Count.ToString(cul) == "0") {
-					_tbllist.AddCol(typeof(string), "Начало", (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
-					_tbllist.AddCol(typeof(string), "Длина", (int)((double)((50) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
-					 _tbllist.AddCol(typeof(string), "Овуляция", (int)((double)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul)))), false); 
+					_tbllist.AddCol(typeof(string), "Начало", (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
+					_tbllist.AddCol(typeof(string), "Длина", (int)((50) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
+					 _tbllist.AddCol(typeof(string), "Овуляция", (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
 				}
 				 _tbllist.dataTable.Clear(); 
 				 _tbllist.dataTable.AcceptChanges(); 
@@ -215,12 +216,12 @@ namespace Telnorel
 				 // and an ovulation date, both worked out from the next start.
 				 for (double d = double.Parse(f, cul); d <= _cycles.Count; d += 1) {
 					dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-					c = Other.DateTimeParse(_cycles[(int)((double)((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+					c = Other.DateTimeParse(_cycles[(int)(((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
 					dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M"); 
 					e = (new DateTime((long)((c == "") ? 0 : double.Parse(c, cul))).ToString(dateFormat, cul)); 
 					 if (!CompareEqual(_cycles.Count.ToString(cul), f)) {dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-						c = Other.DateTimeParse(_cycles[(int)((double)((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
-						a = Other.DateTimeParse(_cycles[(int)((double)(((f == "") ? 0 : double.Parse(f, cul))))].ToString(), dateFormat).ToString(cul); 
+						c = Other.DateTimeParse(_cycles[(int)(((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+						a = Other.DateTimeParse(_cycles[(int)((((f == "") ? 0 : double.Parse(f, cul))))].ToString(), dateFormat).ToString(cul); 
 						// The difference in ticks is divided by 10^7 * 3600 * 24 to give days. For
 						// example, starts on 1 Jan and 29 Jan give a length of 28.
 						b = ((((a == "") ? 0 : double.Parse(a, cul)) - ((c == "") ? 0 : double.Parse(c, cul))) / 10000000 / 60 / 60 / 24).ToString(cul); 
@@ -271,8 +272,8 @@ namespace Telnorel
 					 // record.
 					 b = (("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul)).Length + 11).ToString(cul); 
 					 s = _parsedata(var_snotes, "[Note]" , a ); 
-					 b = ((double)(((b == "") ? 0 : double.Parse(b, cul)) + s.Length)).ToString(cul); 
-					 var_olds = Other.SubString(var_snotes, (int)((double)(((a == "") ? 0 : double.Parse(a, cul)))), (int)((double)(((b == "") ? 0 : double.Parse(b, cul))))); 
+					 b = ((((b == "") ? 0 : double.Parse(b, cul)) + s.Length)).ToString(cul); 
+					 var_olds = Other.SubString(var_snotes, (int)((((a == "") ? 0 : double.Parse(a, cul)))), (int)((((b == "") ? 0 : double.Parse(b, cul))))); 
 				}
 				 return "";
 			} catch(Exception e) {
@@ -294,7 +295,7 @@ namespace Telnorel
 				 b = Other.FileSearch("_finds", "", "*.exp").ToString(cul); 
 				 a = "0"; 
 				 for (double c = double.Parse(a, cul); c <= (((b == "") ? 0 : double.Parse(b, cul)) - 1); c += 1) {
-					s = System.IO.Path.GetFileName(_finds[(int)((double)(((a == "") ? 0 : double.Parse(a, cul))))].ToString()); 
+					s = System.IO.Path.GetFileName(_finds[(int)((((a == "") ? 0 : double.Parse(a, cul))))].ToString()); 
 					 System.IO.File.Delete(System.IO.Path.Combine(b4pdir, s)); 
 					 a = (c + 1).ToString(cul); 
 				}
@@ -315,14 +316,14 @@ namespace Telnorel
 				 // focus goes back to the main form. Otherwise focus goes to the password box if a
 				 // user is selected, or to the name list if not.
 				 if (_main.ForeLayer.ToString(cul).ToLower(cul) != "false") {
-					 inputPanel.Enabled = bool.Parse("false".ToLower(cul)); 
-					 ((Control)(_main)).Focus(); 
+					 inputPanel.Enabled = false; 
+					 _main.Focus(); 
 				}
-				else if (((ListControl)(_cbname)).SelectedIndex >= 0) {
-					((Control)(_edpass)).Focus(); 
+				else if (_cbname.SelectedIndex >= 0) {
+					_edpass.Focus(); 
 				}
 				else {
-					((Control)(_cbname)).Focus(); 
+					_cbname.Focus(); 
 				}
 				 return "";
 			} catch(Exception e) {
@@ -348,11 +349,11 @@ namespace Telnorel
 					 // sTmp is the column of the 1st of the month and sDay the column of day
 					 // var_d. The row is floor((d + sTmp - 2) / 7) + 1, so if the 1st is in column
 					 // 3, day 6 is in row 2.
-					 sWeek = ((double)(System.Math.Floor((double)(((((var_d == "") ? 0 : double.Parse(var_d, cul)) + ((sTmp == "") ? 0 : double.Parse(sTmp, cul))) - 2) / 7))) + 1).ToString(cul); 
+					 sWeek = ((System.Math.Floor(((((var_d == "") ? 0 : double.Parse(var_d, cul)) + ((sTmp == "") ? 0 : double.Parse(sTmp, cul))) - 2) / 7)) + 1).ToString(cul); 
 					 // The cell's inner square starts one pixel inside the grid line and ends on
 					 // the next line, so neighbouring cells keep their borders at any var_whi
 					 // scale.
-					 _main.line(_main.foreGraphics, (int)(((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + (((sDay == "") ? 0 : double.Parse(sDay, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + (((sWeek == "") ? 0 : double.Parse(sWeek, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + ((sDay == "") ? 0 : double.Parse(sDay, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + ((sWeek == "") ? 0 : double.Parse(sWeek, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb((int)((double)(((var_c == "") ? 0 : double.Parse(var_c, cul))))), true, true); 
+					 _main.line(_main.foreGraphics, (int)(((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + (((sDay == "") ? 0 : double.Parse(sDay, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)(((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + (((sWeek == "") ? 0 : double.Parse(sWeek, cul)) - 1) * 30 + 1) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))) - (((var_whi == "") ? 0 : double.Parse(var_whi, cul)) - 1)), (int)((((var_cx == "") ? 0 : double.Parse(var_cx, cul)) + ((sDay == "") ? 0 : double.Parse(sDay, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), (int)((((var_cy == "") ? 0 : double.Parse(var_cy, cul)) + ((sWeek == "") ? 0 : double.Parse(sWeek, cul)) * 30) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), Color.FromArgb((int)((((var_c == "") ? 0 : double.Parse(var_c, cul))))), true, true); 
 				}
 				 return "";
 			} catch(Exception e) {
