@@ -112,8 +112,8 @@ using Telnorel.EnhancedControls;
 		if (!CEnhancedObject.htShemotAzamim.Contains(_flb)) CEnhancedObject.htShemotAzamim.Add(_flb,"_flb");
 		_flb.MinimizeBox = true;
 		_main.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
-		_main.drawString(_main.graphics, "Пользователь:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(15*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216));
-		_main.drawString(_main.graphics, "Пароль:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(65*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216));
+		_main.drawString(_main.graphics, "Пользователь:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(15*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.Black);
+		_main.drawString(_main.graphics, "Пароль:", 9, (int)(30*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(65*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.Black);
 		System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 		if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir,"goros.dat")).ToString(cul).ToLower(cul)==("true"))
 		{

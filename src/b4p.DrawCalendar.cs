@@ -99,23 +99,23 @@ namespace Telnorel
 				}
 				// The red frame is three nested one-pixel rectangles, each inset by one more
 				// pixel.
-				_main.line(_main.foreGraphics,0,0,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(1)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(1)))),Color.FromArgb(-65536),true,false);
-				_main.line(_main.foreGraphics,1,1,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(2)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(2)))),Color.FromArgb(-65536),true,false);
-				_main.line(_main.foreGraphics,2,2,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(3)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(3)))),Color.FromArgb(-65536),true,false);
+				_main.line(_main.foreGraphics,0,0,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(1)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(1)))),Color.Red,true,false);
+				_main.line(_main.foreGraphics,1,1,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(2)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(2)))),Color.Red,true,false);
+				_main.line(_main.foreGraphics,2,2,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(3)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(3)))),Color.Red,true,false);
 				// Border around the calendar grid, 210 by 180 units at (cx, cy), multiplied by the
 				// scale var_whi. The second line sits one unit further out.
-				_main.line(_main.foreGraphics,(int)((var_cx==""?0:Double.Parse(var_cx,cul))*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)((var_cy==""?0:Double.Parse(var_cy,cul))*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cx==""?0:Double.Parse(var_cx,cul))+210)*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cy==""?0:Double.Parse(var_cy,cul))+180)*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.FromArgb(-65536),true,false);
+				_main.line(_main.foreGraphics,(int)((var_cx==""?0:Double.Parse(var_cx,cul))*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)((var_cy==""?0:Double.Parse(var_cy,cul))*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cx==""?0:Double.Parse(var_cx,cul))+210)*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cy==""?0:Double.Parse(var_cy,cul))+180)*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.Red,true,false);
 				_main.line(_main.foreGraphics,(int)(((var_cx==""?0:Double.Parse(var_cx,cul))-1)*(var_whi==""?0:Double.Parse(var_whi,cul))),
 				(int)(((var_cy==""?0:Double.Parse(var_cy,cul))-1)*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cx==""?0:Double.Parse(var_cx,cul))+211)*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(((var_cy==""?0:Double.Parse(var_cy,cul))+
-				181)*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.FromArgb(-65536),true,false);
+				181)*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.Red,true,false);
 				// A scale above 1 gets two more frame lines and a thicker grid border, so the
 				// frame stays visible on denser screens.
 				if ((((var_whi==""?0:Double.Parse(var_whi,cul)))>((1)))) {
-					_main.line(_main.foreGraphics,3,3,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(4)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(4)))),Color.FromArgb(-65536),true,false);
-					_main.line(_main.foreGraphics,4,4,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(5)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(5)))),Color.FromArgb(-65536),true,false);
+					_main.line(_main.foreGraphics,3,3,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(4)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(4)))),Color.Red,true,false);
+					_main.line(_main.foreGraphics,4,4,(int)((((var_gw==""?0:Double.Parse(var_gw,cul))-(5)))),(int)((((var_gh==""?0:Double.Parse(var_gh,cul))-(5)))),Color.Red,true,false);
 					_main.line(_main.foreGraphics,(int)((var_cx==""?0:Double.Parse(var_cx,cul))*(var_whi==""?0:Double.Parse(var_whi,cul))-1),(int)((var_cy==""?0:Double.Parse(var_cy,cul))*(var_whi
 					==""?0:Double.Parse(var_whi,cul))-1),(int)(((var_cx==""?0:Double.Parse(var_cx,cul))+210)*(var_whi==""?0:Double.Parse(var_whi,cul))+1),(int)(((var_cy==""?0:
-					Double.Parse(var_cy,cul))+180)*(var_whi==""?0:Double.Parse(var_whi,cul))+1),Color.FromArgb(-65536),true,false);
+					Double.Parse(var_cy,cul))+180)*(var_whi==""?0:Double.Parse(var_whi,cul))+1),Color.Red,true,false);
 					var_gh = (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height-52).ToString(cul);
 				}
 				var_j = "0";
@@ -125,7 +125,7 @@ namespace Telnorel
 					_main.drawString(_main.graphics,((string[])var_weekdays)[(int)((var_j==""?0:Double.Parse(var_j,cul)))] ?? "",10,
 					(int)(((var_cx==""?0:Double.Parse(var_cx,cul))+(var_lns==""?0:Double.Parse(var_lns,cul))+4+(30*(var_j==""?0:Double.Parse(var_j,cul))))*(var_whi==""?0:Double.Parse(var_whi,cul))),
 					(int)(((var_cy==""?0:Double.Parse(var_cy,cul))-18)*(var_whi==""?0:Double.Parse(var_whi,cul))),(int)(400*(var_whi==""?0:Double.Parse(var_whi,cul))),
-					(int)(400*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
+					(int)(400*(var_whi==""?0:Double.Parse(var_whi,cul))),Color.Black);
 					var_j = (var_hi + 1).ToString(cul);
 				}
 				// The grid, the controls and today's info are refreshed only after the combo boxes

@@ -29,9 +29,8 @@ namespace Telnorel {
 				// black dash ends at 20, the white starts at 21 and ends at 40, and the last black
 				// starts at 41.
 				double edge = whi - 1;
-				// Both colours are fully opaque.
-				Color black = Color.FromArgb(-16777216);
-				Color white = Color.FromArgb(-1);
+				Color black = Color.Black;
+				Color white = Color.White;
 
 				// top side
 				_main.line(_main.foreGraphics, (int)(left * whi), (int)(top * whi), (int)((left + 10) * whi), (int)(top * whi), black, false, false);

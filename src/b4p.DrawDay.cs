@@ -634,13 +634,13 @@ namespace Telnorel
                 if (((((CompareEqual(var_c, Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) || CompareEqual(var_c, Color.FromArgb(255, 0, 255).ToArgb().ToString(cul))) 
                             || CompareEqual(var_c, Color.FromArgb(0, 255, 255).ToArgb().ToString(cul))) 
                             == true))) {
-                    this._main.drawString(this._main.foreGraphics, var_n, 10, ((int)((var_x1 == "" ? 0 : Double.Parse(var_x1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)((var_y1 == "" ? 0 : Double.Parse(var_y1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.FromArgb(-1));
+                    this._main.drawString(this._main.foreGraphics, var_n, 10, ((int)((var_x1 == "" ? 0 : Double.Parse(var_x1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)((var_y1 == "" ? 0 : Double.Parse(var_y1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.White);
                 }
                 else {
                     if (((((CompareEqual(var_idx, Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) || CompareEqual(var_idx, Color.FromArgb(255, 0, 255).ToArgb().ToString(cul))) 
                                 || CompareEqual(var_idx, Color.FromArgb(0, 255, 255).ToArgb().ToString(cul))) 
                                 == true))) {
-                        this._main.drawString(this._main.foreGraphics, var_n, 10, ((int)((var_x1 == "" ? 0 : Double.Parse(var_x1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)((var_y1 == "" ? 0 : Double.Parse(var_y1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.FromArgb(-1));
+                        this._main.drawString(this._main.foreGraphics, var_n, 10, ((int)((var_x1 == "" ? 0 : Double.Parse(var_x1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)((var_y1 == "" ? 0 : Double.Parse(var_y1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.White);
                     }
                     else {
                         this._main.drawString(this._main.foreGraphics, var_n, 10, ((int)((var_x1 == "" ? 0 : Double.Parse(var_x1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)((var_y1 == "" ? 0 : Double.Parse(var_y1, cul)) * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.FromArgb(((int)((var_r == "" ? 0 : Double.Parse(var_r, cul)))), ((int)((var_g == "" ? 0 : Double.Parse(var_g, cul)))), ((int)((var_b == "" ? 0 : Double.Parse(var_b, cul))))));
@@ -666,8 +666,8 @@ namespace Telnorel
                 // Clears the header strip with the transparent colour before the labels are
                 // redrawn, so repeated openings do not draw over old text.
                 this._goros.line(this._goros.foreGraphics, 0, 0, ((int)(239 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(20 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), this.transColor, true, true);
-                this._goros.drawString(this._goros.foreGraphics, "Дата:", 9, ((int)(5 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), 0, ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.FromArgb(-16777216));
-                this._goros.drawString(this._goros.foreGraphics, "Гороскоп:", 9, ((int)(95 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), 0, ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.FromArgb(-16777216));
+                this._goros.drawString(this._goros.foreGraphics, "Дата:", 9, ((int)(5 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), 0, ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.Black);
+                this._goros.drawString(this._goros.foreGraphics, "Гороскоп:", 9, ((int)(95 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), 0, ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), ((int)(400 * (var_whi == "" ? 0 : Double.Parse(var_whi, cul)))), Color.Black);
                 this._clndate.m_dayPicker.dow = "ПВСЧПСВ";
                 this._clndate.m_dayPicker.firstDay = 1;
                 this._clndate.m_dayPicker.todayString = "Сегодня";

@@ -126,10 +126,10 @@ public partial class b4p
 			_newuser.show();
 			inputPanel.Enabled = true;
 		    _newuser.MyBitmap=Other.GetBitmapFromString("fon240.png");
-			_newuser.drawString(_newuser.graphics,"Имя пользователя:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (5*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
-			_newuser.drawString(_newuser.graphics,"Пароль:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (40*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
-			_newuser.drawString(_newuser.graphics,"Повторите пароль:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (75*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
-			_newuser.drawString(_newuser.graphics,"Ваше любимое занятие:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (110*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.FromArgb(-16777216));
+			_newuser.drawString(_newuser.graphics,"Имя пользователя:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (5*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.Black);
+			_newuser.drawString(_newuser.graphics,"Пароль:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (40*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.Black);
+			_newuser.drawString(_newuser.graphics,"Повторите пароль:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (75*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.Black);
+			_newuser.drawString(_newuser.graphics,"Ваше любимое занятие:",9,(int) (30*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (110*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),(int) (400*((var_whi=="")?0.0:double.Parse(var_whi,cul))),Color.Black);
 
 			_ednewuser.Text="";_ednewpass.Text="";_ednewpassrep.Text="";
 			_newuser.Refresh();

@@ -55,16 +55,16 @@ double var_left = (var_cx == "" ? 0d : double.Parse(var_cx, cul)) + ((var_w == "
 double var_top = (var_cy == "" ? 0d : double.Parse(var_cy, cul)) + ((var_week == "" ? 0d : double.Parse(var_week, cul)) - 1d) * 30d;
 if (this.Other.SubString(var_d, 0, 1) == "c")
 { if (_main.foreBitmap.GetPixel((int)((var_left + 1d) * var_whin), (int)((var_top + 1d) * var_whin)).ToArgb() != -16776961)
-{ _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 30d) * var_whin), (int)((var_top + 30d) * var_whin), Color.FromArgb(-65536), true, true);
+{ _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 30d) * var_whin), (int)((var_top + 30d) * var_whin), Color.Red, true, true);
 } else
-{ _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 30d) * var_whin), (int)((var_top + 30d) * var_whin), Color.FromArgb(-65536), true, true);
-_main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 15d) * var_whin), (int)((var_top + 30d) * var_whin), Color.FromArgb(-16776961), true, true);
+{ _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 30d) * var_whin), (int)((var_top + 30d) * var_whin), Color.Red, true, true);
+_main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 15d) * var_whin), (int)((var_top + 30d) * var_whin), Color.Blue, true, true);
 }
 // Flagged records that fall in weekday columns 6 or 7 have their day text appended to var_wlet.
 if (CompareEqual(var_w, "6") || CompareEqual(var_w, "7"))
 { var_wlet += var_day;
 }
-} else _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 15d) * var_whin), (int)((var_top + 30d) * var_whin), Color.FromArgb(-16776961), true, true);
+} else _main.line(_main.foreGraphics, (int)((var_left + 1d) * var_whin - (var_whin - 1d)), (int)((var_top + 1d) * var_whin - (var_whin - 1d)), (int)((var_left + 15d) * var_whin), (int)((var_top + 30d) * var_whin), Color.Blue, true, true);
 }
 }
 var_o = var_o + 1d;
@@ -98,9 +98,9 @@ var_week = (Math.Floor(((var_i == "" ? 0d : double.Parse(var_i, cul)) + (var_f =
 double var_whin = var_whi == "" ? 0d : double.Parse(var_whi, cul);
 double var_left = (var_cx == "" ? 0d : double.Parse(var_cx, cul)) + ((var_w == "" ? 0d : double.Parse(var_w, cul)) - 1d) * 30d;
 double var_top = (var_cy == "" ? 0d : double.Parse(var_cy, cul)) + ((var_week == "" ? 0d : double.Parse(var_week, cul)) - 1d) * 30d;
-_main.line(_main.foreGraphics, (int)((var_left + 2d) * var_whin), (int)((var_top + 22d) * var_whin), (int)((var_left + 6d) * var_whin), (int)((var_top + 28d) * var_whin), Color.FromArgb(-16777216), true, false);
-_main.line(_main.foreGraphics, (int)((var_left + 3d) * var_whin), (int)((var_top + 24d) * var_whin), (int)((var_left + 5d) * var_whin), (int)((var_top + 24d) * var_whin), Color.FromArgb(-16777216), false, false);
-_main.line(_main.foreGraphics, (int)((var_left + 3d) * var_whin), (int)((var_top + 26d) * var_whin), (int)((var_left + 5d) * var_whin), (int)((var_top + 26d) * var_whin), Color.FromArgb(-16777216), false, false);
+_main.line(_main.foreGraphics, (int)((var_left + 2d) * var_whin), (int)((var_top + 22d) * var_whin), (int)((var_left + 6d) * var_whin), (int)((var_top + 28d) * var_whin), Color.Black, true, false);
+_main.line(_main.foreGraphics, (int)((var_left + 3d) * var_whin), (int)((var_top + 24d) * var_whin), (int)((var_left + 5d) * var_whin), (int)((var_top + 24d) * var_whin), Color.Black, false, false);
+_main.line(_main.foreGraphics, (int)((var_left + 3d) * var_whin), (int)((var_top + 26d) * var_whin), (int)((var_left + 5d) * var_whin), (int)((var_top + 26d) * var_whin), Color.Black, false, false);
 }
 // The date goes through its tick string on each pass, so var_dt always holds the day being tested
 // by _testnotesday.
@@ -126,8 +126,8 @@ htControls.Add("_flb", _flb);
 if (!CEnhancedObject.htShemotAzamim.Contains(_flb)) CEnhancedObject.htShemotAzamim.Add(_flb, "_flb");
 _register.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
 double var_whin = var_whi == "" ? 0d : double.Parse(var_whi, cul);
-_register.drawString(_register.graphics, "Пользователь:", 9d, (int)(30d * var_whin), (int)(15d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.FromArgb(-16777216));
-_register.drawString(_register.graphics, "Ключ:", 9d, (int)(30d * var_whin), (int)(65d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.FromArgb(-16777216));
+_register.drawString(_register.graphics, "Пользователь:", 9d, (int)(30d * var_whin), (int)(15d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.Black);
+_register.drawString(_register.graphics, "Ключ:", 9d, (int)(30d * var_whin), (int)(65d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.Black);
 _edregkey.Text = "";
 _edregname.Text = "";
 _register.Refresh();

@@ -81,7 +81,7 @@ var_gsp = _getpref(_parsedata(var_sdat, "[Prefs]", var_pos), "~1");
 _getpass.show();
 _getpass.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
 double var_whin = var_whi == "" ? 0d : double.Parse(var_whi, cul);
-_getpass.drawString(_getpass.graphics, "Ваше любимое занятие:", 9d, (int)(30d * var_whin), (int)(10d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.FromArgb(-16777216));
+_getpass.drawString(_getpass.graphics, "Ваше любимое занятие:", 9d, (int)(30d * var_whin), (int)(10d * var_whin), (int)(400d * var_whin), (int)(400d * var_whin), Color.Black);
 _edanswer1.Text = "";
 _getpass.Refresh();
 _edanswer1.Focus();

@@ -16,7 +16,7 @@ using Telnorel.EnhancedControls;
 		_import.MyBitmap = this.Other.GetBitmapFromString("fon240.png");
 		// Every coordinate is multiplied by var_whi (1 or 2), so a 20,15 layout on a small screen
 		// is drawn at 40,30 on a large one.
-		_import.drawString(_import.graphics, "Выберете файл для импорта:", 9, (int)(20*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(15*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-16777216));
+		_import.drawString(_import.graphics, "Выберете файл для импорта:", 9, (int)(20*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(15*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(400*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.Black);
 		_finds.Clear();
 		_listimport.Items.Clear();
 		var_idx = this.Other.FileSearch("_finds", "", "*.exp").ToString(cul);

@@ -52,7 +52,7 @@ namespace Telnorel {
 		_refreshcontrol(var_curt);
 		_refreshcalendar(var_curt);
 		// The 210 by 180 area is scaled by var_whi, like all other drawing.
-		_main.line(_main.foreGraphics, (int)((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))+210)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))+180)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.FromArgb(-65536), true, false);
+		_main.line(_main.foreGraphics, (int)((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cx.Length==0 ? 0 : double.Parse(var_cx, cul))+210)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), (int)(((var_cy.Length==0 ? 0 : double.Parse(var_cy, cul))+180)*(var_whi.Length==0 ? 0 : double.Parse(var_whi, cul))), System.Drawing.Color.Red, true, false);
 		_main.Focus();
 		return "";
 		}

@@ -232,7 +232,7 @@ namespace Telnorel
                 _export.MyBitmap = Other.GetBitmapFromString("fon240.png");
                 // Every coordinate is scaled by var_whi, the screen factor. If var_whi is empty
                 // the factor is 0 and the text is drawn at size zero.
-                _export.drawString(_export.graphics, ("Введите имя файла:"), 9d, (int)(30 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(15 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(400 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(400 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (System.Drawing.Color.FromArgb(-16777216)));
+                _export.drawString(_export.graphics, ("Введите имя файла:"), 9d, (int)(30 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(15 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(400 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (int)(400 * (var_whi == "" ? 0 : double.Parse(var_whi, cul))), (System.Drawing.Color.Black));
                 // Lower-casing and then replacing "m" with "M" gives "dd-MM-yy", so the month is
                 // used instead of minutes.
                 dateFormat = ("dd-mm-yy").ToLower(cul).Replace("m", "M");
