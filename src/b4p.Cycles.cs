@@ -460,35 +460,35 @@ namespace Telnorel
 		
 		private string _btndelete_click()
 		{
-			string a = "";
-			string b = "";
-			string c = "";
+			string var_fn = "";
+			string var_m = "";
+			string var_name = "";
 			try
 			{
 				if (_listimport.SelectedIndex.ToString(cul) != (-1d).ToString(cul))
 				{
 					
-					// The plain name is kept in c for the confirmation message; the ".exp"
+					// The plain name is kept in var_name for the confirmation message; the ".exp"
 					// extension is added only for the file path.
-					a = ((object)(_listimport.Items[((int)(_listimport.SelectedIndex))])).ToString();
+					var_fn = _listimport.Items[_listimport.SelectedIndex].ToString();
 					
-					c = a;
+					var_name = var_fn;
 					
-					b = ((int)MessageBox.Show("Вы уверены, что хотите удалить файл " + a + " ?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1)).ToString(cul);
+					var_m = ((int)MessageBox.Show("Вы уверены, что хотите удалить файл " + var_fn + " ?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1)).ToString(cul);
 					// 6 is the Yes result of the message box.
-					if (CompareEqual(b, "6"))
+					if (CompareEqual(var_m, "6"))
 					{
 						
-						a = (a) + (".exp");
-						System.IO.File.Delete(System.IO.Path.Combine(b4pdir, a));
+						var_fn = (var_fn) + (".exp");
+						System.IO.File.Delete(System.IO.Path.Combine(b4pdir, var_fn));
 						
-						MessageBox.Show("Файл " + c + " успешно удален!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+						MessageBox.Show("Файл " + var_name + " успешно удален!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 						
 						// Selection events are suppressed so that removing the item does not fire
 						// a selection handler while the list is changing.
 						_listimport.selectionEvent = false;
 						
-						_listimport.Items.RemoveAt((int)(_listimport.SelectedIndex));
+						_listimport.Items.RemoveAt(_listimport.SelectedIndex);
 						
 						_listimport.selectionEvent = true;
 						// Reselects the first item so the list keeps a selection while any items
@@ -538,12 +538,12 @@ namespace Telnorel
 		
 		private string _mnexit_click()
 		{
-			string a = "";
+			string var_m = "";
 			try
 			{
 				
-				a = ((int)MessageBox.Show("Выйти из программы?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1)).ToString(cul);
-				if (CompareEqual(a, "6"))
+				var_m = ((int)MessageBox.Show("Выйти из программы?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1)).ToString(cul);
+				if (CompareEqual(var_m, "6"))
 				{
 					if (mainForm != null) mainForm.Close(); else CloseProgram();
 					return "";

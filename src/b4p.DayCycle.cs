@@ -105,7 +105,7 @@ namespace Telnorel
 	    /// cycles, when var_curt is before the first start, or on error.
 	    /// </summary>
 	    private string _getdaycycle() {
-	        // get day cycle by serach in array
+	        // get day cycle by search in array
 	        // INPUTS: 
 	        //  current date var_curt
 	        // OUTPUTS:
@@ -194,7 +194,7 @@ namespace Telnorel
 	    /// example, with var_whi = 2 the row at 30 is drawn at 60. An empty var_whi counts as 0.
 	    /// </summary>
 	    private string _mnstat_click() {
-	        // Statictics
+	        // Statistics
 	        // INPUTS: none
 	        // OUTPUTS: none
 	         

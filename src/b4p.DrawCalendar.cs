@@ -257,17 +257,17 @@ namespace Telnorel
 		{
 			try {
 
-				System.String var_ccaption;
+				System.String var_m;
 				if (CompareEqual(var_ad,"true")) {
-					var_ccaption = ((int)System.Windows.Forms.MessageBox.Show("Добавить цикл "+_parsedate(var_curt)+"?","Внимание!",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question,System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+					var_m = ((int)System.Windows.Forms.MessageBox.Show("Добавить цикл "+_parsedate(var_curt)+"?","Внимание!",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question,System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
 					// 6 is the integer value of DialogResult.Yes. Only a Yes answer changes the
 					// data.
-					if (CompareEqual(var_ccaption,"6")) {
+					if (CompareEqual(var_m,"6")) {
 						_parseuserdat(var_t, var_ad, "c");
 					}
 				} else {
-					var_ccaption = ((int)System.Windows.Forms.MessageBox.Show("Удалить цикл "+_parsedate(var_curt)+"?","Внимание!",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question,System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
-					if (CompareEqual(var_ccaption,"6")) {
+					var_m = ((int)System.Windows.Forms.MessageBox.Show("Удалить цикл "+_parsedate(var_curt)+"?","Внимание!",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question,System.Windows.Forms.MessageBoxDefaultButton.Button1)).ToString(cul);
+					if (CompareEqual(var_m,"6")) {
 						_parseuserdat(var_t, var_ad, "c");
 					}
 				}

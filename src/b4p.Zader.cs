@@ -193,53 +193,53 @@ namespace Telnorel
 		private string _mnlist_click()
 		// as formmenu handles "click"
 		{
-			string s = "";
-			string a = "";
-			string c = "";
-			string b = "";
-			string f = "";
-			string g = "";
-			string e = "";
+			string var_length = "";
+			string var_next = "";
+			string var_start = "";
+			string var_days = "";
+			string var_row = "";
+			string var_ovul = "";
+			string var_begin = "";
 			try
 			{
 				 // The columns are added only on the first open. Later opens just clear the rows,
 				 // so the columns are never duplicated.
-				 if (((System.Data.InternalDataCollectionBase)(_tbllist.dataTable.Columns)).Count.ToString(cul) == "0") {
+				 if (_tbllist.dataTable.Columns.Count.ToString(cul) == "0") {
 					_tbllist.AddCol(typeof(string), "Начало", (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
 					_tbllist.AddCol(typeof(string), "Длина", (int)((50) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
 					 _tbllist.AddCol(typeof(string), "Овуляция", (int)((80) * ((var_whi == "") ? 0 : double.Parse(var_whi, cul))), false); 
 				}
 				 _tbllist.dataTable.Clear(); 
 				 _tbllist.dataTable.AcceptChanges(); 
-				 f = "1"; 
+				 var_row = "1"; 
 				 // One row is added per cycle start. Every row except the last also gets a length
 				 // and an ovulation date, both worked out from the next start.
-				 for (double d = double.Parse(f, cul); d <= _cycles.Count; d += 1) {
+				 for (double row = double.Parse(var_row, cul); row <= _cycles.Count; row += 1) {
 					dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-					c = Other.DateTimeParse(_cycles[(int)(((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+					var_start = Other.DateTimeParse(_cycles[(int)(((((var_row == "") ? 0 : double.Parse(var_row, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
 					dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M"); 
-					e = (new DateTime((long)((c == "") ? 0 : double.Parse(c, cul))).ToString(dateFormat, cul)); 
-					 if (!CompareEqual(_cycles.Count.ToString(cul), f)) {dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
-						c = Other.DateTimeParse(_cycles[(int)(((((f == "") ? 0 : double.Parse(f, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
-						a = Other.DateTimeParse(_cycles[(int)((((f == "") ? 0 : double.Parse(f, cul))))].ToString(), dateFormat).ToString(cul); 
+					var_begin = (new DateTime((long)((var_start == "") ? 0 : double.Parse(var_start, cul))).ToString(dateFormat, cul)); 
+					 if (!CompareEqual(_cycles.Count.ToString(cul), var_row)) {dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M"); 
+						var_start = Other.DateTimeParse(_cycles[(int)(((((var_row == "") ? 0 : double.Parse(var_row, cul)) - 1)))].ToString(), dateFormat).ToString(cul); 
+						var_next = Other.DateTimeParse(_cycles[(int)((((var_row == "") ? 0 : double.Parse(var_row, cul))))].ToString(), dateFormat).ToString(cul); 
 						// The difference in ticks is divided by 10^7 * 3600 * 24 to give days. For
 						// example, starts on 1 Jan and 29 Jan give a length of 28.
-						b = ((((a == "") ? 0 : double.Parse(a, cul)) - ((c == "") ? 0 : double.Parse(c, cul))) / 10000000 / 60 / 60 / 24).ToString(cul); 
-						s = b; 
+						var_days = ((((var_next == "") ? 0 : double.Parse(var_next, cul)) - ((var_start == "") ? 0 : double.Parse(var_start, cul))) / 10000000 / 60 / 60 / 24).ToString(cul); 
+						var_length = var_days; 
 						 // Ovulation is shown as 14 days before the next cycle's start, not as 14
 						 // days after this one's.
-						 a = new DateTime((long)((a == "") ? 0 : double.Parse(a, cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul); 
+						 var_next = new DateTime((long)((var_next == "") ? 0 : double.Parse(var_next, cul))).AddYears(0).AddMonths(0).AddDays(-14).Ticks.ToString(cul); 
 						 dateFormat = "dd.mm.yyyy".ToLower(cul).Replace("m", "M"); 
-						 g = (new DateTime((long)((a == "") ? 0 : double.Parse(a, cul))).ToString(dateFormat, cul)); 
+						 var_ovul = (new DateTime((long)((var_next == "") ? 0 : double.Parse(var_next, cul))).ToString(dateFormat, cul)); 
 					}
 					else {
 						// The last cycle has no following start, so its length and ovulation cells
 						// are left blank.
-						s = ""; 
-						g = ""; 
+						var_length = ""; 
+						var_ovul = ""; 
 					}
-					_tbllist.AddRow(e, s, g); 
-					f = (d + 1).ToString(cul); 
+					_tbllist.AddRow(var_begin, var_length, var_ovul); 
+					var_row = (row + 1).ToString(cul); 
 				}
 				 _list.show(); 
 				 return "";
@@ -251,16 +251,16 @@ namespace Telnorel
 
 		private string _loadnote()
 		{
-			string s = "";
-			string a = "";
-			string b = "";
+			string var_note = "";
+			string var_pos = "";
+			string var_len = "";
 			try
 			{
 				 // Notes are stored in one string as records of the form
 				 // "[User]name[Date]yyyyMMdd[Note]text[End]", the key every reader of notes expects.
 				 dateFormat = "yyyymmdd".ToLower(cul).Replace("m", "M");
-				 a = var_snotes.IndexOf("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul), 0).ToString(cul); 
-				 if (CompareEqual(a, (-1d).ToString(cul))) {
+				 var_pos = var_snotes.IndexOf("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul), 0).ToString(cul); 
+				 if (CompareEqual(var_pos, (-1d).ToString(cul))) {
 					// If there is no record for this user and date, an empty one is appended, so
 					// var_olds always holds the current record afterwards.
 					var_olds = "[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul) + "[Note][End]"; 
@@ -270,10 +270,10 @@ namespace Telnorel
 					 // The record length is the prefix length plus 11 (6 characters for "[Note]"
 					 // and 5 for "[End]") plus the note text, so var_olds spans exactly the whole
 					 // record.
-					 b = (("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul)).Length + 11).ToString(cul); 
-					 s = _parsedata(var_snotes, "[Note]" , a ); 
-					 b = ((((b == "") ? 0 : double.Parse(b, cul)) + s.Length)).ToString(cul); 
-					 var_olds = Other.SubString(var_snotes, (int)((((a == "") ? 0 : double.Parse(a, cul)))), (int)((((b == "") ? 0 : double.Parse(b, cul))))); 
+					 var_len = (("[User]" + var_suser + "[Date]" + (new DateTime((long)((var_curt == "") ? 0 : double.Parse(var_curt, cul)))).ToString(dateFormat, cul)).Length + 11).ToString(cul); 
+					 var_note = _parsedata(var_snotes, "[Note]" , var_pos ); 
+					 var_len = ((((var_len == "") ? 0 : double.Parse(var_len, cul)) + var_note.Length)).ToString(cul); 
+					 var_olds = Other.SubString(var_snotes, (int)((((var_pos == "") ? 0 : double.Parse(var_pos, cul)))), (int)((((var_len == "") ? 0 : double.Parse(var_len, cul))))); 
 				}
 				 return "";
 			} catch(Exception e) {
